@@ -1,0 +1,47 @@
+using System.Runtime.InteropServices;
+
+namespace Agilent.ECMAPI
+{
+    /// <summary>
+    /// A key-value entry whose DataType is an enum.
+    /// </summary>
+    [ComVisible(true)]	
+    public interface IUserDefinedKey
+    {
+        #region Properties (4)
+        [DispIdAttribute(100)]
+        ECM.IECM ixECMInstance { get; set; }
+        [DispIdAttribute(101)]
+        string Key { get; set; }
+        [DispIdAttribute(102)]
+        string Value { get; set; }
+        /// <summary>
+        /// DataTypeAsString gives this enum as text.
+        /// </summary>
+        [DispIdAttribute(103)]
+        enumUserDefinedKeyDataType DataType { get; set; }
+        #endregion
+
+        #region Methods (6)
+
+        // Public Methods (6) 
+        [DispIdAttribute(104)]
+        string DataTypeAsString();
+        [DispIdAttribute(105)]
+        string SaveToXML();
+        [DispIdAttribute(106)]
+        void LoadFromXML(string data);
+
+        /// <summary>
+        /// Token-taking setters that return a bool, alongside the plain setters above.
+        /// </summary>
+        [DispIdAttribute(107)]
+        bool CustomSet_Key(string token, string value);
+        [DispIdAttribute(108)]
+        bool CustomSet_Value(string token, string value);
+        [DispIdAttribute(109)]
+        bool CustomSet_DataType(string token, enumUserDefinedKeyDataType value);
+       
+        #endregion
+    }  
+}
