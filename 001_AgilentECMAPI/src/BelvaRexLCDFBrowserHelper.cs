@@ -20,7 +20,7 @@ namespace Agilent.ECMAPI
       try
       {
         string progID = "BelvaRexLCDFBrowser.CLExplorer";
-        m_typeCLExplorer = Type.GetTypeFromProgID( progID );
+        m_typeCLExplorer = ProgIdActivator.GetTypeFromProgID( progID );
 
         if ( m_typeCLExplorer != null )
         {

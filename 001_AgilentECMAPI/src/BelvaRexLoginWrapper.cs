@@ -29,7 +29,7 @@ namespace Agilent.ECMAPI
 			try
 			{
 				string progID = "BelvaRexLogin.Login";
-				m_typeBelvaRexLogin = Type.GetTypeFromProgID(progID);
+				m_typeBelvaRexLogin = ProgIdActivator.GetTypeFromProgID(progID);
 
 				if (m_typeBelvaRexLogin != null)
 				{

@@ -25,7 +25,7 @@ namespace Agilent.ECMAPI
 			try
 			{
 				string progID = "CLSearch.Search";
-				m_typeCLSearch = Type.GetTypeFromProgID(progID);
+				m_typeCLSearch = ProgIdActivator.GetTypeFromProgID(progID);
 
 				if (m_typeCLSearch != null)
 				{

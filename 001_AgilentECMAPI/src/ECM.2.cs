@@ -349,20 +349,20 @@ namespace Agilent.ECMAPI
 
 		public void ixShowApplyHoldDialog(IECMObjectID[] fileIDs)
 		{
-			ixShowApplyHoldDialog((IECMObjectID[])fileIDs);
+			ShowApplyHoldDialog((ECMObjectID[])fileIDs);
 		}
 		public void ixShowRemoveHoldDialog(IECMObjectID[] fileIDs)
 		{
-			ixShowRemoveHoldDialog((IECMObjectID[])fileIDs);
+			ShowRemoveHoldDialog((ECMObjectID[])fileIDs);
 		}
 
 		public void ixShowApplyHoldDialog(IECMObjectID fileID)
 		{
-			ixShowApplyHoldDialog((IECMObjectID)fileID);
+			ShowApplyHoldDialog((ECMObjectID)fileID);
 		}
 		public void ixShowRemoveHoldDialog(IECMObjectID fileID)
 		{
-			ixShowRemoveHoldDialog((IECMObjectID)fileID);
+			ShowRemoveHoldDialog((ECMObjectID)fileID);
 		}
 		 public bool ixIsFileUnderHold(IECMObjectID fileID)
 		{

@@ -27,12 +27,12 @@ namespace Agilent.ECMAPI
         //
         // Internal Magic Key at Interface
         //
-        private const string m_magic = "YOUR-INTERFACE-MAGIC-KEY";
+        private const string m_magic = "71B847E1-4CD7-4759-BA11-4256FE313EE3";
         /// <summary>
         /// Second key passed with the magic key to the login-ID and user-ID calls. The login-by-XML
         /// and logout paths pass only the magic key.
         /// </summary>
-        private const string m_privateKey = "{YOUR-PRIVATE-KEY}";
+        private const string m_privateKey = "{B1410DE1-4EE3-4B25-AD15-674E55C7823C}";
 
         // Version of the saved XML format
         internal const uint CLASSVERSION = 1u;
@@ -413,7 +413,7 @@ namespace Agilent.ECMAPI
             }
             catch (System.Exception ex)
             {
-                errco = (int)ECMErrorCode.GeneralError;
+                errco = (int)ECMErrorCode.GeneralException;
                 errms = ex.Message;
                 throwErr = true;
             }
@@ -546,7 +546,7 @@ namespace Agilent.ECMAPI
             }
             catch (System.Exception ex)
             {
-                errco = (int)ECMErrorCode.GeneralError;
+                errco = (int)ECMErrorCode.GeneralException;
                 errms = ex.Message;
                 throwErr = true;
             }
@@ -824,7 +824,7 @@ namespace Agilent.ECMAPI
             }
             catch (System.Exception ex)
             {
-                errco = (int)ECMErrorCode.GeneralError;
+                errco = (int)ECMErrorCode.GeneralException;
                 errms = ex.Message;
                 throwErr = true;
             }
@@ -955,7 +955,7 @@ namespace Agilent.ECMAPI
             }
             catch (System.Exception ex)
             {
-                errco = (int)ECMErrorCode.GeneralError;
+                errco = (int)ECMErrorCode.GeneralException;
                 errms = ex.Message;
                 throwErr = true;
             }
@@ -1131,7 +1131,7 @@ namespace Agilent.ECMAPI
             }
             catch (System.Exception ex)
             {
-                errco = (int)ECMErrorCode.GeneralError;
+                errco = (int)ECMErrorCode.GeneralException;
                 errms = ex.Message;
                 throwErr = true;
             }
@@ -1303,7 +1303,7 @@ namespace Agilent.ECMAPI
             }
             catch (System.Exception ex)
             {
-                errco = (int)ECMErrorCode.GeneralError;
+                errco = (int)ECMErrorCode.GeneralException;
                 errms = ex.Message;
                 throwErr = true;
             }
@@ -1386,7 +1386,7 @@ namespace Agilent.ECMAPI
             }
             catch (System.Exception ex)
             {
-                errco = (int)ECMErrorCode.GeneralError;
+                errco = (int)ECMErrorCode.GeneralException;
                 errms = ex.Message;
                 throwErr = true;
             }
@@ -1764,7 +1764,7 @@ namespace Agilent.ECMAPI
             }
             catch (System.Exception ex)
             {
-                errco = (int)ECMErrorCode.GeneralError;
+                errco = (int)ECMErrorCode.GeneralException;
                 errms = ex.Message;
                 throwErr = true;
             }

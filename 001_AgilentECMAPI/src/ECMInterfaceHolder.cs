@@ -95,7 +95,7 @@ namespace Agilent.ECMAPI
                 // type of that name.
                 if (m_typeECMInterface == null)
                 {
-                    m_typeECMInterface = System.Type.GetTypeFromProgID(m_sProgID);
+                    m_typeECMInterface = ProgIdActivator.GetTypeFromProgID(m_sProgID);
                     if (m_typeECMInterface == null)
                     {
                         iErrCode = -1;
@@ -118,6 +118,8 @@ namespace Agilent.ECMAPI
             {
                 iErrCode = -1;
                 sErrMessage = e.Message;
+                ECMAPILog.LogExit();
+                return false;
             }
             ECMAPILog.LogExit();
             return true;

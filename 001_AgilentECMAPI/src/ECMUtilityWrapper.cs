@@ -42,7 +42,7 @@ namespace Agilent.ECMAPI
                 const string sProgID = "ECMAPIRDSHelper.RDSHelper";
                 // A missing ProgID or a failed creation is swallowed. The wrapper then just stays
                 // invalid, and nothing is thrown.
-                m_typeRDSHelper = System.Type.GetTypeFromProgID(sProgID);
+                m_typeRDSHelper = ProgIdActivator.GetTypeFromProgID(sProgID);
                 if (m_typeRDSHelper != null)
                 {
                     m_oRDSHelper = Activator.CreateInstance(m_typeRDSHelper);

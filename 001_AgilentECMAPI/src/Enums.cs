@@ -73,7 +73,24 @@ namespace Agilent.ECMAPI
         UDKMissingKeyName = -61,
         UDKCantFindNamedSUDK = -62,
         FileViewPermissionNeeded = -63,
-        UserKeyInputInitFailed = -64
+        UserKeyInputInitFailed = -64,
+        ASSERTION_FAILED = -65,
+        UNKNOWN_ERROR = -66,
+        /// <summary>
+        /// Base that the connector adds to a code; 0, so the sum is the code itself.
+        /// </summary>
+        DOMAIN_CODE = 0
+    };
+
+    /// <summary>
+    /// Object type codes of the server: 0 location .. 3 folder (4 is a file).
+    /// </summary>
+    internal enum ECMObjectType
+    {
+        Location = 0,
+        Cabinet = 1,
+        Drawer = 2,
+        Folder = 3
     };
 
     /// <summary>

@@ -28,7 +28,7 @@ namespace Agilent.ECMAPI
                 String name = "GMT.clsGMT";
 
                 // This returns null when the ProgID is not registered on the machine.
-                m_typeGMT = Type.GetTypeFromProgID(name);
+                m_typeGMT = ProgIdActivator.GetTypeFromProgID(name);
 
                 if (m_typeGMT != null)
                 {

@@ -44,7 +44,7 @@ namespace Agilent.ECMAPI
                 string name = "SSILitigationHold.LHControl";
                 // GetTypeFromProgID returns null, without throwing, when the ProgID is not
                 // registered on this machine.
-                m_typeLH = System.Type.GetTypeFromProgID(name);
+                m_typeLH = ProgIdActivator.GetTypeFromProgID(name);
                 if(m_typeLH != null)
                 {
                     m_oLH = System.Activator.CreateInstance(m_typeLH);

@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
-using Agilent.ECM;
 
 namespace Agilent.ECMAPI
 {

@@ -32,7 +32,7 @@ namespace Agilent.ECMAPI
                 // ProgID lookup is done at runtime, so the component is optional and the library
                 // works without it installed.
                 string className = "UserKeyInput.SSIUserKeyInput";
-                m_typeUserKeyInput = Type.GetTypeFromProgID(className);
+                m_typeUserKeyInput = ProgIdActivator.GetTypeFromProgID(className);
                 if (m_typeUserKeyInput != null)
                 { // Found; now instantiate
                     m_oUserKeyInput = Activator.CreateInstance(m_typeUserKeyInput);

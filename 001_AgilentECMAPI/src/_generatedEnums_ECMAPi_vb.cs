@@ -282,7 +282,13 @@ namespace Agilent.ECMAPI
     ///      [Enum]
     ///    
     ///</summary>
-    Datetime  = 3
+    Datetime  = 3,
+    ///<summary>
+    ///      [Enum]: Source type codes of the server (the connector maps them)
+    ///</summary>
+    eLocalConfigurationLocalName  = 1,
+    eLocalConfigurationReadOnly  = 3,
+    eLocalConfigurationUnknown  = 4
   };
   
   ///<summary>
@@ -340,7 +346,14 @@ namespace Agilent.ECMAPI
     ///      [Enum]: Datatype is CLOB
     ///    
     ///</summary>
-    CLOB  = 4
+    CLOB  = 4,
+    ///<summary>
+    ///      [Enum]: Source type codes of the server (the connector maps them)
+    ///</summary>
+    eGlobalConfigurationReadOnly  = 0,
+    eGlobalConfigurationFile  = 1,
+    eGlobalConfigurationFolder  = 3,
+    eGlobalConfigurationUnknown  = 4
   };
   
   ///<summary>

@@ -223,4 +223,46 @@ namespace Agilent.ECMAPI
         [DispId((int)1001)]
         void LoadFromECM(ECMObjectID fileID);
     }
+
+    /// <summary>
+    /// The classes below have no ECM or ECMObjectID member, so their companions add nothing
+    /// beyond the typed twin of an ix* method where one exists.
+    /// </summary>
+    public interface IAsyncSearchStatus_api
+    {
+    }
+
+    public interface IECMException_api
+    {
+        [DispId((int)1000)]
+        void DoThrowExt(ECMException oECMException);
+    }
+
+    public interface IECMResource_api
+    {
+    }
+
+    public interface IElectronicSignature_api
+    {
+    }
+
+    public interface IFileKey_api
+    {
+    }
+
+    public interface IFileStateInfo_api
+    {
+    }
+
+    public interface ISearchXML_api
+    {
+    }
+
+    public interface IUserConfiguration_api
+    {
+    }
+
+    public interface IUserGroupInfo_api
+    {
+    }
 }

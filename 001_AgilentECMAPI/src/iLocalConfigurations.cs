@@ -18,7 +18,7 @@ namespace Agilent.ECMAPI
         void LoadFromECM();
 
         [DispIdAttribute(103)]
-        ECM.IECM ixECMInstance { get; set; }
+        IECM ixECMInstance { get; set; }
 
         /// <summary>
         /// Late-bound clients call these by number, so IDs 200-203 must keep their members.

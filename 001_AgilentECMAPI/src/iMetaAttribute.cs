@@ -10,7 +10,7 @@ namespace Agilent.ECMAPI
     public interface IMetaAttribute
     {
         [DispIdAttribute(100)]
-        ECM.IECM ixECMInstance { get; set; }
+        IECM ixECMInstance { get; set; }
         /// <summary>
         /// ID, Name and Datatype have no setter here. Each is changed only through its CustomSet_
         /// counterpart, which takes a token and returns a bool.

@@ -13,7 +13,7 @@ namespace Agilent.ECMAPI
         [DispIdAttribute(101)]
         int ixMetaCategoryID { get; }
         [DispIdAttribute(102)]
-        ECM.IECM ixECMInstance { get; set; }
+        IECM ixECMInstance { get; set; }
         /// <summary>
         /// Takes an int parent ID, while the base collection's LoadFromECM takes none.
         /// </summary>

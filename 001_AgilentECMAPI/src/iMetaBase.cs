@@ -10,7 +10,7 @@ namespace Agilent.ECMAPI
     public interface IMetaBase
     {
         [DispIdAttribute(100)]
-        ECM.IECM ixECMInstance { get; set; }
+        IECM ixECMInstance { get; set; }
         /// <summary>
         /// ID, Name, Type and TypeName are get-only. CustomSet_ID through CustomSet_TypeName
         /// (108-111) are their token-taking setters.

@@ -14,7 +14,7 @@ namespace Agilent.ECMAPI
         [DispIdAttribute(101)]
         void LoadFromECM();
         [DispIdAttribute(102)]
-        ECM.IECM ixECMInstance { get; set; }
+        IECM ixECMInstance { get; set; }
         [DispIdAttribute(103)]
         string SaveToXML();
         [DispIdAttribute(104)]

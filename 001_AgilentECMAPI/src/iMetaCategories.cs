@@ -16,7 +16,7 @@ namespace Agilent.ECMAPI
         [DispIdAttribute(101)]
         int  ixMetaBaseID { get; }    
         [DispIdAttribute(102)]
-        ECM.IECM ixECMInstance { get; set; }
+        IECM ixECMInstance { get; set; }
         [DispIdAttribute(103)]
         void LoadFromECM(int metaBaseID);
         [DispIdAttribute(104)]

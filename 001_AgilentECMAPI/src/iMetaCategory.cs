@@ -10,7 +10,7 @@ namespace Agilent.ECMAPI
     public interface IMetaCategory
     {
         [DispIdAttribute(100)]
-        ECM.IECM ixECMInstance { get; set; }
+        IECM ixECMInstance { get; set; }
         /// <summary>
         /// ID and Name are get-only. CustomSet_ID and CustomSet_Name, each taking a token, are
         /// their setters.

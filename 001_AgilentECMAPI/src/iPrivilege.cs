@@ -11,7 +11,7 @@ namespace Agilent.ECMAPI
     public interface IPrivilege
     {
         [DispIdAttribute(100)]
-        ECM.IECM ixECMInstance { get; set; }
+        IECM ixECMInstance { get; set; }
 
         /// <summary>
         /// The ID is an object, so compare IDs with IPrivilegeID.ixEquals. Two separate ID objects

@@ -22,7 +22,7 @@ namespace Agilent.ECMAPI
         bool CustomSet_RoleID(string token, IECMObjectID value);
 
         [DispIdAttribute(103)]
-        ECM.IECM ixECMInstance { get; set; }
+        IECM ixECMInstance { get; set; }
 
         /// <summary>
         /// ixLoadFromECM receives this role as roleID.

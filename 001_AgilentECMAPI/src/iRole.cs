@@ -9,7 +9,7 @@ namespace Agilent.ECMAPI
     public interface IRole
     {
         [DispIdAttribute(100)]
-        ECM.IECM ixECMInstance { get; set; }
+        IECM ixECMInstance { get; set; }
 
         [DispIdAttribute(101)]
         string Name { get; set; }

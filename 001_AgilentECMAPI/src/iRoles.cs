@@ -10,7 +10,7 @@ namespace Agilent.ECMAPI
         /// Collection of all roles. LoadFromECM takes no ID.
         /// </summary>
         [DispIdAttribute(100)]
-        ECM.IECM ixECMInstance { get; set; }
+        IECM ixECMInstance { get; set; }
 
         [DispIdAttribute(101)]
         bool Loaded { get; }

@@ -12,7 +12,7 @@ namespace Agilent.ECMAPI
         [DispIdAttribute(100)]
         bool Loaded { get; }
         [DispIdAttribute(101)]
-        ECM.IECM ixECMInstance { get; set; }
+        IECM ixECMInstance { get; set; }
         [DispIdAttribute(102)]
         void LoadFromECM();
         [DispIdAttribute(103)]

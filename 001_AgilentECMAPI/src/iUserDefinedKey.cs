@@ -10,7 +10,7 @@ namespace Agilent.ECMAPI
     {
         #region Properties (4)
         [DispIdAttribute(100)]
-        ECM.IECM ixECMInstance { get; set; }
+        IECM ixECMInstance { get; set; }
         [DispIdAttribute(101)]
         string Key { get; set; }
         [DispIdAttribute(102)]

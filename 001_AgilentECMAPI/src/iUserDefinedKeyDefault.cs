@@ -11,7 +11,7 @@ namespace Agilent.ECMAPI
         #region Properties
 
         [DispIdAttribute(100)]
-        ECM.IECM ixECMInstance { get; set; }
+        IECM ixECMInstance { get; set; }
         [DispIdAttribute(101)]
         string Key { get; set; }
         [DispIdAttribute(102)]

@@ -1,8 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
-using ECMConn;
 
-namespace ECM
+namespace Agilent.ECMAPI
 {
     /// <summary>
     /// Members are bound by the DispId values given here, so late-bound COM callers depend on these

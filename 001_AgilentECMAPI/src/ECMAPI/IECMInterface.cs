@@ -1,4 +1,4 @@
-namespace ECMAPI
+namespace Agilent.ECMAPI
 {
     /// <summary>
     /// Contract between the client and the document service. Almost every call returns a bool and
@@ -45,14 +45,9 @@ namespace ECMAPI
             ref int iErrorCode,
             ref string sErrorMessage);
 
-        /// <summary>
-        /// sDomainID comes before sMagic here, while every other method takes sMagic first. Both
-        /// are strings, so a swapped positional argument still compiles; named arguments avoid
-        /// that.
-        /// </summary>
         bool AddCabinet(
-            string sDomainID,
             string sMagic,
+            string sDomainID,
             string sUserID,
             string sParentID,
             string sName,
