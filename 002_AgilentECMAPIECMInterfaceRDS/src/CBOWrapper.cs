@@ -17,7 +17,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
         {
             if (disposing)
             {
-                if (m_objCBO != null) 
+                if (m_objCBO != null && System.Runtime.InteropServices.Marshal.IsComObject(m_objCBO)) 
                 {
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(m_objCBO);
                 }
@@ -46,7 +46,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
                 if (bServerSide)
                 {
                     string strProgID = "BelvaRexRDS.CBO";
-                    m_typeCBO = Type.GetTypeFromProgID(strProgID);
+                    m_typeCBO = ProgIdActivator.GetTypeFromProgID(strProgID);
 
                     if (m_typeCBO != null)
                     {
@@ -55,7 +55,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
                 }
                 else
                 {
-                    Type typeRDS = Type.GetTypeFromProgID("RDS.DataSpace");
+                    Type typeRDS = ProgIdActivator.GetTypeFromProgID("RDS.DataSpace");
                     if (typeRDS == null)
                     {
                         throw new Exception("Could not create object 'RDS.DataSpace'");
@@ -95,7 +95,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
             {
                 // The DataSpace is always released here, whether creation succeeded or not. The
                 // created object is held separately in m_objCBO.
-                if (objRDS != null)
+                if (objRDS != null && System.Runtime.InteropServices.Marshal.IsComObject(objRDS))
                 {
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(objRDS);
                 }

@@ -99,7 +99,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
         string sProgID = "ECMAPIRDSHelper.RDSHelper";
         // GetTypeFromProgID returns null rather than throwing when the ProgID is not registered,
         // so the fallback below can be tried.
-        m_typeRDSHelper = Type.GetTypeFromProgID(sProgID);
+        m_typeRDSHelper = ProgIdActivator.GetTypeFromProgID(sProgID);
 
         // test for use of the alternate version of RDSHelper
         if (m_typeRDSHelper == null)
@@ -107,7 +107,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
           // Only the parameterless constructor tries this alternate ProgID; the IECM constructor
           // uses the first one only.
           sProgID = "ECMAPIRDSHelper.CppRDSHelper";
-          m_typeRDSHelper = Type.GetTypeFromProgID(sProgID);
+          m_typeRDSHelper = ProgIdActivator.GetTypeFromProgID(sProgID);
         }
 
         if (m_typeRDSHelper != null)
@@ -138,7 +138,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
       try
       {
         string sProgID = "ECMAPIRDSHelper.RDSHelper";
-        m_typeRDSHelper = Type.GetTypeFromProgID(sProgID);
+        m_typeRDSHelper = ProgIdActivator.GetTypeFromProgID(sProgID);
         if (m_typeRDSHelper != null)
         {
           m_oRDSHelper = Activator.CreateInstance(m_typeRDSHelper);

@@ -1,0 +1,165 @@
+// Stand-in for the outside COM component "ECMAPIRDSHelper.RDSHelper", the document server's
+// helper that the connector RDSHelperWrapper (and ECMUtilityWrapper) create by ProgID. It is no
+// copy of that component: it keeps the server's data in memory, in one DataSet shared by every
+// instance in the process, starting from RDSHelperData.xml (one domain, one administrator), and
+// computes every answer from what it holds. Each member returns a bool and fills the by-ref error
+// code and message; list results are record sets, object[column, row].
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Reflection;
+
+namespace ECMAPIRDSHelper
+{
+    public partial class RDSHelper
+    {
+        // The server's data; every public member locks it while it works.
+        internal static readonly DataSet Data = LoadData();
+        private static int s_nextID = 1000;
+
+        // Shared layouts. Folders holds locations (TYPE 0), cabinets (1), drawers (2) and
+        // folders (3); Files holds one row per file revision, in the 26-column layout of the
+        // connector's file loader first, then its own columns.
+        internal static readonly string[] DomainColumns = { "ID", "NAME", "ISDEFAULT" };
+        internal static readonly string[] UserColumns = { "ID", "DOMAINID", "NAME", "PASSWORD", "FULLNAME", "TITLE", "DESCRIPTION", "EMAIL", "CANCHANGEPWD", "MUSTCHANGEPWD", "DAYSTOEXPIRE", "DISABLED", "ISADMIN" };
+        internal static readonly string[] FolderColumns = { "ID", "TYPE", "PARENTID", "NAME", "MAXFILES" };
+        internal static readonly string[] FileRecordColumns = { "CREADATE", "MODIDATE", "FILESIZE", "PERMLOCK", "PBASE", "NAME", "REVISNUM", "MAXREVIS", "HASREVIS", "HASSIGN", "NUMBASIG", "CHECKSUM", "COMMENT", "CLIENTDIR", "CLIENTPC", "REASON", "JOBDATE", "USERINFO", "READONLY", "STATE", "PDRW", "OWNER", "OWNER_LOGIN", "LAST", "MD5CHECKSUM", "DISPLAYNAME" };
+
+        internal static DataTable Domains { get { return Table("Domains", DomainColumns); } }
+        internal static DataTable Users { get { return Table("Users", UserColumns); } }
+        internal static DataTable Folders { get { return Table("Folders", FolderColumns); } }
+        internal static DataTable Files { get { return Table("Files", FileRecordColumns); } }
+
+        private string m_serverURL = "";
+        private bool m_serverSide = false;
+
+        public bool Initialize(string serverURL, bool serverSide, ref int err, ref string msg)
+        {
+            lock (Data)
+            {
+                m_serverURL = serverURL;
+                m_serverSide = serverSide;
+                return true;
+            }
+        }
+
+        private static DataSet LoadData()
+        {
+            DataSet ds = new DataSet("RDSHelperData");
+            // CodeBase, not Location: a shadow copy of this DLL has no data file beside it.
+            string dir = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath);
+            ds.ReadXml(Path.Combine(dir, "RDSHelperData.xml"));
+            return ds;
+        }
+
+        /// <summary>
+        /// The table of that name, created or widened so that it has these columns. Every value
+        /// is kept as a string; flags are "1" or "0".
+        /// </summary>
+        internal static DataTable Table(string name, params string[] columns)
+        {
+            DataTable t = Data.Tables[name];
+            if (t == null)
+            {
+                t = Data.Tables.Add(name);
+            }
+            foreach (string c in columns)
+            {
+                if (!t.Columns.Contains(c))
+                {
+                    t.Columns.Add(c, typeof(string));
+                }
+            }
+            return t;
+        }
+
+        /// <summary>
+        /// Adds a row holding the values in the order of the columns given.
+        /// </summary>
+        internal static DataRow AddRow(DataTable t, string[] columns, params object[] values)
+        {
+            DataRow r = t.NewRow();
+            for (int i = 0; i < columns.Length; i++)
+            {
+                r[columns[i]] = values[i] == null ? (object)DBNull.Value : Convert.ToString(values[i]);
+            }
+            t.Rows.Add(r);
+            return r;
+        }
+
+        /// <summary>
+        /// A new object ID, unique in this server's lifetime: the prefix and a number.
+        /// </summary>
+        internal static string NewID(string prefix)
+        {
+            s_nextID++;
+            return prefix + s_nextID;
+        }
+
+        /// <summary>
+        /// The rows that match a filter expression on the table, such as "ID = 'L1001'". Values
+        /// go through Quote.
+        /// </summary>
+        internal static DataRow[] Select(DataTable t, string filter)
+        {
+            return t.Select(filter);
+        }
+
+        /// <summary>
+        /// A string as a literal of a filter expression.
+        /// </summary>
+        internal static string Quote(string value)
+        {
+            return "'" + (value ?? "").Replace("'", "''") + "'";
+        }
+
+        /// <summary>
+        /// A record set, object[column, row], of these columns of the rows; DBNull becomes null.
+        /// </summary>
+        internal static object[,] RecordSet(IList<DataRow> rows, params string[] columns)
+        {
+            object[,] rs = new object[columns.Length, rows.Count];
+            for (int r = 0; r < rows.Count; r++)
+            {
+                for (int c = 0; c < columns.Length; c++)
+                {
+                    object v = rows[r].Table.Columns.Contains(columns[c]) ? rows[r][columns[c]] : null;
+                    rs[c, r] = (v == DBNull.Value) ? null : v;
+                }
+            }
+            return rs;
+        }
+
+        /// <summary>
+        /// A record set of rows given as value arrays.
+        /// </summary>
+        internal static object[,] RecordSet(IList<object[]> rows, int columns)
+        {
+            object[,] rs = new object[columns, rows.Count];
+            for (int r = 0; r < rows.Count; r++)
+            {
+                for (int c = 0; c < columns; c++)
+                {
+                    rs[c, r] = rows[r][c];
+                }
+            }
+            return rs;
+        }
+
+        /// <summary>
+        /// Sets the error outputs and returns false, for "return Fail(...)".
+        /// </summary>
+        internal static bool Fail(ref int err, ref string msg, int code, string text)
+        {
+            err = code;
+            msg = text;
+            return false;
+        }
+
+        internal static string Now()
+        {
+            return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+        }
+    }
+}
