@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 
 namespace Agilent.ECMAPI
 {
@@ -36,6 +37,54 @@ namespace Agilent.ECMAPI
         // don't break anything for users that don't have BelvaRex_BDE
       }
       ECMAPILog.LogExit();
+    }
+
+    /// <summary>
+    /// Shows the folder browser on server for userName. When useSelectionPath is true,
+    /// locationXML (&lt;LCDFInfo&gt;&lt;Path/&gt;&lt;Root/&gt;&lt;/LCDFInfo&gt;) gives the folder to preselect
+    /// and the root. returnXML receives the chosen item as LCDFInfo XML. False means no
+    /// selection was made, or the component is absent.
+    /// </summary>
+    public bool ExploreEx2( string server, string userName, bool useSelectionPath, string locationXML,
+      bool useSessionCache, string whereNeeded, ref string returnXML )
+    {
+      ECMAPILog.LogEntry();
+      if ( IsValid() == false )
+      {
+        ECMAPILog.LogExit();
+        return false;
+      }
+      object[] args = new object[] { server, userName, useSelectionPath, locationXML, useSessionCache,
+        whereNeeded, returnXML };
+      ParameterModifier mods = new ParameterModifier( args.Length );
+      mods[6] = true;
+      object oRetVal = m_typeCLExplorer.InvokeMember( "ExploreEx2", BindingFlags.InvokeMethod, null,
+        m_oCLExplorer, args, new ParameterModifier[] { mods }, null, null );
+      returnXML = Convert.ToString( args[6] );
+      bool bOK = ObjectReturnValueToBool( oRetVal );
+      ECMAPILog.LogExit();
+      return bOK;
+    }
+
+    //---------------------
+    private bool ObjectReturnValueToBool( object oRetVal )
+    {
+      if ( oRetVal == null )
+      {
+        return false;
+      }
+      bool b = false;
+      TypeCode tc = Type.GetTypeCode( oRetVal.GetType() );
+      switch ( tc )
+      {
+        case TypeCode.Boolean:
+          b = (bool)oRetVal;
+          break;
+        case TypeCode.Int32:
+          if ( (int)oRetVal == 1 ) b = true; else b = false;
+          break;
+      } // switch
+      return b;
     }
 
 

@@ -68,6 +68,45 @@ namespace Agilent.ECMAPI
 			return bOK;
 		}
 
+		/// <summary>
+		/// Shows the search dialog for folderID. originalXML and defaultsXML go in as the prior
+		/// search and the default values and come back as the dialog's output; an empty
+		/// originalXML coming back means the user cancelled.
+		/// </summary>
+		public bool ShowSearchDialog(string server, string domainID, string userID, string folderID,
+			ref string originalXML, ref string defaultsXML, ref int iErrorCode, ref string sErrorMessage)
+		{
+			ECMAPILog.LogEntry();
+			if (IsValid() == false)
+			{
+				iErrorCode = -1; // unknown
+				sErrorMessage = "The CLSearch component is not available.";
+				ECMAPILog.LogExit();
+				return false;
+			}
+			object[] args = new object[] { server, domainID, userID, folderID, originalXML, defaultsXML,
+				iErrorCode, sErrorMessage };
+			ParameterModifier mods = new ParameterModifier(args.Length);
+			mods[4] = true;
+			mods[5] = true;
+			mods[6] = true;
+			mods[7] = true;
+			object oRetVal = m_typeCLSearch.InvokeMember("ShowSearchDialog", BindingFlags.InvokeMethod, null,
+				m_oCLSearch, args, new ParameterModifier[] { mods }, null, null);
+			originalXML = Convert.ToString(args[4]);
+			defaultsXML = Convert.ToString(args[5]);
+			iErrorCode = Convert.ToInt32(args[6]);
+			sErrorMessage = Convert.ToString(args[7]);
+			bool bOK = ObjectReturnValueToBool(oRetVal);
+			if (bOK == false && iErrorCode == 0)
+			{
+				iErrorCode = -1; // unknown
+				sErrorMessage = "ShowSearchDialog failed in CLSearch.";
+			}
+			ECMAPILog.LogExit();
+			return bOK;
+		}
+
 		//---------------------
 		private bool ObjectReturnValueToBool(object oRetVal)
 		{

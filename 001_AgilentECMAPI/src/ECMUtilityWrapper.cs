@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 
 namespace Agilent.ECMAPI
 {
@@ -56,6 +57,527 @@ namespace Agilent.ECMAPI
             {
             }
             ECMAPILog.LogExit();
+        }
+
+        /// <summary>
+        /// Keeps the server URL and the server-side flag and initialises the helper component with
+        /// them. The wrapper counts as initialised only when the component reports success.
+        /// </summary>
+        internal bool Initialize(string serverURL, bool serverSide, ref int iErrorCode, ref string sErrorMessage)
+        {
+            ECMAPILog.LogEntry();
+            m_serverURL = serverURL;
+            m_isServerSide = serverSide;
+            if (IsValid() == false)
+            {
+                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
+                ECMAPILog.LogExit();
+                return false;
+            }
+            object[] args = new object[] { m_serverURL, m_isServerSide, iErrorCode, sErrorMessage };
+            object oRetVal = InvokeRDSHelper("Initialize", args, 2, 3);
+            iErrorCode = Convert.ToInt32(args[2]);
+            sErrorMessage = Convert.ToString(args[3]);
+            bool bOK = ResultToBool("Initialize", oRetVal, ref iErrorCode, ref sErrorMessage);
+            m_isInitialized = bOK;
+            ECMAPILog.LogExit();
+            return bOK;
+        }
+
+        /// <summary>
+        /// Shows the electronic signature dialog for fileID. userID, location and reason receive
+        /// what the signer entered.
+        /// </summary>
+        internal bool ShowESigDialog(string domainID, string userID, string fileID,
+            ref string signerUserID, ref string location, ref string reason,
+            ref int iErrorCode, ref string sErrorMessage)
+        {
+            ECMAPILog.LogEntry();
+            if (IsValid() == false)
+            {
+                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
+                ECMAPILog.LogExit();
+                return false;
+            }
+            object[] args = new object[] { domainID, userID, fileID, signerUserID, location, reason,
+                iErrorCode, sErrorMessage };
+            object oRetVal = InvokeRDSHelper("ShowESigDialog", args, 3, 4, 5, 6, 7);
+            signerUserID = Convert.ToString(args[3]);
+            location = Convert.ToString(args[4]);
+            reason = Convert.ToString(args[5]);
+            iErrorCode = Convert.ToInt32(args[6]);
+            sErrorMessage = Convert.ToString(args[7]);
+            bool bOK = ResultToBool("ShowESigDialog", oRetVal, ref iErrorCode, ref sErrorMessage);
+            ECMAPILog.LogExit();
+            return bOK;
+        }
+
+        /// <summary>
+        /// Lets the user pick local files and adds them to targetFolderID. The component returns
+        /// the IDs of the new files, and a FileInfo is added to fileInfos for each of them.
+        /// </summary>
+        internal bool AddFilesDialog(string domainID, string userID, string targetFolderID,
+            ref FileInfos fileInfos, ref int iErrorCode, ref string sErrorMessage)
+        {
+            ECMAPILog.LogEntry();
+            if (IsValid() == false)
+            {
+                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
+                ECMAPILog.LogExit();
+                return false;
+            }
+            object oNewFileIDs = null;
+            object[] args = new object[] { domainID, userID, targetFolderID, oNewFileIDs, iErrorCode, sErrorMessage };
+            object oRetVal = InvokeRDSHelper("AddFilesDialog", args, 3, 4, 5);
+            oNewFileIDs = args[3];
+            iErrorCode = Convert.ToInt32(args[4]);
+            sErrorMessage = Convert.ToString(args[5]);
+            bool bOK = ResultToBool("AddFilesDialog", oRetVal, ref iErrorCode, ref sErrorMessage);
+            if (bOK)
+            {
+                AddFileInfos(oNewFileIDs, fileInfos);
+            }
+            ECMAPILog.LogExit();
+            return bOK;
+        }
+
+        /// <summary>
+        /// Adds the files at localFilePaths to targetFolderID without showing a file picker. The
+        /// component returns the IDs of the new files, and a FileInfo is added to fileInfos for
+        /// each of them.
+        /// </summary>
+        internal bool AddFilesDialogNoPicker(string domainID, string userID, string[] localFilePaths,
+            string targetFolderID, ref FileInfos fileInfos, ref int iErrorCode, ref string sErrorMessage)
+        {
+            ECMAPILog.LogEntry();
+            if (IsValid() == false)
+            {
+                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
+                ECMAPILog.LogExit();
+                return false;
+            }
+            object oNewFileIDs = null;
+            object[] args = new object[] { domainID, userID, localFilePaths, targetFolderID, oNewFileIDs,
+                iErrorCode, sErrorMessage };
+            object oRetVal = InvokeRDSHelper("AddFilesDialogNoPicker", args, 4, 5, 6);
+            oNewFileIDs = args[4];
+            iErrorCode = Convert.ToInt32(args[5]);
+            sErrorMessage = Convert.ToString(args[6]);
+            bool bOK = ResultToBool("AddFilesDialogNoPicker", oRetVal, ref iErrorCode, ref sErrorMessage);
+            if (bOK)
+            {
+                AddFileInfos(oNewFileIDs, fileInfos);
+            }
+            ECMAPILog.LogExit();
+            return bOK;
+        }
+
+        internal bool RetrieveAllFilesFromFolder(string domainID, string userID, string folderID,
+            string targetFolder, bool recreateDirectoryStructure, bool overwriteWithoutPrompt,
+            ref int iErrorCode, ref string sErrorMessage)
+        {
+            ECMAPILog.LogEntry();
+            if (IsValid() == false)
+            {
+                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
+                ECMAPILog.LogExit();
+                return false;
+            }
+            object[] args = new object[] { domainID, userID, folderID, targetFolder, recreateDirectoryStructure,
+                overwriteWithoutPrompt, iErrorCode, sErrorMessage };
+            object oRetVal = InvokeRDSHelper("RetrieveAllFilesFromFolder", args, 6, 7);
+            iErrorCode = Convert.ToInt32(args[6]);
+            sErrorMessage = Convert.ToString(args[7]);
+            bool bOK = ResultToBool("RetrieveAllFilesFromFolder", oRetVal, ref iErrorCode, ref sErrorMessage);
+            ECMAPILog.LogExit();
+            return bOK;
+        }
+
+        internal bool RetrieveAllFilesFromFolderDialog(string domainID, string userID, string folderID,
+            string targetFolder, bool recreateDirectoryStructure, bool overwriteWithoutPrompt,
+            ref int iErrorCode, ref string sErrorMessage)
+        {
+            ECMAPILog.LogEntry();
+            if (IsValid() == false)
+            {
+                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
+                ECMAPILog.LogExit();
+                return false;
+            }
+            object[] args = new object[] { domainID, userID, folderID, targetFolder, recreateDirectoryStructure,
+                overwriteWithoutPrompt, iErrorCode, sErrorMessage };
+            object oRetVal = InvokeRDSHelper("RetrieveAllFilesFromFolderDialog", args, 6, 7);
+            iErrorCode = Convert.ToInt32(args[6]);
+            sErrorMessage = Convert.ToString(args[7]);
+            bool bOK = ResultToBool("RetrieveAllFilesFromFolderDialog", oRetVal, ref iErrorCode, ref sErrorMessage);
+            ECMAPILog.LogExit();
+            return bOK;
+        }
+
+        internal bool RetrieveFiles(string domainID, string userID, string[] fileIDs, string targetFolder,
+            bool recreateDirectoryStructure, bool overwriteWithoutPrompt, ref int iErrorCode, ref string sErrorMessage)
+        {
+            ECMAPILog.LogEntry();
+            if (IsValid() == false)
+            {
+                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
+                ECMAPILog.LogExit();
+                return false;
+            }
+            object[] args = new object[] { domainID, userID, fileIDs, targetFolder, recreateDirectoryStructure,
+                overwriteWithoutPrompt, iErrorCode, sErrorMessage };
+            object oRetVal = InvokeRDSHelper("RetrieveFiles", args, 6, 7);
+            iErrorCode = Convert.ToInt32(args[6]);
+            sErrorMessage = Convert.ToString(args[7]);
+            bool bOK = ResultToBool("RetrieveFiles", oRetVal, ref iErrorCode, ref sErrorMessage);
+            ECMAPILog.LogExit();
+            return bOK;
+        }
+
+        /// <summary>
+        /// Retrieves fileIDs through the dialog. targetFolder goes in as the suggested folder and
+        /// comes back as the folder the user picked.
+        /// </summary>
+        internal bool RetrieveFilesDialog(string domainID, string userID, string[] fileIDs, ref string targetFolder,
+            bool recreateDirectoryStructure, bool overwriteWithoutPrompt, ref int iErrorCode, ref string sErrorMessage)
+        {
+            ECMAPILog.LogEntry();
+            if (IsValid() == false)
+            {
+                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
+                ECMAPILog.LogExit();
+                return false;
+            }
+            object[] args = new object[] { domainID, userID, fileIDs, targetFolder, recreateDirectoryStructure,
+                overwriteWithoutPrompt, iErrorCode, sErrorMessage };
+            object oRetVal = InvokeRDSHelper("RetrieveFilesDialog", args, 3, 6, 7);
+            targetFolder = Convert.ToString(args[3]);
+            iErrorCode = Convert.ToInt32(args[6]);
+            sErrorMessage = Convert.ToString(args[7]);
+            bool bOK = ResultToBool("RetrieveFilesDialog", oRetVal, ref iErrorCode, ref sErrorMessage);
+            ECMAPILog.LogExit();
+            return bOK;
+        }
+
+        internal bool CheckoutFilesDialog(string domainID, string userID, string[] fileIDs, string targetFolder,
+            bool recreateDirectoryStructure, bool overwriteWithoutPrompt, bool dontGetLocalCopy,
+            ref int iErrorCode, ref string sErrorMessage)
+        {
+            ECMAPILog.LogEntry();
+            if (IsValid() == false)
+            {
+                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
+                ECMAPILog.LogExit();
+                return false;
+            }
+            object[] args = new object[] { domainID, userID, fileIDs, targetFolder, recreateDirectoryStructure,
+                overwriteWithoutPrompt, dontGetLocalCopy, iErrorCode, sErrorMessage };
+            object oRetVal = InvokeRDSHelper("CheckoutFilesDialog", args, 7, 8);
+            iErrorCode = Convert.ToInt32(args[7]);
+            sErrorMessage = Convert.ToString(args[8]);
+            bool bOK = ResultToBool("CheckoutFilesDialog", oRetVal, ref iErrorCode, ref sErrorMessage);
+            ECMAPILog.LogExit();
+            return bOK;
+        }
+
+        internal bool CheckInFilesDialog(string domainID, string userID, string folderID, string[] fileIDs,
+            ref int iErrorCode, ref string sErrorMessage)
+        {
+            ECMAPILog.LogEntry();
+            if (IsValid() == false)
+            {
+                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
+                ECMAPILog.LogExit();
+                return false;
+            }
+            object[] args = new object[] { domainID, userID, folderID, fileIDs, iErrorCode, sErrorMessage };
+            object oRetVal = InvokeRDSHelper("CheckInFilesDialog", args, 4, 5);
+            iErrorCode = Convert.ToInt32(args[4]);
+            sErrorMessage = Convert.ToString(args[5]);
+            bool bOK = ResultToBool("CheckInFilesDialog", oRetVal, ref iErrorCode, ref sErrorMessage);
+            ECMAPILog.LogExit();
+            return bOK;
+        }
+
+        internal bool GetFilesLinksDialog(string domainID, string userID, string[] fileIDs,
+            ref int iErrorCode, ref string sErrorMessage)
+        {
+            ECMAPILog.LogEntry();
+            if (IsValid() == false)
+            {
+                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
+                ECMAPILog.LogExit();
+                return false;
+            }
+            object[] args = new object[] { domainID, userID, fileIDs, iErrorCode, sErrorMessage };
+            object oRetVal = InvokeRDSHelper("GetFilesLinksDialog", args, 3, 4);
+            iErrorCode = Convert.ToInt32(args[3]);
+            sErrorMessage = Convert.ToString(args[4]);
+            bool bOK = ResultToBool("GetFilesLinksDialog", oRetVal, ref iErrorCode, ref sErrorMessage);
+            ECMAPILog.LogExit();
+            return bOK;
+        }
+
+        /// <summary>
+        /// Gets the links of fileIDs. linksCRLF receives them in one string, one link per line.
+        /// </summary>
+        internal bool GetFilesLinks(string domainID, string userID, string[] fileIDs, bool secure,
+            string expiresDatetime, bool placeInClipboard, ref string linksCRLF,
+            ref int iErrorCode, ref string sErrorMessage)
+        {
+            ECMAPILog.LogEntry();
+            if (IsValid() == false)
+            {
+                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
+                ECMAPILog.LogExit();
+                return false;
+            }
+            object[] args = new object[] { domainID, userID, fileIDs, secure, expiresDatetime, placeInClipboard,
+                linksCRLF, iErrorCode, sErrorMessage };
+            object oRetVal = InvokeRDSHelper("GetFilesLinks", args, 6, 7, 8);
+            linksCRLF = Convert.ToString(args[6]);
+            iErrorCode = Convert.ToInt32(args[7]);
+            sErrorMessage = Convert.ToString(args[8]);
+            bool bOK = ResultToBool("GetFilesLinks", oRetVal, ref iErrorCode, ref sErrorMessage);
+            ECMAPILog.LogExit();
+            return bOK;
+        }
+
+        /// <summary>
+        /// Shows the properties dialog of fileID in folder parentID. There are no error outputs;
+        /// false means the dialog did not run.
+        /// </summary>
+        internal bool FilePropertiesDialog(string domainID, string userID, string fileID, string parentID)
+        {
+            ECMAPILog.LogEntry();
+            if (IsValid() == false)
+            {
+                ECMAPILog.LogExit();
+                return false;
+            }
+            object[] args = new object[] { domainID, userID, fileID, parentID };
+            object oRetVal = InvokeRDSHelper("FilePropertiesDialog", args);
+            bool bOK = ObjectReturnValueToBool(oRetVal);
+            ECMAPILog.LogExit();
+            return bOK;
+        }
+
+        /// <summary>
+        /// Shows the properties dialog of folderID, which sits at where/level in the
+        /// location/cabinet/drawer/folder tree. retValue receives the dialog's answer. There are no
+        /// error outputs; false means the dialog did not run.
+        /// </summary>
+        internal bool FolderPropertiesDialog(string domainID, string userID, string userName, string domainName,
+            string serverName, string where, long level, string folderID, ref string retValue)
+        {
+            ECMAPILog.LogEntry();
+            if (IsValid() == false)
+            {
+                ECMAPILog.LogExit();
+                return false;
+            }
+            object[] args = new object[] { domainID, userID, userName, domainName, serverName, where, level,
+                folderID, retValue };
+            object oRetVal = InvokeRDSHelper("FolderPropertiesDialog", args, 8);
+            retValue = Convert.ToString(args[8]);
+            bool bOK = ObjectReturnValueToBool(oRetVal);
+            ECMAPILog.LogExit();
+            return bOK;
+        }
+
+        /// <summary>
+        /// Shows the clone dialog for the folder at localPath. newName receives the name of the
+        /// new folder and wasCancelled whether the user cancelled.
+        /// </summary>
+        internal bool CloneFolderDialog(string domainID, string userID, string localPath, ref string newName,
+            ref bool wasCancelled, ref int iErrorCode, ref string sErrorMessage)
+        {
+            ECMAPILog.LogEntry();
+            if (IsValid() == false)
+            {
+                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
+                ECMAPILog.LogExit();
+                return false;
+            }
+            object[] args = new object[] { domainID, userID, localPath, newName, wasCancelled, iErrorCode, sErrorMessage };
+            object oRetVal = InvokeRDSHelper("CloneFolderDialog", args, 3, 4, 5, 6);
+            newName = Convert.ToString(args[3]);
+            wasCancelled = Convert.ToBoolean(args[4]);
+            iErrorCode = Convert.ToInt32(args[5]);
+            sErrorMessage = Convert.ToString(args[6]);
+            bool bOK = ResultToBool("CloneFolderDialog", oRetVal, ref iErrorCode, ref sErrorMessage);
+            ECMAPILog.LogExit();
+            return bOK;
+        }
+
+        internal bool RekeyDialog(string domainID, string userID, string[] folderAndFileIDs,
+            ref int iErrorCode, ref string sErrorMessage)
+        {
+            ECMAPILog.LogEntry();
+            if (IsValid() == false)
+            {
+                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
+                ECMAPILog.LogExit();
+                return false;
+            }
+            object[] args = new object[] { domainID, userID, folderAndFileIDs, iErrorCode, sErrorMessage };
+            object oRetVal = InvokeRDSHelper("RekeyDialog", args, 3, 4);
+            iErrorCode = Convert.ToInt32(args[3]);
+            sErrorMessage = Convert.ToString(args[4]);
+            bool bOK = ResultToBool("RekeyDialog", oRetVal, ref iErrorCode, ref sErrorMessage);
+            ECMAPILog.LogExit();
+            return bOK;
+        }
+
+        internal bool Rekey(string domainID, string userID, string[] folderAndFileIDs,
+            ref int iErrorCode, ref string sErrorMessage)
+        {
+            ECMAPILog.LogEntry();
+            if (IsValid() == false)
+            {
+                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
+                ECMAPILog.LogExit();
+                return false;
+            }
+            object[] args = new object[] { domainID, userID, folderAndFileIDs, iErrorCode, sErrorMessage };
+            object oRetVal = InvokeRDSHelper("Rekey", args, 3, 4);
+            iErrorCode = Convert.ToInt32(args[3]);
+            sErrorMessage = Convert.ToString(args[4]);
+            bool bOK = ResultToBool("Rekey", oRetVal, ref iErrorCode, ref sErrorMessage);
+            ECMAPILog.LogExit();
+            return bOK;
+        }
+
+        /// <summary>
+        /// Shows the move dialog for the folder sourceID of type objectType. targetID goes in as
+        /// the suggested target and comes back as the chosen one. The component's own result
+        /// object is returned as it is (the caller compares its text with "TRUE"); a missing
+        /// result comes back as false.
+        /// </summary>
+        internal object MoveFolderDialog(string domainID, string userID, string sourceID, int objectType,
+            ref string targetID, ref bool retBool, ref int iErrorCode, ref string sErrorMessage)
+        {
+            ECMAPILog.LogEntry();
+            if (IsValid() == false)
+            {
+                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
+                ECMAPILog.LogExit();
+                return false;
+            }
+            object[] args = new object[] { domainID, userID, sourceID, objectType, targetID, retBool,
+                iErrorCode, sErrorMessage };
+            object oRetVal = InvokeRDSHelper("MoveFolderDialog", args, 4, 5, 6, 7);
+            targetID = Convert.ToString(args[4]);
+            retBool = Convert.ToBoolean(args[5]);
+            iErrorCode = Convert.ToInt32(args[6]);
+            sErrorMessage = Convert.ToString(args[7]);
+            if (oRetVal == null)
+            {
+                oRetVal = false;
+            }
+            if (oRetVal.ToString().ToUpper() != "TRUE" && iErrorCode == 0)
+            {
+                iErrorCode = -1; // unknown
+                sErrorMessage = "MoveFolderDialog failed in ECMAPIRDSHelper.";
+            }
+            ECMAPILog.LogExit();
+            return oRetVal;
+        }
+
+        /// <summary>
+        /// Shows the move dialog for fileIDs. targetID goes in as the suggested target folder and
+        /// comes back as the chosen one.
+        /// </summary>
+        internal bool MoveFilesDialog(string domainID, string userID, string[] fileIDs, ref string targetID,
+            ref bool retBool, ref int iErrorCode, ref string sErrorMessage)
+        {
+            ECMAPILog.LogEntry();
+            if (IsValid() == false)
+            {
+                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
+                ECMAPILog.LogExit();
+                return false;
+            }
+            object[] args = new object[] { domainID, userID, fileIDs, targetID, retBool, iErrorCode, sErrorMessage };
+            object oRetVal = InvokeRDSHelper("MoveFilesDialog", args, 3, 4, 5, 6);
+            targetID = Convert.ToString(args[3]);
+            retBool = Convert.ToBoolean(args[4]);
+            iErrorCode = Convert.ToInt32(args[5]);
+            sErrorMessage = Convert.ToString(args[6]);
+            bool bOK = ResultToBool("MoveFilesDialog", oRetVal, ref iErrorCode, ref sErrorMessage);
+            ECMAPILog.LogExit();
+            return bOK;
+        }
+
+        //---------------------
+        // Calls methodName on the helper component late-bound. refSlots are the positions in args
+        // the component writes back, marked so that a real COM object returns them too; args holds
+        // the returned values afterwards.
+        private object InvokeRDSHelper(string methodName, object[] args, params int[] refSlots)
+        {
+            ParameterModifier mods = new ParameterModifier(args.Length);
+            foreach (int slot in refSlots)
+            {
+                mods[slot] = true;
+            }
+            return m_typeRDSHelper.InvokeMember(methodName, BindingFlags.InvokeMethod, null,
+                m_oRDSHelper, args, new ParameterModifier[] { mods }, null, null);
+        }
+
+        // A false result that comes back without an error code gets -1 and a message naming the
+        // call, so the caller always has an error to report.
+        private bool ResultToBool(string methodName, object oRetVal, ref int iErrorCode, ref string sErrorMessage)
+        {
+            bool bOK = ObjectReturnValueToBool(oRetVal);
+            if (bOK == false && iErrorCode == 0)
+            {
+                iErrorCode = -1; // unknown
+                sErrorMessage = methodName + " failed in ECMAPIRDSHelper.";
+            }
+            return bOK;
+        }
+
+        // Adds a FileInfo, with its details read from the server, to fileInfos for each ID in
+        // oFileIDs, the array of new file IDs that the add dialogs return.
+        private void AddFileInfos(object oFileIDs, FileInfos fileInfos)
+        {
+            Array fileIDs = oFileIDs as Array;
+            if (fileIDs == null)
+            {
+                return;
+            }
+            foreach (object oFileID in fileIDs)
+            {
+                string fileID = Convert.ToString(oFileID);
+                if (fileID.Length > 0)
+                {
+                    FileInfo fileInfo = new FileInfo(m_ecm);
+                    fileInfo.ID.StringValue = fileID;
+                    fileInfo.GetDetails();
+                    fileInfos.Add(fileInfo);
+                }
+            }
+        }
+
+        //---------------------
+        private bool ObjectReturnValueToBool(object oRetVal)
+        {
+            if (oRetVal == null)
+            {
+                return false;
+            }
+            bool b = false;
+            TypeCode tc = Type.GetTypeCode(oRetVal.GetType());
+            switch (tc)
+            {
+                case TypeCode.Boolean:
+                    b = (bool)oRetVal;
+                    break;
+                case TypeCode.Int32:
+                    if ((int)oRetVal == 1) b = true; else b = false;
+                    break;
+            } // switch
+            return b;
         }
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using System.Reflection;
 
 namespace Agilent.ECMAPI
 {
@@ -59,6 +60,67 @@ namespace Agilent.ECMAPI
             }
 
             ECMAPILog.LogExit();
+        }
+
+        /// <summary>
+        /// Shows the hold UI in apply mode for fileIDs (which may be null). Returns false when the
+        /// component is absent.
+        /// </summary>
+        public bool ShowApplyHold(string domainID, string userID, string serverName, string[] fileIDs)
+        {
+            ECMAPILog.LogEntry();
+            if (IsValid() == false)
+            {
+                ECMAPILog.LogExit();
+                return false;
+            }
+            object[] args = new object[] { domainID, userID, serverName, fileIDs };
+            object oRetVal = m_typeLH.InvokeMember("ShowApplyHold", BindingFlags.InvokeMethod, null,
+                m_oLH, args);
+            bool bOK = ObjectReturnValueToBool(oRetVal);
+            ECMAPILog.LogExit();
+            return bOK;
+        }
+
+        /// <summary>
+        /// Shows the hold UI in remove mode for fileIDs (which may be null). Returns false when
+        /// the component is absent.
+        /// </summary>
+        public bool ShowRemoveHold(string domainID, string userID, string serverName, string[] fileIDs)
+        {
+            ECMAPILog.LogEntry();
+            if (IsValid() == false)
+            {
+                ECMAPILog.LogExit();
+                return false;
+            }
+            object[] args = new object[] { domainID, userID, serverName, fileIDs };
+            object oRetVal = m_typeLH.InvokeMember("ShowRemoveHold", BindingFlags.InvokeMethod, null,
+                m_oLH, args);
+            bool bOK = ObjectReturnValueToBool(oRetVal);
+            ECMAPILog.LogExit();
+            return bOK;
+        }
+
+        //---------------------
+        private bool ObjectReturnValueToBool(object oRetVal)
+        {
+            if (oRetVal == null)
+            {
+                return false;
+            }
+            bool b = false;
+            TypeCode tc = Type.GetTypeCode(oRetVal.GetType());
+            switch (tc)
+            {
+                case TypeCode.Boolean:
+                    b = (bool)oRetVal;
+                    break;
+                case TypeCode.Int32:
+                    if ((int)oRetVal == 1) b = true; else b = false;
+                    break;
+            } // switch
+            return b;
         }
     }  
 }
