@@ -29,7 +29,12 @@ namespace ECMAPIRDSHelper
         internal static DataTable Domains { get { return Table("Domains", DomainColumns); } }
         internal static DataTable Users { get { return Table("Users", UserColumns); } }
         internal static DataTable Folders { get { return Table("Folders", FolderColumns); } }
-        internal static DataTable Files { get { return Table("Files", FileRecordColumns); } }
+        // The content of each revision, base64, beside its record.
+        internal const string ContentColumn = "CONTENT";
+        internal static readonly string[] SignatureColumns = { "FILEID", "SIGNDATE", "USERID", "LOCATION", "REASON", "TITLE" };
+
+        internal static DataTable Files { get { Table("Files", FileRecordColumns); return Table("Files", ContentColumn); } }
+        internal static DataTable Signatures { get { return Table("Signatures", SignatureColumns); } }
 
         private string m_serverURL = "";
         private bool m_serverSide = false;
