@@ -282,13 +282,7 @@ namespace Agilent.ECMAPI
     ///      [Enum]
     ///    
     ///</summary>
-    Datetime  = 3,
-    ///<summary>
-    ///      [Enum]: Source type codes of the server (the connector maps them)
-    ///</summary>
-    eLocalConfigurationLocalName  = 1,
-    eLocalConfigurationReadOnly  = 3,
-    eLocalConfigurationUnknown  = 4
+    Datetime  = 3
   };
   
   ///<summary>
@@ -382,7 +376,13 @@ namespace Agilent.ECMAPI
     ///      [Enum]: Datatype is date/time
     ///    
     ///</summary>
-    Datetime  = 3
+    Datetime  = 3,
+    ///<summary>
+    ///      [Enum]: Source type codes of the server (the connector maps them)
+    ///</summary>
+    eLocalConfigurationLocalName  = 1,
+    eLocalConfigurationReadOnly  = 3,
+    eLocalConfigurationUnknown  = 4
   };
   
   ///<summary>
