@@ -319,8 +319,7 @@ namespace Agilent.ECMAPI
             ECMAPILog.LogExit();
         }
         /// <summary>
-        /// Description is not written, although LoadFromDOM reads it, so it is lost on a save and
-        /// reload pair. Privileges are saved only when the list exists.
+        /// Privileges are saved only when the list exists.
         /// </summary>
         internal bool SaveToDOM(XmlDocument doc, XmlNode parentNode)
         {
@@ -337,6 +336,7 @@ namespace Agilent.ECMAPI
             CMiscUtil.AddChildElement(doc, roleNode, "CLASSVERSION", CLASSVERSION.ToString());
 
             CMiscUtil.AddChildElement(doc, roleNode, "Name", Name);
+            CMiscUtil.AddChildElement(doc, roleNode, "Description", Description);
             CMiscUtil.AddChildElement(doc, roleNode, "ID", ID.StringValue);
             CMiscUtil.AddChildElement(doc, roleNode, "AvailableInFolder", AvailableInFolder.ToString());
             CMiscUtil.AddChildElement(doc, roleNode, "IsInstrumentRole", IsInstrumentRole.ToString());
