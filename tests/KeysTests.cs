@@ -1,0 +1,326 @@
+using System;
+using System.Xml;
+using Xunit;
+
+namespace Agilent.ECMAPI.Tests
+{
+    /// <summary>
+    /// User-defined keys, system UDKs, search, activity log, electronic signatures and meta data,
+    /// through ECM down to the server stand-in and back.
+    /// </summary>
+    public class KeysTests
+    {
+        private static string NewName(string prefix)
+        {
+            return prefix + "-" + Guid.NewGuid().ToString("N");
+        }
+
+        /// <summary>
+        /// A folder at the bottom of a new location > cabinet > drawer > folder chain.
+        /// </summary>
+        private static FolderInfo NewFolder(ECM ecm)
+        {
+            FolderInfo location = ecm.AddFolder(null, NewName("Loc"));
+            FolderInfo cabinet = ecm.AddFolder(location.ID, NewName("Cab"));
+            FolderInfo drawer = ecm.AddFolder(cabinet.ID, NewName("Drw"));
+            return ecm.AddFolder(drawer.ID, NewName("Fld"));
+        }
+
+        /// <summary>
+        /// A local file of that name in a new temporary directory.
+        /// </summary>
+        private static string NewLocalFile(string name)
+        {
+            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(dir);
+            string path = System.IO.Path.Combine(dir, name);
+            System.IO.File.WriteAllText(path, "content of " + name);
+            return path;
+        }
+
+        private static SystemUDK NewSystemUDK(ECM ecm, enumSystemUDKDataType dataType)
+        {
+            SystemUDK udk = new SystemUDK(ecm);
+            udk.AttributeName = NewName("Key");
+            udk.DataType = dataType;
+            udk.IsActive = true;
+            ecm.AddSystemUDK(udk);
+            return udk;
+        }
+
+        private static void AssertECMError(Action action)
+        {
+            ECMException e = Assert.Throws<ECMException>(action);
+            Assert.NotEqual(0, e.ECMCode);
+            Assert.False(string.IsNullOrEmpty(e.ECMMessage));
+        }
+
+        [Fact]
+        public void SystemUDKsAreAddedUpdatedListedAndDeleted()
+        {
+            ECM ecm = TestServer.Connect();
+            SystemUDK udk = NewSystemUDK(ecm, enumSystemUDKDataType.Number);
+            Assert.NotEqual(0, udk.AttributeID);
+
+            udk.AttributeName = NewName("Renamed");
+            udk.KeyFormat = "0.00";
+            udk.Required = true;
+            ecm.UpdateSystemUDK(udk);
+            SystemUDKs all = new SystemUDKs(ecm);
+            all.LoadFromECM();
+            SystemUDK listed = all.FindByID(udk.AttributeID);
+            Assert.Equal(udk.AttributeName, listed.AttributeName);
+            Assert.Equal(enumSystemUDKDataType.Number, listed.DataType);
+            Assert.Equal("0.00", listed.KeyFormat);
+            Assert.True(listed.Required);
+            Assert.True(listed.IsActive);
+
+            ecm.DeleteSystemUDK(udk, "no longer used");
+            all = new SystemUDKs(ecm);
+            all.LoadFromECM();
+            Assert.Null(all.FindByID(udk.AttributeID));
+        }
+
+        [Fact]
+        public void FileUDKsAreSetAndReadBack()
+        {
+            ECM ecm = TestServer.Connect();
+            SystemUDK sample = NewSystemUDK(ecm, enumSystemUDKDataType.String);
+            SystemUDK volume = NewSystemUDK(ecm, enumSystemUDKDataType.Number);
+            FileInfo file = ecm.AddFile(NewLocalFile("udk.txt"), NewFolder(ecm).ID);
+
+            UserDefinedKeys keys = file.GetUserDefinedKeys();
+            Assert.Equal(0, keys.Count);
+            keys.Add(new UserDefinedKey(ecm) { Key = volume.AttributeName, Value = "2.5", DataType = enumUserDefinedKeyDataType.Number });
+            keys.Add(new UserDefinedKey(ecm) { Key = sample.AttributeName, Value = "S-17", DataType = enumUserDefinedKeyDataType.String });
+            keys.SaveToECM(file.ID);
+
+            UserDefinedKeys read = new UserDefinedKeys(ecm);
+            read.LoadFromECM(file.ID);
+            Assert.Equal(2, read.Count);
+            UserDefinedKey first = read[0].Key == sample.AttributeName ? read[0] : read[1];
+            Assert.Equal("S-17", first.Value);
+            Assert.Equal(enumUserDefinedKeyDataType.String, first.DataType);
+        }
+
+        [Fact]
+        public void FolderUDKDefaultsFollowAttributesAndSaves()
+        {
+            ECM ecm = TestServer.Connect();
+            SystemUDK udk = NewSystemUDK(ecm, enumSystemUDKDataType.Datetime);
+            FolderInfo folder = NewFolder(ecm);
+
+            ecm.AddAttributeToFolder(folder.ID, udk.AttributeID);
+            UserDefinedKeyDefaults defaults = new UserDefinedKeyDefaults(ecm);
+            defaults.LoadFromECM(folder.ID);
+            Assert.Equal(1, defaults.Count);
+            Assert.Equal(udk.AttributeName, defaults[0].Key);
+            Assert.Equal(enumUserDefinedKeyDataType.Datetime, defaults[0].DataType);
+
+            defaults[0].Value = "2024-01-31";
+            folder.SaveUserDefinedKeyDefaultsToECM(defaults);
+            UserDefinedKeyDefaults read = new UserDefinedKeyDefaults(ecm);
+            read.LoadFromECM(folder.ID);
+            Assert.Equal("2024-01-31", read[0].Value);
+
+            ecm.RemoveAttributeFromFolder(folder.ID, udk.AttributeID);
+            read = new UserDefinedKeyDefaults(ecm);
+            read.LoadFromECM(folder.ID);
+            Assert.Equal(0, read.Count);
+        }
+
+        [Fact]
+        public void SearchFindsFilesByNameInChunks()
+        {
+            ECM ecm = TestServer.Connect();
+            FolderInfo folder = NewFolder(ecm);
+            string tag = NewName("Report");
+            ecm.AddFile(NewLocalFile(tag + "-B.txt"), folder.ID);
+            ecm.AddFile(NewLocalFile(tag + "-A.txt"), folder.ID);
+            ecm.AddFile(NewLocalFile("Other.txt"), folder.ID);
+
+            FileFinder finder = new FileFinder(ecm);
+            finder.SrchType = enumSearchType.QuickSearch;
+            finder.SearchExpression = tag + "-*";
+            finder.ChunkSize = 1;
+            finder.GetCount = true;
+            finder.DoSearch();
+            Assert.Equal(2, finder.RowCount);
+            Assert.Equal(1, finder.FileResults.Count);
+            Assert.Equal(tag + "-A.txt", finder.FileResults[0].OriginalName);
+            Assert.Equal(folder.ID.StringValue, finder.FileResults[0].FolderID.StringValue);
+            Assert.Equal(enumAsyncSearchStatusCode.Complete, finder.SearchStatus.StatusCode);
+
+            // The next chunk comes from the results kept under the search's GUID.
+            finder.SrchType = enumSearchType.GetResults;
+            finder.StartIndex = 2;
+            finder.DoSearch();
+            Assert.Equal(1, finder.FileResults.Count);
+            Assert.Equal(tag + "-B.txt", finder.FileResults[0].OriginalName);
+        }
+
+        [Fact]
+        public void ActivityLogEntriesAreAddedAndSearchedInChunks()
+        {
+            ECM ecm = TestServer.Connect();
+            string tag = NewName("Calibrated");
+            ActivityLog log = new ActivityLog(ecm, enumActivityLogType.AuditTrail);
+            for (int i = 1; i <= 3; i++)
+            {
+                log.AddEntry(tag + " " + i, "routine", enumLogActivityType.Instrument, "PC-7", "Tests", "OBJ-" + tag, enumLogObjectType.None);
+            }
+
+            log.ChunkSize = 2;
+            ActivityLogEntries first = log.Search("", "", "", "", tag + "*", "", false, false, false, false, true);
+            Assert.Equal(2, first.Count);
+            Assert.Equal(3, log.NextChunkIndex);
+            Assert.Equal(tag + " 1", first[0].Description);
+            Assert.Equal("admin", first[0].User);
+            Assert.Equal("PC-7", first[0].ComputerName);
+            Assert.Equal(enumLogActivityType.Instrument, first[0].LogActivityType);
+
+            ActivityLogEntries second = log.Search("", "", "", "", tag + "*", "", false, false, false, false, true);
+            Assert.Equal(1, second.Count);
+            Assert.Equal(tag + " 3", second[0].Description);
+            Assert.Equal(0, log.NextChunkIndex);
+
+            // The system log holds none of them.
+            ActivityLog systemLog = new ActivityLog(ecm, enumActivityLogType.SystemLog);
+            systemLog.ChunkSize = 0;
+            Assert.Equal(0, systemLog.Search("OBJ-" + tag, "", "", "", "", "", false, false, false, false, false).Count);
+        }
+
+        [Fact]
+        public void FileActivityLogIsLoadedWholeAndInChunks()
+        {
+            ECM ecm = TestServer.Connect();
+            ECMObjectID fileID = new ECMObjectID(NewName("FILE"));
+            ActivityLog log = new ActivityLog(ecm, enumActivityLogType.AuditTrail);
+            log.AddEntry("viewed", "", enumLogActivityType.File, "PC-1", "Tests", fileID.StringValue, enumLogObjectType.File);
+            log.AddEntry("printed", "", enumLogActivityType.File, "PC-1", "Tests", fileID.StringValue, enumLogObjectType.File);
+
+            FileActivityLogEntries entries = new FileActivityLogEntries(ecm);
+            entries.LoadFromECM(fileID);
+            Assert.Equal(2, entries.Count);
+            Assert.Equal(enumLogObjectType.File, entries[0].LogObjectType);
+
+            entries.ChunkSize = 1;
+            entries.NextChunkIndex = -1;
+            entries.LoadNextChunk();
+            Assert.Equal("viewed", entries[0].Description);
+            entries.LoadNextChunk();
+            Assert.Equal("printed", entries[0].Description);
+            Assert.Equal(0, entries.NextChunkIndex);
+        }
+
+        [Fact]
+        public void SignatureOfAnUploadIsListed()
+        {
+            ECM ecm = TestServer.Connect();
+            FolderInfo folder = NewFolder(ecm);
+            string local = NewLocalFile("signed.txt");
+            ecm.UploadFileFromTemp(local, "signed.txt", System.IO.Path.GetDirectoryName(local), "tester", folder.ID, "approved", true);
+
+            FileFinder finder = new FileFinder(ecm);
+            finder.SrchType = enumSearchType.GetFolderFiles;
+            finder.FolderID = folder.ID;
+            finder.DoSearch();
+            Assert.Equal(1, finder.FileResults.Count);
+            ElectronicSignatures signatures = finder.FileResults[0].GetElectronicSignatures();
+            Assert.Equal(1, signatures.Count);
+            Assert.Equal("approved", signatures[0].Reason);
+            Assert.False(string.IsNullOrEmpty(signatures[0].SignatureDate));
+        }
+
+        [Fact]
+        public void MetaDataTreeAndAttributesXML()
+        {
+            ECM ecm = TestServer.Connect();
+            MetaBases bases = new MetaBases(ecm);
+            bases.LoadFromECM();
+            MetaBase sample = null;
+            foreach (MetaBase b in bases)
+            {
+                if (b.Name == "Sample") sample = b;
+            }
+            Assert.NotNull(sample);
+            Assert.Equal("Sample data", sample.TypeName);
+            MetaCategories categories = sample.GetMetaCategories();
+            Assert.Equal(1, categories.Count);
+            MetaAttributes attributes = categories[0].GetMetaAttributes();
+            Assert.Equal(1, attributes.Count);
+            Assert.Equal("Sample ID", attributes[0].Name);
+
+            XmlDocument xml = new XmlDocument();
+            xml.LoadXml(ecm.GetAllMetaAttributesAsXML(true));
+            XmlNode sampleID = xml.SelectSingleNode("//MetaAttribute[Name='Sample ID']");
+            Assert.Equal("Sample information", sampleID.SelectSingleNode("Category").InnerText);
+            Assert.Equal("Sample Name", sampleID.SelectSingleNode("Synonyms/Synonym").InnerText);
+            xml.LoadXml(ecm.GetAllMetaAttributesAsXML(false));
+            Assert.Null(xml.SelectSingleNode("//Synonyms"));
+        }
+
+        [Fact]
+        public void SystemUDKNamesAreUniqueAndIDsMustExist()
+        {
+            ECM ecm = TestServer.Connect();
+            SystemUDK first = NewSystemUDK(ecm, enumSystemUDKDataType.String);
+            SystemUDK second = NewSystemUDK(ecm, enumSystemUDKDataType.String);
+
+            SystemUDK duplicate = new SystemUDK(ecm) { AttributeName = first.AttributeName };
+            AssertECMError(() => ecm.AddSystemUDK(duplicate));
+            second.AttributeName = first.AttributeName;
+            AssertECMError(() => ecm.UpdateSystemUDK(second));
+
+            SystemUDK unknown = new SystemUDK(ecm) { AttributeID = -5, AttributeName = NewName("Key") };
+            AssertECMError(() => ecm.UpdateSystemUDK(unknown));
+            AssertECMError(() => ecm.DeleteSystemUDK(unknown, "cleanup"));
+        }
+
+        [Fact]
+        public void UDKsNeedKnownKeysFilesAndFolders()
+        {
+            ECM ecm = TestServer.Connect();
+            SystemUDK udk = NewSystemUDK(ecm, enumSystemUDKDataType.String);
+            FolderInfo folder = NewFolder(ecm);
+            FileInfo file = ecm.AddFile(NewLocalFile("rules.txt"), folder.ID);
+
+            // An unknown key name is refused by the check before saving, and by the server.
+            UserDefinedKeys keys = new UserDefinedKeys(ecm);
+            keys.Add(new UserDefinedKey(ecm) { Key = NewName("NoSuchKey"), Value = "x", DataType = enumUserDefinedKeyDataType.String });
+            ECMException e = Assert.Throws<ECMException>(() => keys.SaveToECM(file.ID));
+            Assert.Equal((int)ECMErrorCode.UDKCantFindNamedSUDK, e.ECMCode);
+            keys.ValidateOnSave(false);
+            AssertECMError(() => keys.SaveToECM(file.ID));
+
+            AssertECMError(() => new UserDefinedKeys(ecm).LoadFromECM(new ECMObjectID(NewName("NOFILE"))));
+            AssertECMError(() => new UserDefinedKeyDefaults(ecm).LoadFromECM(new ECMObjectID(NewName("NOFOLDER"))));
+
+            ecm.AddAttributeToFolder(folder.ID, udk.AttributeID);
+            AssertECMError(() => ecm.AddAttributeToFolder(folder.ID, udk.AttributeID));
+            ecm.RemoveAttributeFromFolder(folder.ID, udk.AttributeID);
+            AssertECMError(() => ecm.RemoveAttributeFromFolder(folder.ID, udk.AttributeID));
+            AssertECMError(() => ecm.AddAttributeToFolder(folder.ID, -5));
+        }
+
+        [Fact]
+        public void LookupsRefuseUnknownIDsAndBadInput()
+        {
+            ECM ecm = TestServer.Connect();
+            AssertECMError(() => new MetaCategories(ecm).LoadFromECM(-5));
+            AssertECMError(() => new MetaAttributes(ecm).LoadFromECM(-5));
+
+            ActivityLog log = new ActivityLog(ecm, enumActivityLogType.AuditTrail);
+            AssertECMError(() => log.Search("", "not a date", "", "", "", "", false, false, false, false, false));
+
+            FileFinder finder = new FileFinder(ecm);
+            finder.SrchType = enumSearchType.GetFolderFiles;
+            finder.FolderID = new ECMObjectID(NewName("NOFOLDER"));
+            AssertECMError(() => finder.DoSearch());
+            finder.SrchType = enumSearchType.QuickSearch;
+            finder.FolderID = new ECMObjectID("");
+            finder.SearchExpression = "(alpha OR";
+            AssertECMError(() => finder.DoSearch());
+        }
+    }
+}
