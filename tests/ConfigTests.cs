@@ -1,0 +1,242 @@
+using System;
+using System.Linq;
+using Xunit;
+
+namespace Agilent.ECMAPI.Tests
+{
+    /// <summary>
+    /// Configurations, litigation holds, delete locks and file associations, through ECM down to
+    /// the server stand-in and back.
+    /// </summary>
+    public class ConfigTests
+    {
+        // The connector's token for the delete-lock calls, which a caller of those calls passes.
+        private const string FileRestrictionsMagic = "D3D148E7-8BD4-445A-A56E-5DD27D73CACC";
+
+        private static string Unique(string prefix)
+        {
+            return prefix + "-" + Guid.NewGuid().ToString("N");
+        }
+
+        private static FileInfo AddTestFile(ECM ecm)
+        {
+            FolderInfo location = ecm.AddFolder(null, Unique("Loc"));
+            FolderInfo cabinet = ecm.AddFolder(location.ID, Unique("Cab"));
+            FolderInfo drawer = ecm.AddFolder(cabinet.ID, Unique("Drw"));
+            FolderInfo folder = ecm.AddFolder(drawer.ID, Unique("Fld"));
+            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Unique("doc") + ".txt");
+            System.IO.File.WriteAllText(path, "content " + path);
+            try
+            {
+                return ecm.AddFile(path, folder.ID);
+            }
+            finally
+            {
+                System.IO.File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void UserConfiguration_AddGetDelete()
+        {
+            ECM ecm = TestServer.Connect();
+            string name = Unique("UC");
+
+            ecm.AddUserConfiguration("", name, "<DP><P>Loc/Cab</P></DP>");
+            UserConfiguration uc = ecm.GetUserConfiguration("", name);
+            Assert.Equal(name, uc.Name);
+            Assert.Equal("<DP><P>Loc/Cab</P></DP>", uc.Value);
+            Assert.NotEqual("", uc.CreateDate);
+
+            ecm.DeleteUserConfiguration("", name);
+            Assert.Equal("", ecm.GetUserConfiguration("", name).Value);
+        }
+
+        [Fact]
+        public void LocalConfiguration_AddGetUpdateListDelete()
+        {
+            ECM ecm = TestServer.Connect();
+            string name = Unique("LC");
+
+            ecm.AddLocalConfiguration(name, "first", enumLocalConfigurationType.Text, false);
+            LocalConfiguration lc = ecm.GetLocalConfiguration(name, false);
+            Assert.Equal("first", lc.Value);
+            Assert.Equal(enumLocalConfigurationType.Text, lc.SourceType);
+
+            // Updated to an encrypted value: stored encrypted, read back plain only on request.
+            ecm.UpdateLocalConfiguration(name, "secret", enumLocalConfigurationType.Datetime, true);
+            Assert.Equal("secret", ecm.GetLocalConfiguration(name, true).Value);
+            Assert.NotEqual("secret", ecm.GetLocalConfiguration(name, false).Value);
+            Assert.Equal(enumLocalConfigurationType.Datetime, ecm.GetLocalConfiguration(name, true).SourceType);
+
+            LocalConfigurations all = new LocalConfigurations(ecm);
+            all.LoadFromECM();
+            Assert.Contains(all.Cast<LocalConfiguration>(), c => c.Name == name);
+
+            ecm.DeleteLocalConfiguration(name);
+            Assert.Null(ecm.GetLocalConfiguration(name, false).Name);
+        }
+
+        [Fact]
+        public void GlobalConfiguration_AddGetUpdateListDelete()
+        {
+            ECM ecm = TestServer.Connect();
+            string name = Unique("GC");
+
+            ecm.AddGlobalConfiguration(name, "42", enumGlobalConfigurationType.Number, false);
+            GlobalConfiguration gc = ecm.GetGlobalConfiguration(name, false);
+            Assert.Equal("42", gc.Value);
+            Assert.Equal(enumGlobalConfigurationType.Number, gc.SourceType);
+
+            ecm.UpdateGlobalConfiguration(name, "pa55word", enumGlobalConfigurationType.String, true);
+            Assert.Equal("pa55word", ecm.GetGlobalConfiguration(name, true).Value);
+            Assert.NotEqual("pa55word", ecm.GetGlobalConfiguration(name, false).Value);
+            Assert.Equal(enumGlobalConfigurationType.String, ecm.GetGlobalConfiguration(name, true).SourceType);
+
+            GlobalConfigurations all = new GlobalConfigurations(ecm);
+            all.LoadFromECM();
+            Assert.Contains(all.Cast<GlobalConfiguration>(), c => c.Name == name);
+
+            ecm.DeleteGlobalConfiguration(name);
+            Assert.Null(ecm.GetGlobalConfiguration(name, false).Name);
+        }
+
+        [Fact]
+        public void GeneralConfiguration_GetUpdateReadBack()
+        {
+            ECM ecm = TestServer.Connect();
+            GeneralConfiguration gc = ecm.GetGeneralConfiguration("", "");
+            Assert.Equal(ecm.ECMConnection.DomainID, gc.DomainID);
+
+            string email = Unique("admin") + "@lab.example";
+            gc.SysAdminEmail = email;
+            gc.AutoLogoutMinutes = gc.AutoLogoutMinutes + 5;
+            gc.RequireReason = !gc.RequireReason;
+            ecm.UpdateGeneralConfiguration(gc);
+
+            GeneralConfiguration back = ecm.GetGeneralConfiguration("", "");
+            Assert.Equal(email, back.SysAdminEmail);
+            Assert.Equal(gc.AutoLogoutMinutes, back.AutoLogoutMinutes);
+            Assert.Equal(gc.RequireReason, back.RequireReason);
+        }
+
+        // Needs the files and hierarchy areas (AddFolder, AddFile).
+        [Fact]
+        public void LitigationHold_ApplyCheckRemoveDelete()
+        {
+            ECM ecm = TestServer.Connect();
+            FileInfo file = AddTestFile(ecm);
+            LitigationHold hold = new LitigationHold(ecm);
+            hold.Name = Unique("Hold");
+            hold.Reason = "case 12";
+            hold.Initiator = "legal";
+            ecm.AddLitigationHold(hold);
+            Assert.True(hold.ID > 0);
+
+            ecm.ApplyLitigationHold(file.ID, hold);
+            Assert.True(ecm.IsFileUnderHold(file.ID));
+            LitigationHolds forFile = new LitigationHolds(ecm);
+            forFile.LoadFromECM(file.ID);
+            LitigationHold loaded = Assert.Single(forFile.Cast<LitigationHold>());
+            Assert.Equal(hold.Name, loaded.Name);
+            Assert.Equal("legal", loaded.Initiator);
+
+            ecm.RemoveLitigationHold(file.ID, hold);
+            Assert.False(ecm.IsFileUnderHold(file.ID));
+            ecm.DeleteLitigationHold(hold);
+            LitigationHolds all = new LitigationHolds(ecm);
+            all.LoadFromECM();
+            Assert.DoesNotContain(all.Cast<LitigationHold>(), h => h.ID == hold.ID);
+        }
+
+        // Needs the files and hierarchy areas (AddFolder, AddFile).
+        [Fact]
+        public void DeleteLock_SetCheckRemove()
+        {
+            ECM ecm = TestServer.Connect();
+            FileInfo file = AddTestFile(ecm);
+
+            ecm.SetFileDeleteLock(FileRestrictionsMagic, file.ID);
+            Assert.True(ecm.IsFileDeleteLocked(FileRestrictionsMagic, file.ID));
+            ecm.RemoveFileDeleteLock(FileRestrictionsMagic, file.ID);
+            Assert.False(ecm.IsFileDeleteLocked(FileRestrictionsMagic, file.ID));
+        }
+
+        // Needs the files and hierarchy areas (AddFolder, AddFile).
+        [Fact]
+        public void FileAssociation_AddListRemove()
+        {
+            ECM ecm = TestServer.Connect();
+            FileInfo first = AddTestFile(ecm);
+            FileInfo second = AddTestFile(ecm);
+            FileInfos both = new FileInfos(ecm);
+            both.Add(first);
+            both.Add(second);
+
+            FileGroupInfo group = new FileGroupInfo(ecm);
+            group.AddFiles(both);
+            Assert.False(group.ID.IsEmpty());
+
+            FileGroupInfos groups = first.GetFileGroupInfos();
+            FileGroupInfo listed = Assert.Single(groups.Cast<FileGroupInfo>());
+            Assert.Equal(group.ID.StringValue, listed.ID.StringValue);
+            Assert.Equal(2, listed.GetFileInfos().Count);
+
+            FileInfos again = new FileInfos(ecm);
+            again.Add(second);
+            ECMException dup = Assert.Throws<ECMException>(() => group.AddFiles(again));
+            Assert.Equal((int)ECMErrorCode.FileAlreadyinFileGroup, dup.ECMCode);
+
+            bool removed;
+            group.RemoveFiles(both, out removed);
+            Assert.True(removed);
+            Assert.True(group.ID.IsEmpty());
+        }
+
+        [Fact]
+        public void ConfigurationRules_DuplicateUnknownAndWrongKey()
+        {
+            ECM ecm = TestServer.Connect();
+            string name = Unique("Dup");
+            ecm.AddLocalConfiguration(name, "a", enumLocalConfigurationType.Text, false);
+
+            ECMException dup = Assert.Throws<ECMException>(() => ecm.AddLocalConfiguration(name, "b", enumLocalConfigurationType.Text, false));
+            Assert.NotEqual(0, dup.ECMCode);
+            Assert.Contains(name, dup.ECMMessage);
+            Assert.Throws<ECMException>(() => ecm.UpdateGlobalConfiguration(Unique("None"), "x", enumGlobalConfigurationType.String, false));
+            Assert.Throws<ECMException>(() => ecm.DeleteUserConfiguration("", Unique("None")));
+
+            // The connector refuses a caller that presents another private key.
+            IECMInterface connector = ecm.GetValidatedECMInterfaceForMethod("GetLocalConfiguration");
+            LocalConfiguration lc = new LocalConfiguration();
+            int code = 0;
+            string message = "";
+            bool ok = connector.GetLocalConfiguration("71B847E1-4CD7-4759-BA11-4256FE313EE3", "{00000000-0000-0000-0000-000000000000}",
+                ecm.ECMConnection.DomainID, name, false, lc, ref code, ref message);
+            Assert.False(ok);
+            Assert.Equal((int)ECMErrorCode.InvalidPrivateKey, code);
+            Assert.NotEqual("", message);
+            Assert.Null(lc.Value);
+        }
+
+        // Needs the files and hierarchy areas (AddFolder, AddFile), and for the last check the
+        // files area's DeleteFile consulting the holds.
+        [Fact]
+        public void HoldRules_AppliedHoldStaysAndProtectsFile()
+        {
+            ECM ecm = TestServer.Connect();
+            FileInfo file = AddTestFile(ecm);
+            LitigationHold hold = new LitigationHold(ecm);
+            hold.Name = Unique("Hold");
+            ecm.AddLitigationHold(hold);
+            ecm.ApplyLitigationHold(file.ID, hold);
+
+            ECMException applied = Assert.Throws<ECMException>(() => ecm.DeleteLitigationHold(hold));
+            Assert.Contains(hold.Name, applied.ECMMessage);
+            LitigationHold unknown = new LitigationHold(ecm);
+            unknown.ID = hold.ID + 1000;
+            Assert.Throws<ECMException>(() => ecm.ApplyLitigationHold(file.ID, unknown));
+            Assert.Throws<ECMException>(() => ecm.DeleteFile(file.ID, "cleanup"));
+        }
+    }
+}
