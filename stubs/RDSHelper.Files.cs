@@ -246,6 +246,11 @@ namespace ECMAPIRDSHelper
                     {
                         return Fail(ref err, ref msg, FileStore.FileCheckedOut, "File " + id + " is checked out by another user");
                     }
+                    string why = WhyFileCantBeDeleted(id);
+                    if (why != null)
+                    {
+                        return Fail(ref err, ref msg, FileStore.FileProtected, why);
+                    }
                 }
                 foreach (string id in fileIDs)
                 {
@@ -673,6 +678,7 @@ namespace ECMAPIRDSHelper
             internal const int GroupNotFound = -2009;
             internal const int BadDate = -2010;
             internal const int BadChunk = -2011;
+            internal const int FileProtected = -2012;
 
             // enumCheckoutState and enumUndoCheckoutStatus codes.
             internal const int NotCheckedOutState = 0;
