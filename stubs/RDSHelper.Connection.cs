@@ -524,7 +524,7 @@ namespace ECMAPIRDSHelper
             return true;
         }
 
-        private bool ConnKnownUser(string domainID, string userID, ref int err, ref string msg)
+        internal bool ConnKnownUser(string domainID, string userID, ref int err, ref string msg)
         {
             if (Select(Users, "ID = " + Quote(userID) + " AND DOMAINID = " + Quote(domainID)).Length == 0)
             {
@@ -533,7 +533,7 @@ namespace ECMAPIRDSHelper
             return true;
         }
 
-        private static bool ConnActiveSession(string loginID, out DataRow session, ref int err, ref string msg)
+        internal static bool ConnActiveSession(string loginID, out DataRow session, ref int err, ref string msg)
         {
             session = Select(Sessions, "LOGINID = " + Quote(loginID)).FirstOrDefault();
             if (session == null)
