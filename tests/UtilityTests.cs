@@ -1,0 +1,397 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace Agilent.ECMAPI.Tests
+{
+    /// <summary>
+    /// The utility jobs (retrieval, links, rekey) and the dialogs, through ECM, ECMUtilityWrapper
+    /// and the server stand-in. A dialog gets its answers on standard input.
+    /// </summary>
+    public class UtilityTests
+    {
+        private static string NewName(string prefix)
+        {
+            return prefix + "-" + Guid.NewGuid().ToString("N");
+        }
+
+        // A new location > cabinet > drawer chain; the drawer.
+        private static FolderInfo NewDrawer(ECM ecm)
+        {
+            FolderInfo location = ecm.AddFolder(null, NewName("Loc"));
+            FolderInfo cabinet = ecm.AddFolder(location.ID, NewName("Cab"));
+            return ecm.AddFolder(cabinet.ID, NewName("Drw"));
+        }
+
+        private static string NewLocalFolder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), NewName("UtilityTests"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        private static string NewLocalFile(string text)
+        {
+            string path = Path.Combine(NewLocalFolder(), NewName("doc") + ".txt");
+            File.WriteAllText(path, text);
+            return path;
+        }
+
+        private static FileInfo Details(ECM ecm, ECMObjectID id)
+        {
+            FileInfo info = new FileInfo(ecm);
+            info.ID.StringValue = id.StringValue;
+            info.GetDetails();
+            return info;
+        }
+
+        // Runs a dialog with these answers, one a line, on standard input; returns what it wrote.
+        private static string Dialog(Action action, params string[] answers)
+        {
+            TextReader oldIn = Console.In;
+            TextWriter oldOut = Console.Out;
+            StringWriter output = new StringWriter();
+            try
+            {
+                Console.SetIn(new StringReader(string.Join("\n", answers) + "\n"));
+                Console.SetOut(output);
+                action();
+            }
+            finally
+            {
+                Console.SetIn(oldIn);
+                Console.SetOut(oldOut);
+            }
+            return output.ToString();
+        }
+
+        // The file's one key, read afresh (a FileInfo keeps the keys it loaded first).
+        private static string KeyValue(ECM ecm, FileInfo file)
+        {
+            UserDefinedKeys keys = new UserDefinedKeys(ecm);
+            keys.LoadFromECM(file.ID);
+            Assert.Equal(1, keys.Count);
+            return keys[0].Value;
+        }
+
+        [Fact]
+        public void RetrieveFilesWritesTheNewestRevisions()
+        {
+            ECM ecm = TestServer.Connect();
+            FolderInfo drawer = NewDrawer(ecm);
+            string local = NewLocalFile("revision zero");
+            ecm.AddFile(local, drawer.ID);
+            File.WriteAllText(local, "revision one");
+            FileInfo first = ecm.AddFile(local, drawer.ID);
+            FileInfo second = ecm.AddFile(NewLocalFile("second"), drawer.ID);
+            string target = NewLocalFolder();
+
+            ecm.RetrieveFile(first.ID, target, false, false);
+            Assert.Equal("revision one", File.ReadAllText(Path.Combine(target, first.OriginalName)));
+
+            ecm.RetrieveFiles(new ECMObjectID[] { first.ID, second.ID }, target, true, true);
+            string below = target + ecm.GetFullPathFromID(drawer.ID).Replace('\\', Path.DirectorySeparatorChar);
+            Assert.Equal("revision one", File.ReadAllText(Path.Combine(below, first.OriginalName)));
+            Assert.Equal("second", File.ReadAllText(Path.Combine(below, second.OriginalName)));
+        }
+
+        [Fact]
+        public void RetrieveAllFilesFromFolderTakesTheFoldersBelow()
+        {
+            ECM ecm = TestServer.Connect();
+            FolderInfo drawer = NewDrawer(ecm);
+            FolderInfo sub = ecm.AddFolder(drawer.ID, NewName("Sub"));
+            FileInfo top = ecm.AddFile(NewLocalFile("in the drawer"), drawer.ID);
+            FileInfo inner = ecm.AddFile(NewLocalFile("in the folder"), sub.ID);
+            string target = NewLocalFolder();
+
+            ecm.RetrieveAllFilesFromFolder(drawer.ID, target, true, false);
+
+            string below = target + ecm.GetFullPathFromID(drawer.ID).Replace('\\', Path.DirectorySeparatorChar);
+            Assert.Equal("in the drawer", File.ReadAllText(Path.Combine(below, top.OriginalName)));
+            Assert.Equal("in the folder", File.ReadAllText(Path.Combine(below, sub.Name, inner.OriginalName)));
+        }
+
+        [Fact]
+        public void FileLinksComeFromTheServerURL()
+        {
+            ECM ecm = TestServer.Connect();
+            FolderInfo drawer = NewDrawer(ecm);
+            FileInfo one = ecm.AddFile(NewLocalFile("one"), drawer.ID);
+            FileInfo two = ecm.AddFile(NewLocalFile("two"), drawer.ID);
+            ECMObjectID[] ids = { one.ID, two.ID };
+            string server = ecm.ECMConnection.ServerURL.TrimEnd('/');
+
+            string plain = ecm.GetFileLink(one.ID, false, "", true);
+            Assert.StartsWith(server + "/", plain);
+            Assert.Contains(one.ID.StringValue, plain);
+
+            string[] secure = ecm.GetFilesLinks(ids, true, "2030-01-31", false);
+            Assert.Equal(2, secure.Length);
+            Assert.All(secure, link => Assert.StartsWith(server + "/download?key=", link));
+            Assert.NotEqual(secure[0], secure[1]);
+            Assert.NotEqual(secure[0], ecm.GetFileLink(one.ID, true, "", false));
+
+            string shown = Dialog(() => ecm.GetFilesLinksDialog(ids));
+            Assert.Contains(plain, shown);
+            Assert.Contains(ecm.GetFileLink(two.ID, false, "", false), shown);
+            Assert.Contains(plain, Dialog(() => ecm.GetFileLinkDialog(one.ID)));
+        }
+
+        [Fact]
+        public void RekeyAppliesFolderDefaultsAndTheDialogStoresAnswers()
+        {
+            ECM ecm = TestServer.Connect();
+            SystemUDK udk = new SystemUDK(ecm) { AttributeName = NewName("Key"), DataType = enumSystemUDKDataType.String, IsActive = true };
+            ecm.AddSystemUDK(udk);
+            FolderInfo drawer = NewDrawer(ecm);
+            ecm.AddAttributeToFolder(drawer.ID, udk.AttributeID);
+            UserDefinedKeyDefaults defaults = new UserDefinedKeyDefaults(ecm);
+            defaults.LoadFromECM(drawer.ID);
+            defaults[0].Value = "Batch-1";
+            drawer.SaveUserDefinedKeyDefaultsToECM(defaults);
+            FileInfo one = ecm.AddFile(NewLocalFile("one"), drawer.ID);
+            FileInfo two = ecm.AddFile(NewLocalFile("two"), drawer.ID);
+
+            ecm.Rekey(new ECMObjectID[] { drawer.ID });
+            Assert.Equal("Batch-1", KeyValue(ecm, one));
+            Assert.Equal("Batch-1", KeyValue(ecm, two));
+
+            string shown = Dialog(() => ecm.RekeyItemDialog(one.ID), "Batch-2");
+            Assert.Contains(udk.AttributeName, shown);
+            Assert.Equal("Batch-2", KeyValue(ecm, one));
+            Assert.Equal("Batch-1", KeyValue(ecm, two));
+
+            ecm.RekeyItem(one.ID);
+            Assert.Equal("Batch-1", KeyValue(ecm, one));
+        }
+
+        [Fact]
+        public void AddFilesDialogsAddTheLocalFiles()
+        {
+            ECM ecm = TestServer.Connect();
+            FolderInfo drawer = NewDrawer(ecm);
+            string a = NewLocalFile("a");
+            string b = NewLocalFile("b");
+            string c = NewLocalFile("c");
+
+            FileInfos picked = null;
+            Dialog(() => picked = ecm.AddFilesDialog(drawer.ID), a, b, "", "first batch");
+            Assert.Equal(2, picked.Count);
+            Assert.Equal(Path.GetFileName(a), picked[0].OriginalName);
+            Assert.Equal("first batch", picked[1].UploadReason);
+
+            FileInfos given = null;
+            Dialog(() => given = ecm.AddFilesDialogNoPicker(new string[] { c }, drawer.ID), "second batch");
+            Assert.Equal(1, given.Count);
+            Assert.Equal("second batch", given[0].UploadReason);
+            Assert.Equal(3, drawer.GetFileInfos().Count);
+        }
+
+        [Fact]
+        public void CheckoutAndCheckinDialogsStoreANewRevision()
+        {
+            ECM ecm = TestServer.Connect();
+            FileInfo file = ecm.AddFile(NewLocalFile("revision zero"), NewDrawer(ecm).ID);
+            string work = NewLocalFolder();
+
+            Dialog(() => ecm.CheckoutFileDialog(file.ID, work), "y");
+            string copy = Path.Combine(work, file.OriginalName);
+            Assert.Equal("revision zero", File.ReadAllText(copy));
+            File.WriteAllText(copy, "revision one");
+            Dialog(() => ecm.CheckinFileDialog(file.ID), "edited");
+
+            FileInfo after = Details(ecm, file.ID);
+            Assert.Equal(1, after.RevisionNumber);
+            Assert.Equal("edited", after.UploadReason);
+            Assert.Equal(enumUndoCheckoutStatus.NotCheckedOut, ecm.UndoCheckoutFile(file.ID));
+        }
+
+        [Fact]
+        public void RetrieveDialogsAskForTheLocalFolder()
+        {
+            ECM ecm = TestServer.Connect();
+            FolderInfo drawer = NewDrawer(ecm);
+            FileInfo file = ecm.AddFile(NewLocalFile("stored"), drawer.ID);
+            string chosen = NewLocalFolder();
+            string local = Path.Combine(chosen, file.OriginalName);
+
+            string target = "";
+            Dialog(() => ecm.RetrieveFileDialog(file.ID, ref target), chosen);
+            Assert.Equal(chosen, target);
+            Assert.Equal("stored", File.ReadAllText(local));
+
+            // An existing local file is kept when the user says no.
+            File.WriteAllText(local, "edited locally");
+            Dialog(() => ecm.RetrieveAllFilesFromFolderDialog(drawer.ID, ""), chosen, "n");
+            Assert.Equal("edited locally", File.ReadAllText(local));
+            Dialog(() => ecm.RetrieveAllFilesFromFolderDialog(drawer.ID, ""), chosen, "y");
+            Assert.Equal("stored", File.ReadAllText(local));
+        }
+
+        [Fact]
+        public void MoveDialogsMoveFilesAndFolders()
+        {
+            ECM ecm = TestServer.Connect();
+            FolderInfo drawer = NewDrawer(ecm);
+            FolderInfo folder = ecm.AddFolder(drawer.ID, NewName("Fld"));
+            FileInfo file = ecm.AddFile(NewLocalFile("moving"), drawer.ID);
+            FolderInfo other = NewDrawer(ecm);
+
+            ECMObjectID fileTarget = new ECMObjectID("");
+            Dialog(() => ecm.MoveFileDialog(file.ID, ref fileTarget), folder.ID.StringValue);
+            Assert.Equal(folder.ID.StringValue, fileTarget.StringValue);
+            Assert.Equal(folder.ID.StringValue, Details(ecm, file.ID).FolderID.StringValue);
+
+            ECMObjectID folderTarget = new ECMObjectID("");
+            string shown = Dialog(() => ecm.MoveFolderDialog(folder.ID, ref folderTarget), other.ID.StringValue);
+            Assert.Contains(ecm.GetFullPathFromID(other.ID), shown);
+            Assert.Equal(other.ID.StringValue, folderTarget.StringValue);
+            Assert.Equal(ecm.GetFullPathFromID(other.ID) + "\\" + folder.Name, ecm.GetFullPathFromID(folder.ID));
+        }
+
+        [Fact]
+        public void CloneDialogCopiesTheFolderUnderTheNewName()
+        {
+            ECM ecm = TestServer.Connect();
+            FolderInfo drawer = NewDrawer(ecm);
+            FolderInfo folder = ecm.AddFolder(drawer.ID, NewName("Fld"));
+            string copyName = NewName("Copy");
+
+            string newName = "";
+            ECMObjectID copy = null;
+            Dialog(() => copy = ecm.CloneDialog(folder.ID, ref newName), copyName);
+
+            Assert.Equal(copyName, newName);
+            Assert.NotEqual(folder.ID.StringValue, copy.StringValue);
+            Assert.Equal(ecm.GetFullPathFromID(drawer.ID) + "\\" + copyName, ecm.GetFullPathFromID(copy));
+        }
+
+        [Fact]
+        public void PropertiesDialogsShowTheObjects()
+        {
+            ECM ecm = TestServer.Connect();
+            FolderInfo drawer = NewDrawer(ecm);
+            FileInfo file = ecm.AddFile(NewLocalFile("props"), drawer.ID);
+
+            string fileShown = Dialog(() => ecm.FilePropertiesDialog(file.ID));
+            Assert.Contains(file.OriginalName, fileShown);
+            Assert.Contains(ecm.GetFullPathFromID(drawer.ID), fileShown);
+
+            string folderShown = Dialog(() => ecm.FolderPropertiesDialog(drawer.ID));
+            Assert.Contains(ecm.GetFullPathFromID(drawer.ID), folderShown);
+            Assert.Contains("Files:     1", folderShown);
+        }
+
+        [Fact]
+        public void ESigDialogReturnsTheSigner()
+        {
+            ECM ecm = TestServer.Connect();
+            FileInfo file = ecm.AddFile(NewLocalFile("to sign"), NewDrawer(ecm).ID);
+            string user = null, location = null, reason = null;
+
+            string shown = Dialog(() => ecm.ShowESigDialog(file.ID, out user, out location, out reason),
+                "admin", "admin", "Lab 3", "Approved");
+
+            Assert.Contains(file.OriginalName, shown);
+            Assert.Equal(ecm.ECMConnection.UserID, user);
+            Assert.Equal("Lab 3", location);
+            Assert.Equal("Approved", reason);
+        }
+
+        [Fact]
+        public void SelectFilesDialogReturnsTheChosenFiles()
+        {
+            ECM ecm = TestServer.Connect();
+            FolderInfo folder = ecm.AddFolder(NewDrawer(ecm).ID, NewName("Fld"));
+            FileInfo one = ecm.AddFile(NewLocalFile("one"), folder.ID);
+            FileInfo two = ecm.AddFile(NewLocalFile("two"), folder.ID);
+
+            FileInfos chosen = null;
+            Dialog(() => chosen = ecm.SelectFilesDialog(enumSelectFilesDialogType.Open, folder.ID, "", true, false, false),
+                two.ID.StringValue + " " + one.ID.StringValue);
+
+            Assert.Equal(2, chosen.Count);
+            Assert.Equal(two.ID.StringValue, chosen[0].ID.StringValue);
+            Assert.Equal(one.OriginalName, chosen[1].OriginalName);
+        }
+
+        [Fact]
+        public void CancelledDialogsChangeNothing()
+        {
+            ECM ecm = TestServer.Connect();
+            FolderInfo drawer = NewDrawer(ecm);
+            FolderInfo folder = ecm.AddFolder(drawer.ID, NewName("Fld"));
+            FileInfo file = ecm.AddFile(NewLocalFile("kept"), drawer.ID);
+            string path = ecm.GetFullPathFromID(folder.ID);
+            string local = NewLocalFile("not added");
+
+            FileInfos added = new FileInfos(ecm);
+            Dialog(() => added = ecm.AddFilesDialog(drawer.ID), "");
+            Assert.Null(added);
+            Dialog(() => added = ecm.AddFilesDialogNoPicker(new string[] { local }, drawer.ID), "");
+            Assert.Null(added);
+            Assert.Equal(1, drawer.GetFileInfos().Count);
+
+            string work = NewLocalFolder();
+            Dialog(() => ecm.CheckoutFileDialog(file.ID, work), "n");
+            Assert.Empty(Directory.GetFiles(work));
+            Assert.Equal(enumUndoCheckoutStatus.NotCheckedOut, ecm.UndoCheckoutFile(file.ID));
+
+            string target = work;
+            Dialog(() => ecm.RetrieveFileDialog(file.ID, ref target), "");
+            Assert.Equal("", target);
+            Assert.Empty(Directory.GetFiles(work));
+
+            ECMObjectID moveTo = new ECMObjectID("");
+            Dialog(() => ecm.MoveFileDialog(file.ID, ref moveTo), "");
+            Assert.Equal(drawer.ID.StringValue, Details(ecm, file.ID).FolderID.StringValue);
+            Dialog(() => ecm.MoveFolderDialog(folder.ID, ref moveTo), "");
+            Assert.Equal(path, ecm.GetFullPathFromID(folder.ID));
+
+            string newName = "";
+            ECMObjectID copy = new ECMObjectID("");
+            Dialog(() => copy = ecm.CloneDialog(folder.ID, ref newName), "");
+            Assert.Null(copy);
+            Assert.Equal(1, drawer.GetFolderInfos().Count);
+        }
+
+        [Fact]
+        public void RetrievalNeedsAnExistingFolderAndLeavesLocalFiles()
+        {
+            ECM ecm = TestServer.Connect();
+            FileInfo file = ecm.AddFile(NewLocalFile("stored"), NewDrawer(ecm).ID);
+            string missing = Path.Combine(NewLocalFolder(), "missing");
+            ECMObjectID[] ids = { file.ID };
+
+            ECMException e = Assert.Throws<ECMException>(() => ecm.RetrieveFiles(ids, missing, false, true));
+            Assert.Equal((int)ECMErrorCode.InvalidLocalFolder, e.ECMCode);
+            string target = "";
+            e = Assert.Throws<ECMException>(() => Dialog(() => ecm.RetrieveFilesDialog(ids, ref target), missing));
+            Assert.NotEqual(0, e.ECMCode);
+            Assert.Contains(missing, e.ECMMessage);
+            Assert.False(Directory.Exists(missing));
+
+            // Without overwrite an existing local file is refused and kept.
+            string dir = NewLocalFolder();
+            File.WriteAllText(Path.Combine(dir, file.OriginalName), "local");
+            e = Assert.Throws<ECMException>(() => ecm.RetrieveFiles(ids, dir, false, false));
+            Assert.NotEqual("", e.ECMMessage);
+            Assert.Equal("local", File.ReadAllText(Path.Combine(dir, file.OriginalName)));
+        }
+
+        [Fact]
+        public void ESigDialogRefusesAWrongPassword()
+        {
+            ECM ecm = TestServer.Connect();
+            FileInfo file = ecm.AddFile(NewLocalFile("to sign"), NewDrawer(ecm).ID);
+            string user, location, reason;
+
+            ECMException e = Assert.Throws<ECMException>(() => Dialog(() =>
+                ecm.ShowESigDialog(file.ID, out user, out location, out reason), "admin", "wrong", "Lab 3", "Approved"));
+
+            Assert.NotEqual(0, e.ECMCode);
+            Assert.NotEqual("", e.ECMMessage);
+        }
+    }
+}
