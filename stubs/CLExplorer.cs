@@ -49,20 +49,20 @@ namespace BelvaRexLCDFBrowser
                     string selectionPath;
                     try
                     {
-                        rootPath = ExplorerValue(locationXML, "LCDFInfo/Root");
-                        selectionPath = ExplorerValue(locationXML, "LCDFInfo/Path");
+                        rootPath = RDSHelper.XmlValue(locationXML, "LCDFInfo/Root");
+                        selectionPath = RDSHelper.XmlValue(locationXML, "LCDFInfo/Path");
                     }
                     catch (XmlException e)
                     {
                         Console.WriteLine("The selection is not valid XML: " + e.Message);
                         return false;
                     }
-                    if (rootPath.Length > 0 && (root = ExplorerFind(rootPath)) == null)
+                    if (rootPath.Length > 0 && (root = RDSHelper.Hierarchy.FindByPath(rootPath, ref err, ref msg)) == null)
                     {
                         Console.WriteLine("There is no " + rootPath + ".");
                         return false;
                     }
-                    selected = selectionPath.Length > 0 ? ExplorerFind(selectionPath) : null;
+                    selected = selectionPath.Length > 0 ? RDSHelper.Hierarchy.FindByPath(selectionPath, ref err, ref msg) : null;
                 }
 
                 List<DataRow> shown = new List<DataRow>();
@@ -85,13 +85,12 @@ namespace BelvaRexLCDFBrowser
 
                 while (true)
                 {
-                    Console.Write("Path or ID of the " + (level < 0 ? "item" : whereNeeded) + ": ");
-                    string answer = (Console.ReadLine() ?? "").Trim();
+                    string answer = RDSHelper.UtilAsk("Path or ID of the " + (level < 0 ? "item" : whereNeeded) + ": ");
                     if (answer.Length == 0)
                     {
                         return false;
                     }
-                    DataRow chosen = RDSHelper.Hierarchy.FindFolder(answer) ?? ExplorerFind(answer);
+                    DataRow chosen = RDSHelper.Hierarchy.FindFolder(answer) ?? RDSHelper.Hierarchy.FindByPath(answer, ref err, ref msg);
                     if (chosen == null || !shown.Contains(chosen))
                     {
                         Console.WriteLine("There is no " + answer + " here.");
@@ -102,70 +101,13 @@ namespace BelvaRexLCDFBrowser
                     }
                     else
                     {
-                        returnXML = ExplorerInfo(chosen).ToString(SaveOptions.DisableFormatting);
+                        XElement info = new XElement("LCDFInfo", new XElement("Path", RDSHelper.Hierarchy.FolderPath(chosen)),
+                            RDSHelper.Hierarchy.LevelElements(RDSHelper.Hierarchy.Ancestors(chosen)));
+                        returnXML = info.ToString(SaveOptions.DisableFormatting);
                         return true;
                     }
                 }
             }
-        }
-
-        // The object at that path, or null when the path names no location, cabinet, drawer or folder.
-        private static DataRow ExplorerFind(string path)
-        {
-            string[] ids = new string[RDSHelper.Hierarchy.LevelNames.Length];
-            string fileName = "";
-            int err = 0;
-            string msg = "";
-            if (!RDSHelper.Hierarchy.ResolvePath(path, ids, ref fileName, ref err, ref msg) || fileName.Length > 0)
-            {
-                return null;
-            }
-            for (int i = ids.Length - 1; i >= 0; i--)
-            {
-                if (ids[i].Length > 0)
-                {
-                    return RDSHelper.Hierarchy.FindFolder(ids[i]);
-                }
-            }
-            return null;
-        }
-
-        private static XElement ExplorerInfo(DataRow chosen)
-        {
-            XElement info = new XElement("LCDFInfo", new XElement("Path", RDSHelper.Hierarchy.FolderPath(chosen)));
-            XElement[] levels = new XElement[RDSHelper.Hierarchy.LevelNames.Length];
-            for (DataRow r = chosen; r != null; r = RDSHelper.Hierarchy.FolderType(r) == 0 ? null : RDSHelper.Hierarchy.FindFolder(RDSHelper.Hierarchy.ParentOf(r)))
-            {
-                int type = RDSHelper.Hierarchy.FolderType(r);
-                if (levels[type] == null)
-                {
-                    levels[type] = new XElement(RDSHelper.Hierarchy.LevelNames[type],
-                        new XElement("ID", RDSHelper.Hierarchy.Str(r, "ID")),
-                        new XElement("Name", RDSHelper.Hierarchy.Str(r, "NAME")));
-                }
-            }
-            foreach (XElement level in levels)
-            {
-                if (level != null)
-                {
-                    info.Add(level);
-                }
-            }
-            return info;
-        }
-
-        // The text at that path of the XML; "" when the XML or the node is missing.
-        private static string ExplorerValue(string xml, string path)
-        {
-            if (string.IsNullOrEmpty(xml))
-            {
-                return "";
-            }
-            XmlDocument doc = new XmlDocument();
-            doc.XmlResolver = null;
-            doc.LoadXml(xml);
-            XmlNode node = doc.SelectSingleNode(path);
-            return node == null ? "" : node.InnerText.Trim();
         }
     }
 }

@@ -60,8 +60,7 @@ namespace SSILitigationHold
                 {
                     Console.WriteLine("  " + h["ID"] + "  " + h["NAME"] + "  (" + h["REASON"] + ")");
                 }
-                Console.Write("ID of the hold: ");
-                string answer = (Console.ReadLine() ?? "").Trim();
+                string answer = RDSHelper.UtilAsk("ID of the hold: ");
                 if (answer.Length == 0)
                 {
                     return false;

@@ -62,9 +62,9 @@ namespace BelvaRexLogin
             else
             {
                 Console.WriteLine("Log in");
-                server = LoginAsk("Server: ");
-                domain = server.Length == 0 ? "" : LoginAsk("Domain: ");
-                user = domain.Length == 0 ? "" : LoginAsk("User name: ");
+                server = RDSHelper.UtilAsk("Server: ");
+                domain = server.Length == 0 ? "" : RDSHelper.UtilAsk("Domain: ");
+                user = domain.Length == 0 ? "" : RDSHelper.UtilAsk("User name: ");
                 if (user.Length == 0)
                 {
                     return false;
@@ -241,12 +241,6 @@ namespace BelvaRexLogin
             string port = (string)ticket.Element("Port") ?? "";
             return (isSSL == "1" || isSSL == "yes" ? "https://" : "http://") + (string)ticket.Element("ServerName") +
                 (port.Length > 0 ? ":" + port : "");
-        }
-
-        private static string LoginAsk(string question)
-        {
-            Console.Write(question);
-            return (Console.ReadLine() ?? "").Trim();
         }
     }
 }

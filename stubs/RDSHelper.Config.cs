@@ -218,7 +218,7 @@ namespace ECMAPIRDSHelper
                 return Fail(ref err, ref msg, -59, "A " + kind + " configuration named '" + configName + "' already exists");
             }
             string value = encrypt ? ConfigEncrypt(privateKey, configValue ?? "") : (configValue ?? "");
-            AddRow(t, DomainConfigurationColumns, domainID, configName, value, type, encrypt ? "1" : "0");
+            AddRow(t, DomainConfigurationColumns, domainID, configName, value, type, Flag(encrypt));
             return true;
         }
 
@@ -235,7 +235,7 @@ namespace ECMAPIRDSHelper
             }
             rows[0]["VALUE"] = encrypt ? ConfigEncrypt(privateKey, configValue ?? "") : (configValue ?? "");
             rows[0]["TYPE"] = type.ToString();
-            rows[0]["ENCRYPTED"] = encrypt ? "1" : "0";
+            rows[0]["ENCRYPTED"] = Flag(encrypt);
             return true;
         }
 
@@ -267,7 +267,7 @@ namespace ECMAPIRDSHelper
             if (rows.Length > 0)
             {
                 string value = Convert.ToString(rows[0]["VALUE"]);
-                if (decrypt && Convert.ToString(rows[0]["ENCRYPTED"]) == "1")
+                if (decrypt && IsSet(rows[0], "ENCRYPTED"))
                 {
                     try
                     {
@@ -380,12 +380,12 @@ namespace ECMAPIRDSHelper
                 DataRow r = rows.Length > 0 ? rows[0] : AddRow(GeneralConfigurations, new string[] { "DOMAINID" }, domainID);
                 r["USERID"] = userID;
                 r["AUTOLOGOUTMINUTES"] = autoLogoutMinutes.ToString();
-                r["REQUIREREASON"] = requireReason ? "1" : "0";
+                r["REQUIREREASON"] = Flag(requireReason);
                 r["SYSADMINEMAIL"] = sysAdminEmail ?? "";
                 r["ARCHIVEADMINEMAIL"] = archiveAdminEmail ?? "";
                 r["MINPASSWORDLENGTH"] = minPasswordLength.ToString();
                 r["MAXLOGINATTEMPTS"] = maxLoginAttempts.ToString();
-                r["ACTIVITYLOGENABLED"] = isActivityLogEnabled ? "1" : "0";
+                r["ACTIVITYLOGENABLED"] = Flag(isActivityLogEnabled);
                 r["SERVERNAME"] = serverName ?? "";
                 r["APPLICATIONNAME"] = applicationName ?? "";
                 r["FTCLUSTERNAME"] = ftClusterName ?? "";
@@ -651,10 +651,7 @@ namespace ECMAPIRDSHelper
                     }
                     members.Add(rows[0]);
                 }
-                foreach (DataRow r in members)
-                {
-                    FileGroupMembers.Rows.Remove(r);
-                }
+                DeleteRows(members);
                 if (Select(FileGroupMembers, "GROUPID = " + Quote(groupID)).Length == 0)
                 {
                     FileGroups.Rows.Remove(Select(FileGroups, "ID = " + Quote(groupID))[0]);
@@ -672,10 +669,7 @@ namespace ECMAPIRDSHelper
                 {
                     return Fail(ref err, ref msg, -2, "There is no file group " + groupID);
                 }
-                foreach (DataRow r in Select(FileGroupMembers, "GROUPID = " + Quote(groupID)))
-                {
-                    FileGroupMembers.Rows.Remove(r);
-                }
+                DeleteRows(FileGroupMembers, "GROUPID = " + Quote(groupID));
                 FileGroups.Rows.Remove(groups[0]);
                 return true;
             }
@@ -715,33 +709,26 @@ namespace ECMAPIRDSHelper
                     DataRow[] group = Select(FileGroups, "ID = " + Quote(gid));
                     System.Xml.XmlElement eGroup = doc.CreateElement("FileGroup");
                     root.AppendChild(eGroup);
-                    ConfigXmlChild(eGroup, "GroupID", gid);
-                    ConfigXmlChild(eGroup, "GroupName", group.Length > 0 ? Convert.ToString(group[0]["NAME"]) : "");
+                    AddXmlElement(eGroup, "GroupID", gid);
+                    AddXmlElement(eGroup, "GroupName", group.Length > 0 ? Convert.ToString(group[0]["NAME"]) : "");
                     foreach (DataRow member in Select(FileGroupMembers, "GROUPID = " + Quote(gid)))
                     {
                         string memberID = Convert.ToString(member["FILEID"]);
-                        DataRow[] file = Select(Files, "PBASE = " + Quote(memberID) + " AND LAST = '1'");
-                        if (file.Length == 0)
+                        DataRow file = FileStore.Latest(memberID);
+                        if (file == null)
                         {
                             continue;
                         }
-                        string display = Convert.ToString(file[0]["DISPLAYNAME"]);
+                        string display = Convert.ToString(file["DISPLAYNAME"]);
                         System.Xml.XmlElement eFile = doc.CreateElement("FileInfo");
                         eGroup.AppendChild(eFile);
-                        ConfigXmlChild(eFile, "FileID", memberID);
-                        ConfigXmlChild(eFile, "FileName", display.Length > 0 ? display : Convert.ToString(file[0]["NAME"]));
+                        AddXmlElement(eFile, "FileID", memberID);
+                        AddXmlElement(eFile, "FileName", display.Length > 0 ? display : Convert.ToString(file["NAME"]));
                     }
                 }
                 xml = doc.OuterXml;
                 return true;
             }
-        }
-
-        private static void ConfigXmlChild(System.Xml.XmlElement parent, string name, string value)
-        {
-            System.Xml.XmlElement e = parent.OwnerDocument.CreateElement(name);
-            e.InnerText = value;
-            parent.AppendChild(e);
         }
 
         #endregion
@@ -750,7 +737,7 @@ namespace ECMAPIRDSHelper
 
         private static bool ConfigDomainKnown(string domainID, ref int err, ref string msg)
         {
-            if (Select(Domains, "ID = " + Quote(domainID)).Length == 0)
+            if (DomainRowOf(domainID, "") == null)
             {
                 return Fail(ref err, ref msg, -2, "Unknown domain ID '" + domainID + "'");
             }
@@ -759,7 +746,7 @@ namespace ECMAPIRDSHelper
 
         private static bool ConfigUserKnown(string userID, ref int err, ref string msg)
         {
-            if (Select(Users, "ID = " + Quote(userID)).Length == 0)
+            if (UserRow(userID) == null)
             {
                 return Fail(ref err, ref msg, -2, "Unknown user ID '" + userID + "'");
             }
@@ -768,7 +755,7 @@ namespace ECMAPIRDSHelper
 
         private static bool ConfigFileKnown(string fileID, ref int err, ref string msg)
         {
-            if (Select(Files, "PBASE = " + Quote(fileID)).Length == 0)
+            if (FileStore.Revisions(fileID).Length == 0)
             {
                 return Fail(ref err, ref msg, -35, "Unknown file ID '" + fileID + "'");
             }

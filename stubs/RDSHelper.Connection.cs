@@ -42,7 +42,7 @@ namespace ECMAPIRDSHelper
                 {
                     return false;
                 }
-                if (ConnFlag(user, "DISABLED"))
+                if (IsSet(user, "DISABLED"))
                 {
                     return Fail(ref err, ref msg, ConnErrLogin, "The account of " + userName + " is disabled.");
                 }
@@ -62,8 +62,8 @@ namespace ECMAPIRDSHelper
                 {
                     return false;
                 }
-                DataRow user = Select(Users, "ID = " + Quote(old["USERID"].ToString())).FirstOrDefault();
-                if (user == null || ConnFlag(user, "DISABLED"))
+                DataRow user = UserRow(old["USERID"].ToString());
+                if (user == null || IsSet(user, "DISABLED"))
                 {
                     return Fail(ref err, ref msg, ConnErrLogin, "The user of login ID " + loginID + " can no longer log in.");
                 }
@@ -87,7 +87,7 @@ namespace ECMAPIRDSHelper
                 {
                     return Fail(ref err, ref msg, ConnErrLogin, "There is no user " + userID + " in domain " + domainID + ".");
                 }
-                if (ConnFlag(user, "DISABLED"))
+                if (IsSet(user, "DISABLED"))
                 {
                     return Fail(ref err, ref msg, ConnErrLogin, "The account of " + user["NAME"] + " is disabled.");
                 }
@@ -107,7 +107,7 @@ namespace ECMAPIRDSHelper
         {
             lock (Data)
             {
-                if (Select(Users, "ID = " + Quote(userID)).Length == 0)
+                if (UserRow(userID) == null)
                 {
                     return Fail(ref err, ref msg, ConnErrNotFound, "Unknown user ID " + userID + ".");
                 }
@@ -189,11 +189,11 @@ namespace ECMAPIRDSHelper
                 {
                     return false;
                 }
-                mustChangePwd = ConnFlag(user, "MUSTCHANGEPWD");
+                mustChangePwd = IsSet(user, "MUSTCHANGEPWD");
                 lastPwdChangeDate = user["PWDCHANGED"].ToString();
                 pwdExpirationDays = ConnNumber(user, "DAYSTOEXPIRE");
                 badLoginAttempts = badLogins;
-                isDisabled = ConnFlag(user, "DISABLED");
+                isDisabled = IsSet(user, "DISABLED");
                 fullName = user["FULLNAME"].ToString();
                 return true;
             }
@@ -203,7 +203,7 @@ namespace ECMAPIRDSHelper
         {
             lock (Data)
             {
-                DataRow user = Select(Users, "ID = " + Quote(userID)).FirstOrDefault();
+                DataRow user = UserRow(userID);
                 if (user == null)
                 {
                     return Fail(ref err, ref msg, ConnErrLogin, "Unknown user ID " + userID + ".");
@@ -222,10 +222,10 @@ namespace ECMAPIRDSHelper
         {
             lock (Data)
             {
-                DataRow domain = Select(Domains, "ID = " + Quote(id)).FirstOrDefault();
+                DataRow domain = DomainRowOf(id, "");
                 if (domain == null)
                 {
-                    if (Select(Folders, "ID = " + Quote(id)).Length == 0 && Select(Files, "PBASE = " + Quote(id)).Length == 0)
+                    if (Hierarchy.FindFolder(id) == null && FileStore.Revisions(id).Length == 0)
                     {
                         return Fail(ref err, ref msg, ConnErrNotFound, "Unknown domain or object ID " + id + ".");
                     }
@@ -245,7 +245,7 @@ namespace ECMAPIRDSHelper
             lock (Data)
             {
                 domainNames = Domains.Rows.Cast<DataRow>()
-                    .Where(r => !(excludeDefault && ConnFlag(r, "ISDEFAULT")))
+                    .Where(r => !(excludeDefault && IsSet(r, "ISDEFAULT")))
                     .Select(r => r["NAME"].ToString())
                     .ToArray();
                 return true;
@@ -260,7 +260,7 @@ namespace ECMAPIRDSHelper
         {
             lock (Data)
             {
-                if (Select(Users, "ID = " + Quote(userID)).Length == 0)
+                if (UserRow(userID) == null)
                 {
                     return Fail(ref err, ref msg, ConnErrNotFound, "Unknown user ID " + userID + ".");
                 }
@@ -290,13 +290,13 @@ namespace ECMAPIRDSHelper
                 int slash = id.IndexOf('\\');
                 if (slash >= 0)
                 {
-                    DataRow domain = Select(Domains, "NAME = " + Quote(id.Substring(0, slash))).FirstOrDefault();
+                    DataRow domain = DomainRowOf("", id.Substring(0, slash));
                     user = domain == null ? null : Select(Users, "DOMAINID = " + Quote(domain["ID"].ToString()) +
                         " AND NAME = " + Quote(id.Substring(slash + 1))).FirstOrDefault();
                 }
                 else
                 {
-                    user = Select(Users, "ID = " + Quote(id)).FirstOrDefault();
+                    user = UserRow(id);
                 }
                 if (user == null)
                 {
@@ -422,8 +422,8 @@ namespace ECMAPIRDSHelper
                 string folderID;
                 try
                 {
-                    multiSelect = !save && ConnXmlValue(initXML, "Options/EnableMultiSelect") != "0";
-                    folderID = ConnXmlValue(configXML, "LCDFInfo/File/Folder/ID");
+                    multiSelect = !save && XmlValue(initXML, "Options/EnableMultiSelect") != "0";
+                    folderID = XmlValue(configXML, "LCDFInfo/File/Folder/ID");
                 }
                 catch (XmlException e)
                 {
@@ -435,10 +435,9 @@ namespace ECMAPIRDSHelper
                 {
                     foreach (DataRow f in Select(Folders, "TYPE = '3'"))
                     {
-                        Console.WriteLine("  " + f["ID"] + "  " + ConnFolderPath(f));
+                        Console.WriteLine("  " + f["ID"] + "  " + Hierarchy.FolderPath(f));
                     }
-                    Console.Write("Folder ID: ");
-                    folderID = (Console.ReadLine() ?? "").Trim();
+                    folderID = UtilAsk("Folder ID: ");
                     if (folderID.Length == 0)
                     {
                         resultsXML = "";
@@ -452,14 +451,10 @@ namespace ECMAPIRDSHelper
                 }
 
                 DataRow[] files = Select(Files, "PDRW = " + Quote(folderID) + " AND LAST = '1'");
-                Console.WriteLine("Folder " + ConnFolderPath(folder) + ":");
-                foreach (DataRow f in files)
-                {
-                    Console.WriteLine("  " + f["PBASE"] + "  " + f["NAME"] + "  (revision " + f["REVISNUM"] + ")");
-                }
-                Console.Write(save ? "File name to save as: " :
+                Console.WriteLine("Folder " + Hierarchy.FolderPath(folder) + ":");
+                UtilPrintFiles(files);
+                string answer = UtilAsk(save ? "File name to save as: " :
                     multiSelect ? "IDs of the files to open, separated by spaces: " : "ID of the file to open: ");
-                string answer = (Console.ReadLine() ?? "").Trim();
                 if (answer.Length == 0)
                 {
                     resultsXML = "";
@@ -504,7 +499,7 @@ namespace ECMAPIRDSHelper
         {
             user = null;
             badLogins = 0;
-            DataRow domain = Select(Domains, "NAME = " + Quote(domainName)).FirstOrDefault();
+            DataRow domain = DomainRowOf("", domainName);
             if (domain != null)
             {
                 user = Select(UserLogins, "DOMAINID = " + Quote(domain["ID"].ToString()) + " AND NAME = " + Quote(userName)).FirstOrDefault();
@@ -540,7 +535,7 @@ namespace ECMAPIRDSHelper
             {
                 return Fail(ref err, ref msg, ConnErrNotFound, "Unknown login ID " + loginID + ".");
             }
-            if (!ConnFlag(session, "ACTIVE"))
+            if (!IsSet(session, "ACTIVE"))
             {
                 return Fail(ref err, ref msg, ConnErrLogin, "Login ID " + loginID + " is no longer active.");
             }
@@ -600,46 +595,11 @@ namespace ECMAPIRDSHelper
                 new XElement("Name", name),
                 new XElement("Version", version),
                 new XElement("LastVersion", version));
-            string[] levels = { "Location", "Cabinet", "Drawer", "Folder" };
-            XElement[] nodes = new XElement[levels.Length];
-            for (DataRow f = folder; f != null; f = Select(Folders, "ID = " + Quote(f["PARENTID"].ToString())).FirstOrDefault())
-            {
-                int type = ConnNumber(f, "TYPE");
-                nodes[type] = new XElement(levels[type], new XElement("ID", f["ID"]), new XElement("Name", f["NAME"]));
-            }
-            file.Add(nodes.Where(n => n != null));
+            // Top down, so that a folder in a folder is given by the topmost folder.
+            List<DataRow> chain = Hierarchy.Ancestors(folder);
+            chain.Reverse();
+            file.Add(Hierarchy.LevelElements(chain));
             return file;
-        }
-
-        private static string ConnFolderPath(DataRow folder)
-        {
-            List<string> names = new List<string>();
-            for (DataRow f = folder; f != null; f = Select(Folders, "ID = " + Quote(f["PARENTID"].ToString())).FirstOrDefault())
-            {
-                names.Insert(0, f["NAME"].ToString());
-            }
-            return "\\" + string.Join("\\", names);
-        }
-
-        /// <summary>
-        /// The text of the node at that path in the XML, or "" when the XML or the node is missing.
-        /// </summary>
-        private static string ConnXmlValue(string xml, string path)
-        {
-            if (string.IsNullOrEmpty(xml))
-            {
-                return "";
-            }
-            XmlDocument doc = new XmlDocument();
-            doc.XmlResolver = null;
-            doc.LoadXml(xml);
-            XmlNode node = doc.SelectSingleNode(path);
-            return node == null ? "" : node.InnerText.Trim();
-        }
-
-        private static bool ConnFlag(DataRow row, string column)
-        {
-            return row[column].ToString() == "1";
         }
 
         private static int ConnNumber(DataRow row, string column)

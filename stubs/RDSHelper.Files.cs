@@ -70,7 +70,7 @@ namespace ECMAPIRDSHelper
                 }
                 if (haveNewSignature)
                 {
-                    DataRow user = FileStore.User(userID);
+                    DataRow user = UserRow(userID);
                     AddRow(Signatures, SignatureColumns, fileID, Now(), userID, Environment.MachineName, reason,
                         user == null ? "" : Convert.ToString(user["TITLE"]));
                     string count = Select(Signatures, "FILEID = " + Quote(fileID)).Length.ToString();
@@ -139,7 +139,7 @@ namespace ECMAPIRDSHelper
                     DataRow latest = FileStore.Latest(fileIDs[i]);
                     FileStore.StoreRevision(latest, File.ReadAllBytes(local), userID, Path.GetDirectoryName(local),
                         Environment.UserName, reason);
-                    FileStore.DeleteRows(new DataRow[] { FileStore.Checkout(fileIDs[i]) });
+                    DeleteRows(new DataRow[] { FileStore.Checkout(fileIDs[i]) });
                     if (deleteFileAfterUpload)
                     {
                         File.Delete(local);
@@ -180,14 +180,7 @@ namespace ECMAPIRDSHelper
                     {
                         return Fail(ref err, ref msg, FileStore.FileReadOnly, "File " + id + " is read-only");
                     }
-                    string dir = downloadPath;
-                    if (recreateOriginalDirectory)
-                    {
-                        foreach (string name in FileStore.FolderPathNames(Convert.ToString(latest["PDRW"])))
-                        {
-                            dir = Path.Combine(dir, name);
-                        }
-                    }
+                    string dir = recreateOriginalDirectory ? FileStore.LocalDir(downloadPath, Convert.ToString(latest["PDRW"])) : downloadPath;
                     string target = Path.Combine(dir, Convert.ToString(latest["NAME"]));
                     if (!dontGetLocalCopy && File.Exists(target) && !overwriteWithoutPrompt)
                     {
@@ -220,7 +213,7 @@ namespace ECMAPIRDSHelper
                 status = FileStore.UndoState(fileID, userID);
                 if (status == FileStore.UndoSuccessful)
                 {
-                    FileStore.DeleteRows(new DataRow[] { FileStore.Checkout(fileID) });
+                    DeleteRows(new DataRow[] { FileStore.Checkout(fileID) });
                 }
                 return true;
             }
@@ -255,12 +248,12 @@ namespace ECMAPIRDSHelper
                 foreach (string id in fileIDs)
                 {
                     string filter = "FILEID = " + Quote(id);
-                    FileStore.DeleteRows(FileStore.Revisions(id));
-                    FileStore.DeleteRows(Select(Checkouts, filter));
-                    FileStore.DeleteRows(Select(FileExpiry, filter));
-                    FileStore.DeleteRows(Select(FileCache, filter));
-                    FileStore.DeleteRows(Select(DownloadKeys, filter));
-                    FileStore.DeleteRows(Select(Signatures, filter));
+                    DeleteRows(FileStore.Revisions(id));
+                    DeleteRows(Checkouts, filter);
+                    DeleteRows(FileExpiry, filter);
+                    DeleteRows(FileCache, filter);
+                    DeleteRows(DownloadKeys, filter);
+                    DeleteRows(Signatures, filter);
                 }
                 return true;
             }
@@ -364,10 +357,7 @@ namespace ECMAPIRDSHelper
                 }
                 List<DataRow> rows = FileStore.LatestInFolder(parentID, sortType == 1);
                 total = rows.Count;
-                int first = start - 1;
-                int count = Math.Max(0, Math.Min(size, rows.Count - first));
-                recordSet = RecordSet(rows.GetRange(Math.Min(first, rows.Count), count), FileRecordColumns);
-                next = first + count < rows.Count ? start + count : 0;
+                recordSet = RecordSet(ChunkOf(rows, start, size, ref next), FileRecordColumns);
                 return true;
             }
         }
@@ -388,19 +378,14 @@ namespace ECMAPIRDSHelper
                 List<object[]> rows = new List<object[]>();
                 foreach (DataRow r in FileStore.LatestInFolder(folderID, true))
                 {
-                    object[] values = new object[n + 6];
-                    for (int c = 0; c < n; c++)
-                    {
-                        object v = r[FileRecordColumns[c]];
-                        values[c] = v == DBNull.Value ? null : v;
-                    }
+                    object[] values = RowValues(r, FileRecordColumns, n + 6);
                     string id = Convert.ToString(r["PBASE"]);
                     values[n] = FileStore.CheckoutState(r, userID).ToString();
                     DataRow co = FileStore.Checkout(id);
                     if (co != null)
                     {
                         string coUser = Convert.ToString(co["USERID"]);
-                        DataRow user = FileStore.User(coUser);
+                        DataRow user = UserRow(coUser);
                         values[n + 1] = coUser;
                         values[n + 2] = co["COTIME"];
                         values[n + 3] = co["LOCATION"];
@@ -489,12 +474,9 @@ namespace ECMAPIRDSHelper
                 {
                     return Fail(ref err, ref msg, FileStore.FileNotFound, "No files to queue");
                 }
-                foreach (string id in fileIDs)
+                if (!UtilLatestFiles(fileIDs, out _, ref err, ref msg))
                 {
-                    if (FileStore.Latest(id) == null)
-                    {
-                        return Fail(ref err, ref msg, FileStore.FileNotFound, "No file with ID " + id);
-                    }
+                    return false;
                 }
                 groupID = NewID("QG");
                 foreach (string id in fileIDs)
@@ -514,7 +496,7 @@ namespace ECMAPIRDSHelper
                 {
                     return Fail(ref err, ref msg, FileStore.GroupNotFound, "No download queue group " + groupID);
                 }
-                allProcessed = Array.TrueForAll(rows, r => Convert.ToString(r["PROCESSED"]) == "1");
+                allProcessed = Array.TrueForAll(rows, r => IsSet(r, "PROCESSED"));
                 return true;
             }
         }
@@ -594,7 +576,7 @@ namespace ECMAPIRDSHelper
                     }
                     else
                     {
-                        FileStore.DeleteRows(new DataRow[] { c });
+                        DeleteRows(new DataRow[] { c });
                     }
                 }
                 return true;
@@ -629,16 +611,13 @@ namespace ECMAPIRDSHelper
                 {
                     return Fail(ref err, ref msg, FileStore.BadDate, "Invalid expiry date: " + dateTime);
                 }
-                foreach (string id in fileIDs)
+                if (!UtilLatestFiles(fileIDs, out _, ref err, ref msg))
                 {
-                    if (FileStore.Latest(id) == null)
-                    {
-                        return Fail(ref err, ref msg, FileStore.FileNotFound, "No file with ID " + id);
-                    }
+                    return false;
                 }
                 foreach (string id in fileIDs)
                 {
-                    FileStore.DeleteRows(Select(FileExpiry, "FILEID = " + Quote(id)));
+                    DeleteRows(FileExpiry, "FILEID = " + Quote(id));
                     if (dateTime.Length > 0)
                     {
                         AddRow(FileExpiry, FileExpiryColumns, id, dateTime);
@@ -721,30 +700,17 @@ namespace ECMAPIRDSHelper
             }
 
             /// <summary>
-            /// The names from the location down to the folder.
+            /// The local folder below dir that has the folder's path: a folder per name from the
+            /// location down.
             /// </summary>
-            internal static List<string> FolderPathNames(string folderID)
+            internal static string LocalDir(string dir, string folderID)
             {
-                List<string> names = new List<string>();
-                DataRow[] rows = Select(Folders, "ID = " + Quote(folderID));
-                while (rows.Length > 0)
+                List<DataRow> chain = Hierarchy.Ancestors(Hierarchy.FindFolder(folderID));
+                for (int i = chain.Count - 1; i >= 0; i--)
                 {
-                    names.Insert(0, Convert.ToString(rows[0]["NAME"]));
-                    rows = Select(Folders, "ID = " + Quote(Convert.ToString(rows[0]["PARENTID"])));
+                    dir = Path.Combine(dir, Hierarchy.Str(chain[i], "NAME"));
                 }
-                return names;
-            }
-
-            internal static DataRow User(string userID)
-            {
-                DataRow[] rows = Select(Users, "ID = " + Quote(userID));
-                return rows.Length > 0 ? rows[0] : null;
-            }
-
-            internal static string UserName(string userID)
-            {
-                DataRow user = User(userID);
-                return user == null ? userID : Convert.ToString(user["NAME"]);
+                return dir;
             }
 
             internal static DataRow Checkout(string fileID)
@@ -760,7 +726,7 @@ namespace ECMAPIRDSHelper
                 {
                     return Convert.ToString(co["USERID"]) == userID ? CheckedOutByCurrentUser : CheckedOutByAnotherUser;
                 }
-                return Convert.ToString(latest["READONLY"]) == "1" ? FileIsReadOnly : NotCheckedOutState;
+                return IsSet(latest, "READONLY") ? FileIsReadOnly : NotCheckedOutState;
             }
 
             internal static int UndoState(string fileID, string userID)
@@ -773,17 +739,6 @@ namespace ECMAPIRDSHelper
                 return Convert.ToString(co["USERID"]) == userID ? UndoSuccessful : UndoInsufficientPrivileges;
             }
 
-            /// <summary>
-            /// Removes the rows from their table (not only marks them deleted).
-            /// </summary>
-            internal static void DeleteRows(IEnumerable<DataRow> rows)
-            {
-                foreach (DataRow r in rows)
-                {
-                    r.Table.Rows.Remove(r);
-                }
-            }
-
             internal static bool SetFlag(string fileID, string column, bool value, ref int err, ref string msg)
             {
                 DataRow[] rows = Revisions(fileID);
@@ -793,7 +748,7 @@ namespace ECMAPIRDSHelper
                 }
                 foreach (DataRow r in rows)
                 {
-                    r[column] = value ? "1" : "0";
+                    r[column] = Flag(value);
                 }
                 return true;
             }
@@ -849,7 +804,7 @@ namespace ECMAPIRDSHelper
             /// </summary>
             internal static void StoreRevision(DataRow latest, byte[] content, string userID, string clientDir, string owner, string reason)
             {
-                if (Convert.ToString(latest["HASREVIS"]) != "1")
+                if (!IsSet(latest, "HASREVIS"))
                 {
                     WriteContent(latest, content, userID, clientDir, owner, reason);
                     return;
@@ -922,7 +877,7 @@ namespace ECMAPIRDSHelper
                 DataRow[] rows = Select(DownloadQueue, "GROUPID = " + Quote(groupID));
                 foreach (DataRow q in rows)
                 {
-                    if (Convert.ToString(q["PROCESSED"]) == "1")
+                    if (IsSet(q, "PROCESSED"))
                     {
                         continue;
                     }
@@ -934,7 +889,7 @@ namespace ECMAPIRDSHelper
                     }
                     else
                     {
-                        DeleteRows(Select(FileCache, "GROUPID = " + Quote(groupID) + " AND FILEID = " + Quote(fileID)));
+                        DeleteRows(FileCache, "GROUPID = " + Quote(groupID) + " AND FILEID = " + Quote(fileID));
                         AddRow(FileCache, FileCacheColumns, groupID, fileID, latest["MD5CHECKSUM"], latest["MODIDATE"], Now());
                     }
                     q["PROCESSED"] = "1";

@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Text.RegularExpressions;
+using System.Xml.Linq;
 
 namespace ECMAPIRDSHelper
 {
@@ -85,12 +86,11 @@ namespace ECMAPIRDSHelper
 
                 List<DataRow> children = Hierarchy.SortByName(Hierarchy.ChildFolders(parentID), sortType != 0);
                 List<object[]> rows = new List<object[]>();
-                for (int i = startIndex - 1; i < children.Count && i < startIndex - 1 + chunkSize; i++)
+                foreach (DataRow child in ChunkOf(children, startIndex, chunkSize, ref nextIndex))
                 {
-                    rows.Add(new object[] { Hierarchy.Cell(children[i], "ID"), Hierarchy.Cell(children[i], "NAME") });
+                    rows.Add(new object[] { Hierarchy.Cell(child, "ID"), Hierarchy.Cell(child, "NAME") });
                 }
                 total = children.Count;
-                nextIndex = (startIndex - 1 + chunkSize < children.Count) ? startIndex + chunkSize : 0;
                 recordSet = RecordSet(rows, Hierarchy.FolderChunkColumns);
                 return true;
             }
@@ -184,7 +184,7 @@ namespace ECMAPIRDSHelper
                     type = Hierarchy.FolderType(r);
                     return true;
                 }
-                if (Hierarchy.FindLatestFile(objectID) != null)
+                if (FileStore.Latest(objectID) != null)
                 {
                     type = 4;
                     return true;
@@ -203,7 +203,7 @@ namespace ECMAPIRDSHelper
                     path = Hierarchy.FolderPath(r);
                     return true;
                 }
-                DataRow file = Hierarchy.FindLatestFile(objectID);
+                DataRow file = FileStore.Latest(objectID);
                 if (file != null)
                 {
                     path = Hierarchy.FolderPath(Hierarchy.FindFolder(Hierarchy.Str(file, "PDRW"))) + "\\" + Hierarchy.Str(file, "NAME");
@@ -295,7 +295,7 @@ namespace ECMAPIRDSHelper
                 string common = null;
                 foreach (string id in fileIDs)
                 {
-                    DataRow file = Hierarchy.FindLatestFile(id);
+                    DataRow file = FileStore.Latest(id);
                     if (file == null)
                     {
                         return Fail(ref err, ref msg, Hierarchy.ErrUnknownObject, "Unknown file ID " + id);
@@ -384,10 +384,7 @@ namespace ECMAPIRDSHelper
                 Hierarchy.CollectSubtree(r, subtree);
                 foreach (DataRow folder in subtree)
                 {
-                    foreach (DataRow file in Select(Files, "PDRW = " + Quote(Hierarchy.Str(folder, "ID"))))
-                    {
-                        Files.Rows.Remove(file);
-                    }
+                    DeleteRows(Files, "PDRW = " + Quote(Hierarchy.Str(folder, "ID")));
                     Folders.Rows.Remove(folder);
                 }
                 return true;
@@ -430,7 +427,7 @@ namespace ECMAPIRDSHelper
                 {
                     return Fail(ref err, ref msg, Hierarchy.ErrUnknownObject, "Unknown ID " + destinationID);
                 }
-                for (DataRow a = target; a != null; a = Hierarchy.FindFolder(Hierarchy.ParentOf(a)))
+                foreach (DataRow a in Hierarchy.Ancestors(target))
                 {
                     if (Hierarchy.Str(a, "ID") == sourceID)
                     {
@@ -455,26 +452,8 @@ namespace ECMAPIRDSHelper
         {
             lock (Data)
             {
-                string[] ids = new string[4];
-                string fileName = "";
-                if (!Hierarchy.ResolvePath(folderPath, ids, ref fileName, ref err, ref msg))
-                {
-                    return false;
-                }
-                if (fileName.Length > 0)
-                {
-                    return Fail(ref err, ref msg, Hierarchy.ErrUnknownObject, "No folder at " + folderPath);
-                }
-                string sourceID = "";
-                foreach (string id in ids)
-                {
-                    if (id.Length > 0)
-                    {
-                        sourceID = id;
-                    }
-                }
-                DataRow source = Hierarchy.FindFolder(sourceID);
-                if (!Hierarchy.CheckName(Hierarchy.ParentOf(source), newName, null, ref err, ref msg))
+                DataRow source = Hierarchy.FindByPath(folderPath, ref err, ref msg);
+                if (source == null || !Hierarchy.CheckName(Hierarchy.ParentOf(source), newName, null, ref err, ref msg))
                 {
                     return false;
                 }
@@ -550,13 +529,6 @@ namespace ECMAPIRDSHelper
                 return r;
             }
 
-            // The row of the latest revision of a file.
-            internal static DataRow FindLatestFile(string fileID)
-            {
-                DataRow[] rows = Select(Files, "PBASE = " + Quote(fileID) + " AND LAST = '1'");
-                return (rows.Length > 0) ? rows[0] : null;
-            }
-
             internal static DataRow FindFileByName(DataRow[] files, string name)
             {
                 foreach (DataRow file in files)
@@ -590,16 +562,50 @@ namespace ECMAPIRDSHelper
                 return list;
             }
 
+            // The object and the objects above it, up to its location; none for null.
+            internal static List<DataRow> Ancestors(DataRow r)
+            {
+                List<DataRow> chain = new List<DataRow>();
+                for (; r != null; r = FindFolder(ParentOf(r)))
+                {
+                    chain.Add(r);
+                }
+                return chain;
+            }
+
             // "\Location\Cabinet\Drawer\Folder...", the display path.
             internal static string FolderPath(DataRow r)
             {
                 string path = "";
-                while (r != null)
+                foreach (DataRow a in Ancestors(r))
                 {
-                    path = "\\" + Str(r, "NAME") + path;
-                    r = (FolderType(r) == 0) ? null : FindFolder(Str(r, "PARENTID"));
+                    path = "\\" + Str(a, "NAME") + path;
                 }
                 return path;
+            }
+
+            // The LCDFInfo elements of the levels in the chain, Location first: each level's ID
+            // and Name, from the first object of that level in the chain.
+            internal static List<XElement> LevelElements(IList<DataRow> chain)
+            {
+                XElement[] levels = new XElement[LevelNames.Length];
+                foreach (DataRow r in chain)
+                {
+                    int type = FolderType(r);
+                    if (levels[type] == null)
+                    {
+                        levels[type] = new XElement(LevelNames[type], new XElement("ID", Str(r, "ID")), new XElement("Name", Str(r, "NAME")));
+                    }
+                }
+                List<XElement> found = new List<XElement>();
+                foreach (XElement level in levels)
+                {
+                    if (level != null)
+                    {
+                        found.Add(level);
+                    }
+                }
+                return found;
             }
 
             // The list layout: ID, NAME, PGD, MAXFILES, NUMFILES (files in their latest revision).
@@ -743,6 +749,31 @@ namespace ECMAPIRDSHelper
                     ids[parentType] = parentID;
                 }
                 return true;
+            }
+
+            // The location, cabinet, drawer or folder at a path; null after setting the error when
+            // the path names none.
+            internal static DataRow FindByPath(string path, ref int err, ref string msg)
+            {
+                string[] ids = new string[LevelNames.Length];
+                string fileName = "";
+                if (!ResolvePath(path, ids, ref fileName, ref err, ref msg))
+                {
+                    return null;
+                }
+                if (fileName.Length > 0)
+                {
+                    Fail(ref err, ref msg, ErrUnknownObject, "No folder at " + path);
+                    return null;
+                }
+                for (int i = ids.Length - 1; i >= 0; i--)
+                {
+                    if (ids[i].Length > 0)
+                    {
+                        return FindFolder(ids[i]);
+                    }
+                }
+                return null;
             }
 
             internal static void CollectSubtree(DataRow r, List<DataRow> subtree)

@@ -54,7 +54,7 @@ namespace ECMAPIRDSHelper
         {
             lock (Data)
             {
-                if (!FileIDExists(fileID))
+                if (FileStore.Revisions(fileID).Length == 0)
                 {
                     return Fail(ref err, ref msg, -1101, "No file has the ID " + fileID);
                 }
@@ -68,7 +68,7 @@ namespace ECMAPIRDSHelper
         {
             lock (Data)
             {
-                if (!FileIDExists(fileID))
+                if (FileStore.Revisions(fileID).Length == 0)
                 {
                     return Fail(ref err, ref msg, -1101, "No file has the ID " + fileID);
                 }
@@ -77,15 +77,11 @@ namespace ECMAPIRDSHelper
                 {
                     return false;
                 }
-                foreach (DataRow r in Select(FileUDKs, "FILEID = " + Quote(fileID)))
-                {
-                    r.Delete();
-                }
+                DeleteRows(FileUDKs, "FILEID = " + Quote(fileID));
                 for (int i = 0; i < attributes.Count; i++)
                 {
                     AddRow(FileUDKs, FileUDKColumns, fileID, attributes[i]["ID"], values[i], dataTypes[i]);
                 }
-                FileUDKs.AcceptChanges();
                 return true;
             }
         }
@@ -95,7 +91,7 @@ namespace ECMAPIRDSHelper
         {
             lock (Data)
             {
-                if (!FolderIDExists(folderID))
+                if (Hierarchy.FindFolder(folderID) == null)
                 {
                     return Fail(ref err, ref msg, -1102, "No folder has the ID " + folderID);
                 }
@@ -109,7 +105,7 @@ namespace ECMAPIRDSHelper
         {
             lock (Data)
             {
-                if (!FolderIDExists(folderID))
+                if (Hierarchy.FindFolder(folderID) == null)
                 {
                     return Fail(ref err, ref msg, -1102, "No folder has the ID " + folderID);
                 }
@@ -118,15 +114,11 @@ namespace ECMAPIRDSHelper
                 {
                     return false;
                 }
-                foreach (DataRow r in Select(FolderUDKDefaults, "FOLDERID = " + Quote(folderID)))
-                {
-                    r.Delete();
-                }
+                DeleteRows(FolderUDKDefaults, "FOLDERID = " + Quote(folderID));
                 for (int i = 0; i < attributes.Count; i++)
                 {
                     AddRow(FolderUDKDefaults, FolderUDKDefaultColumns, folderID, attributes[i]["ID"], values[i], dataTypes[i]);
                 }
-                FolderUDKDefaults.AcceptChanges();
                 return true;
             }
         }
@@ -140,7 +132,7 @@ namespace ECMAPIRDSHelper
         {
             lock (Data)
             {
-                if (!FolderIDExists(folderID))
+                if (Hierarchy.FindFolder(folderID) == null)
                 {
                     return Fail(ref err, ref msg, -1102, "No folder has the ID " + folderID);
                 }
@@ -163,20 +155,14 @@ namespace ECMAPIRDSHelper
         {
             lock (Data)
             {
-                if (!FolderIDExists(folderID))
+                if (Hierarchy.FindFolder(folderID) == null)
                 {
                     return Fail(ref err, ref msg, -1102, "No folder has the ID " + folderID);
                 }
-                DataRow[] rows = Select(FolderUDKDefaults, "FOLDERID = " + Quote(folderID) + " AND ATTRIBUTEID = " + Quote(attributeID.ToString()));
-                if (rows.Length == 0)
+                if (DeleteRows(FolderUDKDefaults, "FOLDERID = " + Quote(folderID) + " AND ATTRIBUTEID = " + Quote(attributeID.ToString())) == 0)
                 {
                     return Fail(ref err, ref msg, -1105, "The attribute " + attributeID + " is not assigned to the folder " + folderID);
                 }
-                foreach (DataRow r in rows)
-                {
-                    r.Delete();
-                }
-                FolderUDKDefaults.AcceptChanges();
                 return true;
             }
         }
@@ -208,14 +194,23 @@ namespace ECMAPIRDSHelper
             List<object[]> rows = new List<object[]>();
             foreach (DataRow r in keyRows)
             {
-                DataRow[] attribute = Select(SystemUDKs, "ID = " + Quote(r["ATTRIBUTEID"].ToString()));
-                if (attribute.Length > 0)
+                string name = AttributeName(r["ATTRIBUTEID"].ToString());
+                if (name != null)
                 {
-                    rows.Add(new object[] { attribute[0]["NAME"].ToString(), r["VALUE"].ToString(), r["DATATYPE"].ToString() });
+                    rows.Add(new object[] { name, r["VALUE"].ToString(), r["DATATYPE"].ToString() });
                 }
             }
             rows.Sort((a, b) => string.CompareOrdinal((string)a[0], (string)b[0]));
             return RecordSet(rows, KeyColumns.Length);
+        }
+
+        /// <summary>
+        /// The current name of the system UDK, or null when none has that ID.
+        /// </summary>
+        private static string AttributeName(string attributeID)
+        {
+            DataRow[] rows = Select(SystemUDKs, "ID = " + Quote(attributeID));
+            return rows.Length > 0 ? rows[0]["NAME"].ToString() : null;
         }
 
         /// <summary>
@@ -236,16 +231,6 @@ namespace ECMAPIRDSHelper
                 default:
                     return 100;
             }
-        }
-
-        private static bool FileIDExists(string fileID)
-        {
-            return Select(Files, "PBASE = " + Quote(fileID)).Length > 0;
-        }
-
-        private static bool FolderIDExists(string folderID)
-        {
-            return Select(Folders, "ID = " + Quote(folderID)).Length > 0;
         }
 
         #endregion
@@ -273,7 +258,7 @@ namespace ECMAPIRDSHelper
                 }
                 newID = Convert.ToInt32(NewID(""));
                 AddRow(SystemUDKs, SystemUDKColumns, newID, name, dataType, keyFormat,
-                       FlagOf(required), FlagOf(isActive), customData, FlagOf(isCustom));
+                       Flag(required), Flag(isActive), customData, Flag(isCustom));
                 return true;
             }
         }
@@ -297,10 +282,10 @@ namespace ECMAPIRDSHelper
                 r["NAME"] = name;
                 r["DATATYPE"] = dataType.ToString();
                 r["KEYFORMAT"] = keyFormat ?? "";
-                r["REQUIRED"] = FlagOf(required);
-                r["ISACTIVE"] = FlagOf(isActive);
+                r["REQUIRED"] = Flag(required);
+                r["ISACTIVE"] = Flag(isActive);
                 r["CUSTOMDATA"] = customData ?? "";
-                r["ISCUSTOM"] = FlagOf(isCustom);
+                r["ISCUSTOM"] = Flag(isCustom);
                 return true;
             }
         }
@@ -321,27 +306,13 @@ namespace ECMAPIRDSHelper
                     return Fail(ref err, ref msg, -1103, "No system UDK has the ID " + attributeID);
                 }
                 string name = rows[0]["NAME"].ToString();
-                rows[0].Delete();
-                SystemUDKs.AcceptChanges();
-                foreach (DataRow r in Select(FileUDKs, "ATTRIBUTEID = " + Quote(id)))
-                {
-                    r.Delete();
-                }
-                FileUDKs.AcceptChanges();
-                foreach (DataRow r in Select(FolderUDKDefaults, "ATTRIBUTEID = " + Quote(id)))
-                {
-                    r.Delete();
-                }
-                FolderUDKDefaults.AcceptChanges();
+                SystemUDKs.Rows.Remove(rows[0]);
+                DeleteRows(FileUDKs, "ATTRIBUTEID = " + Quote(id));
+                DeleteRows(FolderUDKDefaults, "ATTRIBUTEID = " + Quote(id));
                 // Activity type 3 (system), object type 0 (none), log type 1 (audit trail).
                 AddLogRow(userID, "System UDK " + name + " deleted", reason, 3, "", "", id, 0, 1);
                 return true;
             }
-        }
-
-        private static string FlagOf(bool b)
-        {
-            return b ? "1" : "0";
         }
 
         #endregion
@@ -440,7 +411,7 @@ namespace ECMAPIRDSHelper
         private static void AddLogRow(string userID, string description, string reason, int activityID,
                                       string computerName, string application, string objectID, int objectType, int logType)
         {
-            AddRow(ActivityLog, ActivityLogColumns, NewID("AL"), Now(), LogUserName(userID), description,
+            AddRow(ActivityLog, ActivityLogColumns, NewID("AL"), Now(), UserName(userID), description,
                    reason, activityID, objectType, computerName, application, objectID, logType);
         }
 
@@ -508,30 +479,6 @@ namespace ECMAPIRDSHelper
         }
 
         /// <summary>
-        /// The rows from the 1-based start, at most size of them (all for size 0 or less); next
-        /// is the index after them, or 0 when none are left. A start below 1 is past the end.
-        /// </summary>
-        private static List<T> ChunkOf<T>(List<T> rows, int startIndex, int chunkSize, ref int nextIndex)
-        {
-            List<T> chunk = new List<T>();
-            nextIndex = 0;
-            if (startIndex < 1)
-            {
-                return chunk;
-            }
-            int end = (chunkSize > 0) ? Math.Min(rows.Count, startIndex - 1 + chunkSize) : rows.Count;
-            for (int i = startIndex - 1; i < end; i++)
-            {
-                chunk.Add(rows[i]);
-            }
-            if (end < rows.Count)
-            {
-                nextIndex = end + 1;
-            }
-            return chunk;
-        }
-
-        /// <summary>
         /// Whether the text matches the pattern, ignoring case: * stands for any characters and ?
         /// for one; a pattern without them matches any text containing it. An empty pattern
         /// matches everything.
@@ -550,12 +497,6 @@ namespace ECMAPIRDSHelper
             return Regex.IsMatch(text, regex, RegexOptions.IgnoreCase | RegexOptions.Singleline);
         }
 
-        private static string LogUserName(string userID)
-        {
-            DataRow[] rows = Select(Users, "ID = " + Quote(userID));
-            return rows.Length > 0 ? rows[0]["NAME"].ToString() : userID;
-        }
-
         #endregion
 
         #region Electronic signatures
@@ -569,14 +510,14 @@ namespace ECMAPIRDSHelper
         {
             lock (Data)
             {
-                if (!FileIDExists(fileID))
+                if (FileStore.Revisions(fileID).Length == 0)
                 {
                     return Fail(ref err, ref msg, -1101, "No file has the ID " + fileID);
                 }
                 List<object[]> rows = new List<object[]>();
                 foreach (DataRow r in Select(Signatures, "FILEID = " + Quote(fileID)))
                 {
-                    rows.Add(new object[] { r["SIGNDATE"].ToString(), LogUserName(r["USERID"].ToString()),
+                    rows.Add(new object[] { r["SIGNDATE"].ToString(), UserName(r["USERID"].ToString()),
                                             r["LOCATION"].ToString(), r["REASON"].ToString(), r["TITLE"].ToString() });
                 }
                 rows.Sort((a, b) => string.CompareOrdinal((string)a[0], (string)b[0]));
@@ -666,17 +607,6 @@ namespace ECMAPIRDSHelper
             }
         }
 
-        private static XmlElement AddXmlElement(XmlElement parent, string name, string text)
-        {
-            XmlElement e = parent.OwnerDocument.CreateElement(name);
-            if (text != null)
-            {
-                e.InnerText = text;
-            }
-            parent.AppendChild(e);
-            return e;
-        }
-
         #endregion
 
         #region Search
@@ -764,14 +694,9 @@ namespace ECMAPIRDSHelper
                     }
                     else
                     {
-                        object[] row = new object[FileRecordColumns.Length + 1];
-                        for (int c = 0; c < FileRecordColumns.Length; c++)
-                        {
-                            object v = r.Value[FileRecordColumns[c]];
-                            row[c] = (v == DBNull.Value) ? null : v;
-                        }
-                        DataRow[] folder = Select(Folders, "ID = " + Quote(r.Value["PDRW"].ToString()));
-                        row[FileRecordColumns.Length] = (folder.Length > 0) ? folder[0]["NAME"].ToString() : null;
+                        object[] row = RowValues(r.Value, FileRecordColumns, FileRecordColumns.Length + 1);
+                        DataRow folder = Hierarchy.FindFolder(r.Value["PDRW"].ToString());
+                        row[FileRecordColumns.Length] = (folder != null) ? folder["NAME"].ToString() : null;
                         fileRows.Add(row);
                     }
                 }
@@ -792,7 +717,7 @@ namespace ECMAPIRDSHelper
                                            ref int err, ref string msg)
         {
             bool hasFolder = !string.IsNullOrEmpty(folderID);
-            if (hasFolder && !FolderIDExists(folderID))
+            if (hasFolder && Hierarchy.FindFolder(folderID) == null)
             {
                 return Fail(ref err, ref msg, -1102, "No folder has the ID " + folderID);
             }
@@ -828,11 +753,12 @@ namespace ECMAPIRDSHelper
                     }
                     return true;
                 case 8:
-                    if (!FileIDExists(fileID))
+                    DataRow[] revisions = FileStore.Revisions(fileID);
+                    if (revisions.Length == 0)
                     {
                         return Fail(ref err, ref msg, -1101, "No file has the ID " + fileID);
                     }
-                    files.AddRange(Select(Files, "PBASE = " + Quote(fileID)));
+                    files.AddRange(revisions);
                     return true;
                 default:
                     return Fail(ref err, ref msg, -1135, "This server does not run searches of type " + searchType);
@@ -852,8 +778,7 @@ namespace ECMAPIRDSHelper
                 string pattern = term.Substring(equals + 1).Trim();
                 foreach (DataRow k in Select(FileUDKs, "FILEID = " + Quote(fileID)))
                 {
-                    DataRow[] attribute = Select(SystemUDKs, "ID = " + Quote(k["ATTRIBUTEID"].ToString()));
-                    if (attribute.Length > 0 && string.Equals(attribute[0]["NAME"].ToString(), key, StringComparison.OrdinalIgnoreCase)
+                    if (string.Equals(AttributeName(k["ATTRIBUTEID"].ToString()), key, StringComparison.OrdinalIgnoreCase)
                         && pattern.Length > 0 && MatchesPattern(k["VALUE"].ToString(), pattern))
                     {
                         return true;

@@ -759,7 +759,7 @@ namespace ECMAPIRDSHelper
                 {
                     return Fail(ref err, ref msg, AccessUnknownID, "Unknown role: " + roleID);
                 }
-                if (Select(Folders, "ID = " + Quote(folderID)).Length == 0)
+                if (Hierarchy.FindFolder(folderID) == null)
                 {
                     return Fail(ref err, ref msg, AccessUnknownID, "Unknown folder: " + folderID);
                 }
@@ -785,18 +785,13 @@ namespace ECMAPIRDSHelper
         {
             lock (Data)
             {
-                DataRow[] files = Select(Files, "PBASE = " + Quote(objectID));
-                if (files.Length > 0)
+                string id = LCDFOf(objectID);
+                if (id == null)
                 {
-                    lcdfID = (string)files[0]["PDRW"];
-                    return true;
+                    return Fail(ref err, ref msg, AccessUnknownID, "Unknown object: " + objectID);
                 }
-                if (Select(Folders, "ID = " + Quote(objectID)).Length > 0)
-                {
-                    lcdfID = objectID;
-                    return true;
-                }
-                return Fail(ref err, ref msg, AccessUnknownID, "Unknown object: " + objectID);
+                lcdfID = id;
+                return true;
             }
         }
 
@@ -810,7 +805,7 @@ namespace ECMAPIRDSHelper
                 {
                     return Fail(ref err, ref msg, AccessUnknownID, (type == "g" ? "Unknown group: " : "Unknown user: ") + userGroupID);
                 }
-                if (Select(Folders, "ID = " + Quote(folderID)).Length == 0)
+                if (Hierarchy.FindFolder(folderID) == null)
                 {
                     return Fail(ref err, ref msg, AccessUnknownID, "Unknown folder: " + folderID);
                 }
@@ -848,7 +843,7 @@ namespace ECMAPIRDSHelper
         {
             lock (Data)
             {
-                if (Select(Folders, "ID = " + Quote(folderID)).Length == 0)
+                if (Hierarchy.FindFolder(folderID) == null)
                 {
                     return Fail(ref err, ref msg, AccessUnknownID, "Unknown folder: " + folderID);
                 }
@@ -885,33 +880,10 @@ namespace ECMAPIRDSHelper
         private static object[] UserRecord(DataRow u)
         {
             DataRow domain = DomainRowOf((string)u["DOMAINID"], "");
-            object[] record = new object[UserRecordWidth];
             string[] columns = { "ID", "NAME", "FULLNAME", "TITLE", "DESCRIPTION", "EMAIL", "CANCHANGEPWD", "MUSTCHANGEPWD", "DAYSTOEXPIRE", "DISABLED" };
-            for (int i = 0; i < columns.Length; i++)
-            {
-                record[i] = (u[columns[i]] == DBNull.Value) ? null : u[columns[i]];
-            }
+            object[] record = RowValues(u, columns, UserRecordWidth);
             record[10] = (domain == null ? "" : (string)domain["NAME"]) + "\\" + (string)u["NAME"];
             return record;
-        }
-
-        private static string Flag(bool value)
-        {
-            return value ? "1" : "0";
-        }
-
-        /// <summary>
-        /// Deletes the rows that match and tells how many there were.
-        /// </summary>
-        private static int DeleteRows(DataTable t, string filter)
-        {
-            DataRow[] rows = Select(t, filter);
-            foreach (DataRow r in rows)
-            {
-                r.Delete();
-            }
-            t.AcceptChanges();
-            return rows.Length;
         }
 
         /// <summary>
@@ -978,7 +950,7 @@ namespace ECMAPIRDSHelper
 
         private static bool IsAdministratorRow(DataRow u)
         {
-            if ((u["ISADMIN"] as string) == "1")
+            if (IsSet(u, "ISADMIN"))
             {
                 return true;
             }
@@ -1053,18 +1025,27 @@ namespace ECMAPIRDSHelper
         }
 
         /// <summary>
+        /// The container whose access applies to the object: a file's folder, or the location,
+        /// cabinet, drawer or folder itself; null when the object is unknown.
+        /// </summary>
+        private static string LCDFOf(string objectID)
+        {
+            DataRow[] files = Select(Files, "PBASE = " + Quote(objectID));
+            if (files.Length > 0)
+            {
+                return (string)files[0]["PDRW"];
+            }
+            return Hierarchy.FindFolder(objectID) != null ? objectID : null;
+        }
+
+        /// <summary>
         /// The location, cabinet, drawer or folder of the object (a file's folder) followed by its
         /// ancestors; null when the object is unknown.
         /// </summary>
         private static List<string> ContainerChainOf(string objectID)
         {
-            string id = objectID;
-            DataRow[] files = Select(Files, "PBASE = " + Quote(objectID));
-            if (files.Length > 0)
-            {
-                id = (string)files[0]["PDRW"];
-            }
-            else if (Select(Folders, "ID = " + Quote(objectID)).Length == 0)
+            string id = LCDFOf(objectID);
+            if (id == null)
             {
                 return null;
             }

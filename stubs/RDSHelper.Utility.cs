@@ -223,14 +223,14 @@ namespace ECMAPIRDSHelper
                     foreach (DataRow d in Select(FolderUDKDefaults, "FOLDERID = " + Quote(Convert.ToString(file["PDRW"]))))
                     {
                         string attributeID = Convert.ToString(d["ATTRIBUTEID"]);
-                        DataRow[] attribute = Select(SystemUDKs, "ID = " + Quote(attributeID));
-                        if (attribute.Length == 0)
+                        string name = AttributeName(attributeID);
+                        if (name == null)
                         {
                             continue;
                         }
                         DataRow[] current = Select(FileUDKs, "FILEID = " + Quote(fileID) + " AND ATTRIBUTEID = " + Quote(attributeID));
                         string shown = current.Length > 0 ? Convert.ToString(current[0]["VALUE"]) : Convert.ToString(d["VALUE"]);
-                        string value = UtilAsk("  " + attribute[0]["NAME"] + " [" + shown + "]: ");
+                        string value = UtilAsk("  " + name + " [" + shown + "]: ");
                         if (value.Length == 0)
                         {
                             return true;
@@ -405,17 +405,10 @@ namespace ECMAPIRDSHelper
                 text.AppendLine("  Modified:    " + file["MODIDATE"]);
                 text.AppendLine("  Owner:       " + file["OWNER_LOGIN"]);
                 text.AppendLine("  Reason:      " + file["REASON"]);
-                text.AppendLine("  Read-only:   " + (Convert.ToString(file["READONLY"]) == "1" ? "yes" : "no"));
-                text.AppendLine("  Checked out: " + (co == null ? "no" : "by " + FileStore.UserName(Convert.ToString(co["USERID"])) + " since " + co["COTIME"]));
+                text.AppendLine("  Read-only:   " + (IsSet(file, "READONLY") ? "yes" : "no"));
+                text.AppendLine("  Checked out: " + (co == null ? "no" : "by " + UserName(Convert.ToString(co["USERID"])) + " since " + co["COTIME"]));
                 text.AppendLine("  Signatures:  " + file["NUMBASIG"]);
-                foreach (DataRow k in Select(FileUDKs, "FILEID = " + Quote(fileID)))
-                {
-                    DataRow[] attribute = Select(SystemUDKs, "ID = " + Quote(Convert.ToString(k["ATTRIBUTEID"])));
-                    if (attribute.Length > 0)
-                    {
-                        text.AppendLine("  Key " + attribute[0]["NAME"] + ": " + k["VALUE"]);
-                    }
-                }
+                UtilKeyLines(text, "Key", Select(FileUDKs, "FILEID = " + Quote(fileID)));
                 Console.Write(text.ToString());
                 return true;
             }
@@ -445,14 +438,7 @@ namespace ECMAPIRDSHelper
                 text.AppendLine("  Children:  " + Hierarchy.ChildFolders(folderID).Length);
                 text.AppendLine("  Files:     " + FileStore.LatestInFolder(folderID, true).Count);
                 text.AppendLine("  Max files: " + folder["MAXFILES"]);
-                foreach (DataRow d in Select(FolderUDKDefaults, "FOLDERID = " + Quote(folderID)))
-                {
-                    DataRow[] attribute = Select(SystemUDKs, "ID = " + Quote(Convert.ToString(d["ATTRIBUTEID"])));
-                    if (attribute.Length > 0)
-                    {
-                        text.AppendLine("  Key default " + attribute[0]["NAME"] + ": " + d["VALUE"]);
-                    }
-                }
+                UtilKeyLines(text, "Key default", Select(FolderUDKDefaults, "FOLDERID = " + Quote(folderID)));
                 Console.Write(text.ToString());
                 retValue = text.ToString();
                 return true;
@@ -615,22 +601,35 @@ namespace ECMAPIRDSHelper
         #region Utility routines
 
         // The answer to a question on standard input, trimmed; "" at the end of the input.
-        private static string UtilAsk(string question)
+        internal static string UtilAsk(string question)
         {
             Console.Write(question);
             return (Console.ReadLine() ?? "").Trim();
         }
 
-        private static bool UtilYes(string question)
+        internal static bool UtilYes(string question)
         {
             return UtilAsk(question).StartsWith("y", StringComparison.OrdinalIgnoreCase);
         }
 
-        private static void UtilPrintFiles(List<DataRow> files)
+        private static void UtilPrintFiles(IEnumerable<DataRow> files)
         {
             foreach (DataRow file in files)
             {
                 Console.WriteLine("  " + file["PBASE"] + "  " + file["NAME"] + "  (revision " + file["REVISNUM"] + ")");
+            }
+        }
+
+        // A line "  label name: value" per key row whose attribute the server knows.
+        private static void UtilKeyLines(StringBuilder text, string label, DataRow[] keys)
+        {
+            foreach (DataRow k in keys)
+            {
+                string name = AttributeName(Convert.ToString(k["ATTRIBUTEID"]));
+                if (name != null)
+                {
+                    text.AppendLine("  " + label + " " + name + ": " + k["VALUE"]);
+                }
             }
         }
 
@@ -708,14 +707,7 @@ namespace ECMAPIRDSHelper
             List<KeyValuePair<DataRow, string>> plan = new List<KeyValuePair<DataRow, string>>();
             foreach (DataRow file in files)
             {
-                string dir = targetFolder;
-                if (recreate)
-                {
-                    foreach (string name in FileStore.FolderPathNames(Convert.ToString(file["PDRW"])))
-                    {
-                        dir = Path.Combine(dir, name);
-                    }
-                }
+                string dir = recreate ? FileStore.LocalDir(targetFolder, Convert.ToString(file["PDRW"])) : targetFolder;
                 string target = Path.Combine(dir, Convert.ToString(file["NAME"]));
                 if (File.Exists(target) && !overwrite)
                 {

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Reflection;
+using System.Xml;
 
 namespace ECMAPIRDSHelper
 {
@@ -165,6 +166,123 @@ namespace ECMAPIRDSHelper
         internal static string Now()
         {
             return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+        }
+
+        // Routines that several areas share.
+
+        internal static string Flag(bool value)
+        {
+            return value ? "1" : "0";
+        }
+
+        /// <summary>
+        /// Whether the flag in that column of the row is set ("1").
+        /// </summary>
+        internal static bool IsSet(DataRow row, string column)
+        {
+            return row[column].ToString() == "1";
+        }
+
+        /// <summary>
+        /// The values of the columns of the row (DBNull as null), first in an array of width
+        /// values.
+        /// </summary>
+        internal static object[] RowValues(DataRow row, string[] columns, int width)
+        {
+            object[] values = new object[width];
+            for (int c = 0; c < columns.Length; c++)
+            {
+                object v = row[columns[c]];
+                values[c] = (v == DBNull.Value) ? null : v;
+            }
+            return values;
+        }
+
+        /// <summary>
+        /// Removes the rows from their table (not only marks them deleted).
+        /// </summary>
+        internal static void DeleteRows(IEnumerable<DataRow> rows)
+        {
+            foreach (DataRow r in rows)
+            {
+                r.Table.Rows.Remove(r);
+            }
+        }
+
+        /// <summary>
+        /// Deletes the rows that match and tells how many there were.
+        /// </summary>
+        internal static int DeleteRows(DataTable t, string filter)
+        {
+            DataRow[] rows = Select(t, filter);
+            DeleteRows(rows);
+            return rows.Length;
+        }
+
+        internal static DataRow UserRow(string userID)
+        {
+            DataRow[] rows = Select(Users, "ID = " + Quote(userID));
+            return rows.Length > 0 ? rows[0] : null;
+        }
+
+        /// <summary>
+        /// The user's name, or the ID when the server does not know it.
+        /// </summary>
+        internal static string UserName(string userID)
+        {
+            DataRow user = UserRow(userID);
+            return user == null ? userID : Convert.ToString(user["NAME"]);
+        }
+
+        /// <summary>
+        /// The rows from the 1-based start, at most size of them (all for size 0 or less); next
+        /// is the index after them, or 0 when none are left. A start below 1 is past the end.
+        /// </summary>
+        internal static List<T> ChunkOf<T>(List<T> rows, int startIndex, int chunkSize, ref int nextIndex)
+        {
+            List<T> chunk = new List<T>();
+            nextIndex = 0;
+            if (startIndex < 1)
+            {
+                return chunk;
+            }
+            int end = (chunkSize > 0) ? Math.Min(rows.Count, startIndex - 1 + chunkSize) : rows.Count;
+            for (int i = startIndex - 1; i < end; i++)
+            {
+                chunk.Add(rows[i]);
+            }
+            if (end < rows.Count)
+            {
+                nextIndex = end + 1;
+            }
+            return chunk;
+        }
+
+        /// <summary>
+        /// The text of the node at that path in the XML, or "" when the XML or the node is missing.
+        /// </summary>
+        internal static string XmlValue(string xml, string path)
+        {
+            if (string.IsNullOrEmpty(xml))
+            {
+                return "";
+            }
+            XmlDocument doc = new XmlDocument();
+            doc.XmlResolver = null;
+            doc.LoadXml(xml);
+            XmlNode node = doc.SelectSingleNode(path);
+            return node == null ? "" : node.InnerText.Trim();
+        }
+
+        internal static XmlElement AddXmlElement(XmlElement parent, string name, string text)
+        {
+            XmlElement e = parent.OwnerDocument.CreateElement(name);
+            if (text != null)
+            {
+                e.InnerText = text;
+            }
+            parent.AppendChild(e);
+            return e;
         }
     }
 }

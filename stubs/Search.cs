@@ -49,7 +49,7 @@ namespace CLSearch
                 string priorFolder;
                 try
                 {
-                    priorFolder = SearchValue(originalXML, "Search/Defaults/LCDFID");
+                    priorFolder = RDSHelper.XmlValue(originalXML, "Search/Defaults/LCDFID");
                 }
                 catch (XmlException e)
                 {
@@ -62,8 +62,7 @@ namespace CLSearch
                 {
                     Console.WriteLine("  " + i + "  " + SearchTypeNames[i]);
                 }
-                Console.Write("Search type: ");
-                string type = (Console.ReadLine() ?? "").Trim();
+                string type = RDSHelper.UtilAsk("Search type: ");
                 if (type.Length == 0)
                 {
                     originalXML = "";
@@ -77,12 +76,10 @@ namespace CLSearch
                 string expression = "";
                 if (typeNumber > 1)
                 {
-                    Console.Write("Search expression: ");
-                    expression = (Console.ReadLine() ?? "").Trim();
+                    expression = RDSHelper.UtilAsk("Search expression: ");
                 }
-                Console.Write("ID of the folder to search in" +
+                string folder = RDSHelper.UtilAsk("ID of the folder to search in" +
                     (defaultFolder.Length > 0 ? " [" + defaultFolder + "]" : typeNumber > 1 ? " [all]" : "") + ": ");
-                string folder = (Console.ReadLine() ?? "").Trim();
                 if (folder.Length == 0)
                 {
                     folder = defaultFolder;
@@ -109,28 +106,13 @@ namespace CLSearch
                 originalXML = search.ToString(SaveOptions.DisableFormatting);
                 if (!m_optionsTabHidden)
                 {
-                    Console.Write("Keep this search as the default values (y/n): ");
-                    if ((Console.ReadLine() ?? "").Trim().StartsWith("y", StringComparison.OrdinalIgnoreCase))
+                    if (RDSHelper.UtilYes("Keep this search as the default values (y/n): "))
                     {
                         defaultsXML = originalXML;
                     }
                 }
                 return true;
             }
-        }
-
-        // The text at that path of the XML; "" when the XML or the node is missing.
-        private static string SearchValue(string xml, string path)
-        {
-            if (string.IsNullOrEmpty(xml))
-            {
-                return "";
-            }
-            XmlDocument doc = new XmlDocument();
-            doc.XmlResolver = null;
-            doc.LoadXml(xml);
-            XmlNode node = doc.SelectSingleNode(path);
-            return node == null ? "" : node.InnerText.Trim();
         }
     }
 }
