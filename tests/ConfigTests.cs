@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using Xunit;
 
@@ -13,34 +12,11 @@ namespace Agilent.ECMAPI.Tests
         // The connector's token for the delete-lock calls, which a caller of those calls passes.
         private const string FileRestrictionsMagic = "D3D148E7-8BD4-445A-A56E-5DD27D73CACC";
 
-        private static string Unique(string prefix)
-        {
-            return prefix + "-" + Guid.NewGuid().ToString("N");
-        }
-
-        private static FileInfo AddTestFile(ECM ecm)
-        {
-            FolderInfo location = ecm.AddFolder(null, Unique("Loc"));
-            FolderInfo cabinet = ecm.AddFolder(location.ID, Unique("Cab"));
-            FolderInfo drawer = ecm.AddFolder(cabinet.ID, Unique("Drw"));
-            FolderInfo folder = ecm.AddFolder(drawer.ID, Unique("Fld"));
-            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Unique("doc") + ".txt");
-            System.IO.File.WriteAllText(path, "content " + path);
-            try
-            {
-                return ecm.AddFile(path, folder.ID);
-            }
-            finally
-            {
-                System.IO.File.Delete(path);
-            }
-        }
-
         [Fact]
         public void UserConfiguration_AddGetDelete()
         {
             ECM ecm = TestServer.Connect();
-            string name = Unique("UC");
+            string name = TestServer.NewName("UC");
 
             ecm.AddUserConfiguration("", name, "<DP><P>Loc/Cab</P></DP>");
             UserConfiguration uc = ecm.GetUserConfiguration("", name);
@@ -56,7 +32,7 @@ namespace Agilent.ECMAPI.Tests
         public void LocalConfiguration_AddGetUpdateListDelete()
         {
             ECM ecm = TestServer.Connect();
-            string name = Unique("LC");
+            string name = TestServer.NewName("LC");
 
             ecm.AddLocalConfiguration(name, "first", enumLocalConfigurationType.Text, false);
             LocalConfiguration lc = ecm.GetLocalConfiguration(name, false);
@@ -81,7 +57,7 @@ namespace Agilent.ECMAPI.Tests
         public void GlobalConfiguration_AddGetUpdateListDelete()
         {
             ECM ecm = TestServer.Connect();
-            string name = Unique("GC");
+            string name = TestServer.NewName("GC");
 
             ecm.AddGlobalConfiguration(name, "42", enumGlobalConfigurationType.Number, false);
             GlobalConfiguration gc = ecm.GetGlobalConfiguration(name, false);
@@ -108,7 +84,7 @@ namespace Agilent.ECMAPI.Tests
             GeneralConfiguration gc = ecm.GetGeneralConfiguration("", "");
             Assert.Equal(ecm.ECMConnection.DomainID, gc.DomainID);
 
-            string email = Unique("admin") + "@lab.example";
+            string email = TestServer.NewName("admin") + "@lab.example";
             gc.SysAdminEmail = email;
             gc.AutoLogoutMinutes = gc.AutoLogoutMinutes + 5;
             gc.RequireReason = !gc.RequireReason;
@@ -125,9 +101,9 @@ namespace Agilent.ECMAPI.Tests
         public void LitigationHold_ApplyCheckRemoveDelete()
         {
             ECM ecm = TestServer.Connect();
-            FileInfo file = AddTestFile(ecm);
+            FileInfo file = TestServer.AddFile(ecm, "content");
             LitigationHold hold = new LitigationHold(ecm);
-            hold.Name = Unique("Hold");
+            hold.Name = TestServer.NewName("Hold");
             hold.Reason = "case 12";
             hold.Initiator = "legal";
             ecm.AddLitigationHold(hold);
@@ -154,7 +130,7 @@ namespace Agilent.ECMAPI.Tests
         public void DeleteLock_SetCheckRemove()
         {
             ECM ecm = TestServer.Connect();
-            FileInfo file = AddTestFile(ecm);
+            FileInfo file = TestServer.AddFile(ecm, "content");
 
             ecm.SetFileDeleteLock(FileRestrictionsMagic, file.ID);
             Assert.True(ecm.IsFileDeleteLocked(FileRestrictionsMagic, file.ID));
@@ -167,8 +143,8 @@ namespace Agilent.ECMAPI.Tests
         public void FileAssociation_AddListRemove()
         {
             ECM ecm = TestServer.Connect();
-            FileInfo first = AddTestFile(ecm);
-            FileInfo second = AddTestFile(ecm);
+            FileInfo first = TestServer.AddFile(ecm, "content");
+            FileInfo second = TestServer.AddFile(ecm, "content");
             FileInfos both = new FileInfos(ecm);
             both.Add(first);
             both.Add(second);
@@ -197,14 +173,13 @@ namespace Agilent.ECMAPI.Tests
         public void ConfigurationRules_DuplicateUnknownAndWrongKey()
         {
             ECM ecm = TestServer.Connect();
-            string name = Unique("Dup");
+            string name = TestServer.NewName("Dup");
             ecm.AddLocalConfiguration(name, "a", enumLocalConfigurationType.Text, false);
 
-            ECMException dup = Assert.Throws<ECMException>(() => ecm.AddLocalConfiguration(name, "b", enumLocalConfigurationType.Text, false));
-            Assert.NotEqual(0, dup.ECMCode);
+            ECMException dup = TestServer.AssertECMError(() => ecm.AddLocalConfiguration(name, "b", enumLocalConfigurationType.Text, false));
             Assert.Contains(name, dup.ECMMessage);
-            Assert.Throws<ECMException>(() => ecm.UpdateGlobalConfiguration(Unique("None"), "x", enumGlobalConfigurationType.String, false));
-            Assert.Throws<ECMException>(() => ecm.DeleteUserConfiguration("", Unique("None")));
+            Assert.Throws<ECMException>(() => ecm.UpdateGlobalConfiguration(TestServer.NewName("None"), "x", enumGlobalConfigurationType.String, false));
+            Assert.Throws<ECMException>(() => ecm.DeleteUserConfiguration("", TestServer.NewName("None")));
 
             // The connector refuses a caller that presents another private key.
             IECMInterface connector = ecm.GetValidatedECMInterfaceForMethod("GetLocalConfiguration");
@@ -225,9 +200,9 @@ namespace Agilent.ECMAPI.Tests
         public void HoldRules_AppliedHoldStaysAndProtectsFile()
         {
             ECM ecm = TestServer.Connect();
-            FileInfo file = AddTestFile(ecm);
+            FileInfo file = TestServer.AddFile(ecm, "content");
             LitigationHold hold = new LitigationHold(ecm);
-            hold.Name = Unique("Hold");
+            hold.Name = TestServer.NewName("Hold");
             ecm.AddLitigationHold(hold);
             ecm.ApplyLitigationHold(file.ID, hold);
 

@@ -13,15 +13,6 @@ namespace Agilent.ECMAPI.Tests
     /// </summary>
     public class ConnectionTests
     {
-        private static ECMConnection NewConnection()
-        {
-            ECM ecm = new ECM();
-            ECMConnection connection = new ECMConnection();
-            connection.ECMInstance = ecm;
-            ecm.ECMConnection = connection;
-            return connection;
-        }
-
         [Fact]
         public void ConnectAndDisconnect()
         {
@@ -55,7 +46,7 @@ namespace Agilent.ECMAPI.Tests
         public void ConnectUsingExistingLoginID()
         {
             ECMConnection first = TestServer.Connect().ECMConnection;
-            ECMConnection second = NewConnection();
+            ECMConnection second = TestServer.NewConnection();
 
             second.ConnectUsingExistingLoginID(first.ServerURL, first.LoginID);
 
@@ -70,7 +61,7 @@ namespace Agilent.ECMAPI.Tests
         public void ConnectUsingExistingUserID()
         {
             ECMConnection first = TestServer.Connect().ECMConnection;
-            ECMConnection second = NewConnection();
+            ECMConnection second = TestServer.NewConnection();
 
             second.ConnectUsingExistingUserID(first.ServerURL, first.UserID);
 
@@ -175,35 +166,14 @@ namespace Agilent.ECMAPI.Tests
         public void SelectFilesDialogXMLOpensChosenFile()
         {
             ECM ecm = TestServer.Connect();
-            string name = "Lab-" + Guid.NewGuid();
-            FolderInfo folder = ecm.AddFolder(null, name);
-            for (int i = 0; i < 3; i++)
-            {
-                folder = ecm.AddFolder(folder.ID, name);
-            }
-            string path = Path.Combine(Path.GetTempPath(), name + ".txt");
-            File.WriteAllText(path, "sample");
-            FileInfo file = ecm.AddFile(path, folder.ID);
-            File.Delete(path);
-            string config = "<LCDFInfo><File><Folder><ID>" + folder.ID.StringValue + "</ID></Folder></File></LCDFInfo>";
-
-            TextReader oldIn = Console.In;
-            TextWriter oldOut = Console.Out;
-            StringWriter output = new StringWriter();
+            FileInfo file = TestServer.AddFile(ecm, "sample");
+            string config = "<LCDFInfo><File><Folder><ID>" + file.FolderID.StringValue + "</ID></Folder></File></LCDFInfo>";
             string results = "";
-            try
-            {
-                Console.SetIn(new StringReader(file.ID.StringValue + Environment.NewLine));
-                Console.SetOut(output);
-                ecm.SelectFilesDialogXML(enumSelectFilesDialogType.Open, "", config, ref results);
-            }
-            finally
-            {
-                Console.SetIn(oldIn);
-                Console.SetOut(oldOut);
-            }
 
-            Assert.Contains(file.OriginalName, output.ToString());
+            string output = TestServer.Dialog(() => ecm.SelectFilesDialogXML(enumSelectFilesDialogType.Open, "", config, ref results),
+                file.ID.StringValue);
+
+            Assert.Contains(file.OriginalName, output);
             XElement chosen = XElement.Parse(results).Elements("File").Single();
             Assert.Equal(file.ID.StringValue, (string)chosen.Element("ID"));
             Assert.Equal(file.OriginalName, (string)chosen.Element("Name"));
@@ -270,19 +240,14 @@ namespace Agilent.ECMAPI.Tests
             ECM ecm = TestServer.Connect();
             string xml;
 
-            ECMException unknownEntry = Assert.Throws<ECMException>(() => ecm.UpdateSystemErrorLogEntry(-12345, "2024-01-01 10:00:00", 1));
-            ECMException unknownLogin = Assert.Throws<ECMException>(() => ecm.GetLoginXML("{" + Guid.NewGuid() + "}", out xml));
-
-            Assert.NotEqual(0, unknownEntry.ECMCode);
-            Assert.NotEqual("", unknownEntry.ECMMessage);
-            Assert.NotEqual(0, unknownLogin.ECMCode);
-            Assert.NotEqual("", unknownLogin.ECMMessage);
+            TestServer.AssertECMError(() => ecm.UpdateSystemErrorLogEntry(-12345, "2024-01-01 10:00:00", 1));
+            TestServer.AssertECMError(() => ecm.GetLoginXML("{" + Guid.NewGuid() + "}", out xml));
         }
 
         [Fact]
         public void WrongPasswordFailsLogin()
         {
-            ECMConnection connection = NewConnection();
+            ECMConnection connection = TestServer.NewConnection();
 
             ECMException e = Assert.Throws<ECMException>(() => connection.Connect(TestServer.LoginXML.Replace(
                 "<Password>admin</Password>", "<Password>wrong</Password>")));
@@ -301,11 +266,7 @@ namespace Agilent.ECMAPI.Tests
         {
             try
             {
-                ECM ecm = new ECM();
-                ECMConnection connection = new ECMConnection();
-                connection.ECMInstance = ecm;
-                ecm.ECMConnection = connection;
-                connection.Connect(loginXML);
+                TestServer.NewConnection().Connect(loginXML);
             }
             catch (ECMException e)
             {

@@ -15,41 +15,12 @@ namespace Agilent.ECMAPI.Tests
     /// </summary>
     public class DialogTests
     {
-        private const string AdminAnswers = "localhost\nLAB\nadmin\nadmin\n";
-
-        private static ECMConnection NewConnection()
-        {
-            ECM ecm = new ECM();
-            ECMConnection connection = new ECMConnection();
-            connection.ECMInstance = ecm;
-            ecm.ECMConnection = connection;
-            return connection;
-        }
-
-        // Runs the action with these answers on standard input; returns what it wrote.
-        private static string Answer(string answers, Action action)
-        {
-            TextReader oldIn = Console.In;
-            TextWriter oldOut = Console.Out;
-            StringWriter output = new StringWriter();
-            try
-            {
-                Console.SetIn(new StringReader(answers));
-                Console.SetOut(output);
-                action();
-            }
-            finally
-            {
-                Console.SetIn(oldIn);
-                Console.SetOut(oldOut);
-            }
-            return output.ToString();
-        }
+        private static readonly string[] AdminAnswers = { "localhost", "LAB", "admin", "admin" };
 
         private static ECMConnection ConnectDialog(int timeoutSeconds)
         {
-            ECMConnection connection = NewConnection();
-            Answer(AdminAnswers, () => connection.ConnectDialog(timeoutSeconds));
+            ECMConnection connection = TestServer.NewConnection();
+            TestServer.Dialog(() => connection.ConnectDialog(timeoutSeconds), AdminAnswers);
             return connection;
         }
 
@@ -58,38 +29,12 @@ namespace Agilent.ECMAPI.Tests
             return (string)XElement.Parse(connection.LoginXML).Element("LastActivity");
         }
 
-        // A new location, cabinet, drawer and folder; returns them in that order.
-        private static FolderInfo[] AddTree(ECM ecm)
-        {
-            FolderInfo[] tree = new FolderInfo[4];
-            tree[0] = ecm.AddFolder(null, "Lab-" + Guid.NewGuid());
-            for (int i = 1; i < 4; i++)
-            {
-                tree[i] = ecm.AddFolder(tree[i - 1].ID, "Level" + i);
-            }
-            return tree;
-        }
-
-        private static FileInfo AddFile(ECM ecm, FolderInfo folder, string name)
-        {
-            string path = Path.Combine(Path.GetTempPath(), name);
-            File.WriteAllText(path, "content of " + name);
-            try
-            {
-                return ecm.AddFile(path, folder.ID);
-            }
-            finally
-            {
-                File.Delete(path);
-            }
-        }
-
         [Fact]
         public void ConnectDialogLogsIn()
         {
-            ECMConnection connection = NewConnection();
+            ECMConnection connection = TestServer.NewConnection();
 
-            string output = Answer(AdminAnswers, () => connection.ConnectDialog(0));
+            string output = TestServer.Dialog(() => connection.ConnectDialog(0), AdminAnswers);
 
             Assert.Contains("Password", output);
             Assert.True(connection.Connected);
@@ -104,13 +49,13 @@ namespace Agilent.ECMAPI.Tests
             string file = Path.Combine(Path.GetTempPath(), "login-" + Guid.NewGuid() + ".dat");
             try
             {
-                ECMConnection first = NewConnection();
-                Answer(AdminAnswers, () => first.ConnectUsingConfigFile(0, file, true));
+                ECMConnection first = TestServer.NewConnection();
+                TestServer.Dialog(() => first.ConnectUsingConfigFile(0, file, true), AdminAnswers);
                 Assert.True(first.Connected);
                 Assert.True(File.Exists(file));
 
-                ECMConnection second = NewConnection();
-                string output = Answer("", () => second.ConnectUsingConfigFile(0, file, false));
+                ECMConnection second = TestServer.NewConnection();
+                string output = TestServer.Dialog(() => second.ConnectUsingConfigFile(0, file, false));
                 Assert.Equal("", output);
                 Assert.True(second.Connected);
                 Assert.NotEqual(first.LoginID, second.LoginID);
@@ -195,14 +140,14 @@ namespace Agilent.ECMAPI.Tests
         public void SearchDialogPreparesFileFinder()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo folder = AddTree(ecm)[3];
+            FolderInfo folder = TestServer.AddTree(ecm)[3];
             string word = Guid.NewGuid().ToString("N");
-            FileInfo file = AddFile(ecm, folder, "report-" + word + ".txt");
-            AddFile(ecm, folder, "other-" + Guid.NewGuid().ToString("N") + ".txt");
+            FileInfo file = ecm.AddFile(TestServer.NewLocalFile("report", "report-" + word + ".txt"), folder.ID);
+            ecm.AddFile(TestServer.NewLocalFile("other"), folder.ID);
             SearchXML search = new SearchXML();
             bool cancelled = true;
 
-            Answer("2\n" + word + "\n\n", () => ecm.SearchDialog(folder.ID, search, ref cancelled));
+            TestServer.Dialog(() => ecm.SearchDialog(folder.ID, search, ref cancelled), "2", word, "");
 
             Assert.False(cancelled);
             Assert.Equal(enumSearchType.QuickSearch, search.SearchType);
@@ -218,17 +163,17 @@ namespace Agilent.ECMAPI.Tests
         public void HoldDialogsApplyAndRemove()
         {
             ECM ecm = TestServer.Connect();
-            FileInfo file = AddFile(ecm, AddTree(ecm)[3], "held-" + Guid.NewGuid() + ".txt");
+            FileInfo file = TestServer.AddFile(ecm, "held");
             LitigationHold hold = new LitigationHold(ecm);
-            hold.Name = "Hold-" + Guid.NewGuid();
+            hold.Name = TestServer.NewName("Hold");
             hold.Reason = "case 7";
             ecm.AddLitigationHold(hold);
 
-            string output = Answer(hold.ID + "\n", () => ecm.ShowApplyHoldDialog(file.ID));
+            string output = TestServer.Dialog(() => ecm.ShowApplyHoldDialog(file.ID), hold.ID.ToString());
             Assert.Contains(hold.Name, output);
             Assert.True(ecm.IsFileUnderHold(file.ID));
 
-            Answer(hold.ID + "\n", () => ecm.ShowRemoveHoldDialog(new[] { file.ID }));
+            TestServer.Dialog(() => ecm.ShowRemoveHoldDialog(new[] { file.ID }), hold.ID.ToString());
             Assert.False(ecm.IsFileUnderHold(file.ID));
         }
 
@@ -236,20 +181,20 @@ namespace Agilent.ECMAPI.Tests
         public void FolderPickerDialogThreeForms()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo[] tree = AddTree(ecm);
+            FolderInfo[] tree = TestServer.AddTree(ecm);
             ECMObjectID picked = null;
 
-            Answer(tree[3].ID.StringValue + "\n", () => picked = ecm.FolderPickerDialog(3));
+            TestServer.Dialog(() => picked = ecm.FolderPickerDialog(3), tree[3].ID.StringValue);
             Assert.Equal(tree[3].ID.StringValue, picked.StringValue);
 
-            string output = Answer(tree[2].Path + "\n", () => picked = ecm.FolderPickerDialog(-1, tree[3].ID, tree[1].ID));
+            string output = TestServer.Dialog(() => picked = ecm.FolderPickerDialog(-1, tree[3].ID, tree[1].ID), tree[2].Path);
             Assert.Equal(tree[2].ID.StringValue, picked.StringValue);
             Assert.Contains("* " + tree[3].ID.StringValue, output);
             Assert.DoesNotContain(tree[0].ID.StringValue, output);
 
             // A drawer is refused where a cabinet is needed, and asked again.
-            output = Answer(tree[2].ID.StringValue + "\n" + tree[1].Path + "\n",
-                () => picked = ecm.FolderPickerDialog(1, "", tree[0].Path));
+            output = TestServer.Dialog(() => picked = ecm.FolderPickerDialog(1, "", tree[0].Path),
+                tree[2].ID.StringValue, tree[1].Path);
             Assert.Equal(tree[1].ID.StringValue, picked.StringValue);
             Assert.Contains("is no Cabinet", output);
         }
@@ -257,31 +202,30 @@ namespace Agilent.ECMAPI.Tests
         [Fact]
         public void CancelledDialogsChangeNothing()
         {
-            ECMConnection connection = NewConnection();
-            Answer("\n", () => connection.ConnectDialog(0));
+            ECMConnection connection = TestServer.NewConnection();
+            TestServer.Dialog(() => connection.ConnectDialog(0), "");
             Assert.False(connection.Connected);
 
             ECM ecm = TestServer.Connect();
             SearchXML search = new SearchXML();
             bool cancelled = false;
-            Answer("\n", () => ecm.SearchDialog(null, search, ref cancelled));
+            TestServer.Dialog(() => ecm.SearchDialog(null, search, ref cancelled), "");
             Assert.True(cancelled);
             Assert.Equal("", search.OriginalXML);
 
             ECMObjectID picked = new ECMObjectID("x");
-            Answer("\n", () => picked = ecm.FolderPickerDialog(3));
+            TestServer.Dialog(() => picked = ecm.FolderPickerDialog(3), "");
             Assert.Null(picked);
         }
 
         [Fact]
         public void WrongPasswordInLoginDialogIsRefused()
         {
-            ECMConnection connection = NewConnection();
+            ECMConnection connection = TestServer.NewConnection();
 
-            ECMException e = Assert.Throws<ECMException>(() =>
-                Answer("localhost\nLAB\nadmin\nwrong\n", () => connection.ConnectDialog(0)));
+            ECMException e = TestServer.AssertECMError(() =>
+                TestServer.Dialog(() => connection.ConnectDialog(0), "localhost", "LAB", "admin", "wrong"));
 
-            Assert.NotEqual(0, e.ECMCode);
             Assert.Contains("password", e.ECMMessage, StringComparison.OrdinalIgnoreCase);
             Assert.False(connection.Connected);
         }

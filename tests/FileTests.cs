@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using Xunit;
 
@@ -11,44 +10,12 @@ namespace Agilent.ECMAPI.Tests
     /// </summary>
     public class FileTests
     {
-        // A new location, cabinet and drawer; files live in the drawer.
-        private static FolderInfo NewDrawer(ECM ecm)
-        {
-            string name = "Files-" + Guid.NewGuid().ToString("N");
-            FolderInfo location = ecm.AddFolder(null, name);
-            FolderInfo cabinet = ecm.AddFolder(location.ID, name);
-            return ecm.AddFolder(cabinet.ID, name);
-        }
-
-        // A new local folder under the temp folder.
-        private static string NewLocalFolder()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "FileTests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
-        private static string NewLocalFile(string text)
-        {
-            string path = Path.Combine(NewLocalFolder(), "doc-" + Guid.NewGuid().ToString("N") + ".txt");
-            File.WriteAllText(path, text);
-            return path;
-        }
-
-        private static FileInfo Details(ECM ecm, ECMObjectID id)
-        {
-            FileInfo info = new FileInfo(ecm);
-            info.ID.StringValue = id.StringValue;
-            info.GetDetails();
-            return info;
-        }
-
         [Fact]
         public void AddFileStoresContentAndListsItInItsDrawer()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo drawer = NewDrawer(ecm);
-            string local = NewLocalFile("first content");
+            FolderInfo drawer = TestServer.AddTree(ecm)[2];
+            string local = TestServer.NewLocalFile("first content");
 
             FileInfo file = ecm.AddFile(local, drawer.ID);
 
@@ -67,8 +34,8 @@ namespace Agilent.ECMAPI.Tests
         public void FilesComeInChunksByName()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo drawer = NewDrawer(ecm);
-            string dir = NewLocalFolder();
+            FolderInfo drawer = TestServer.AddTree(ecm)[2];
+            string dir = TestServer.NewLocalFolder();
             foreach (string name in new string[] { "b.txt", "a.txt", "c.txt" })
             {
                 File.WriteAllText(Path.Combine(dir, name), name);
@@ -89,10 +56,10 @@ namespace Agilent.ECMAPI.Tests
         public void CheckoutThenCheckinStoresANewRevision()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo drawer = NewDrawer(ecm);
-            string local = NewLocalFile("revision zero");
+            FolderInfo drawer = TestServer.AddTree(ecm)[2];
+            string local = TestServer.NewLocalFile("revision zero");
             FileInfo file = ecm.AddFile(local, drawer.ID);
-            string work = NewLocalFolder();
+            string work = TestServer.NewLocalFolder();
 
             ecm.CheckoutFile(file.ID, work, false, true, false);
             string copy = Path.Combine(work, file.OriginalName);
@@ -100,7 +67,7 @@ namespace Agilent.ECMAPI.Tests
             File.WriteAllText(copy, "revision one, longer");
             ecm.CheckinFile(file.ID, "edited", false, "");
 
-            FileInfo after = Details(ecm, file.ID);
+            FileInfo after = TestServer.FileDetails(ecm, file.ID);
             Assert.Equal(1, after.RevisionNumber);
             Assert.Equal("revision one, longer".Length, after.FileSize);
             Assert.Equal("edited", after.UploadReason);
@@ -114,8 +81,8 @@ namespace Agilent.ECMAPI.Tests
         public void UndoCheckoutReleasesTheFile()
         {
             ECM ecm = TestServer.Connect();
-            FileInfo file = ecm.AddFile(NewLocalFile("undo"), NewDrawer(ecm).ID);
-            string work = NewLocalFolder();
+            FileInfo file = TestServer.AddFile(ecm, "undo");
+            string work = TestServer.NewLocalFolder();
 
             ecm.CheckoutFile(file.ID, work, false, true, true);
             Assert.False(File.Exists(Path.Combine(work, file.OriginalName)));
@@ -130,16 +97,16 @@ namespace Agilent.ECMAPI.Tests
         public void DeleteFilesRemovesThem()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo drawer = NewDrawer(ecm);
-            FileInfo one = ecm.AddFile(NewLocalFile("one"), drawer.ID);
-            FileInfo two = ecm.AddFile(NewLocalFile("two"), drawer.ID);
-            FileInfo three = ecm.AddFile(NewLocalFile("three"), drawer.ID);
+            FolderInfo drawer = TestServer.AddTree(ecm)[2];
+            FileInfo one = ecm.AddFile(TestServer.NewLocalFile("one"), drawer.ID);
+            FileInfo two = ecm.AddFile(TestServer.NewLocalFile("two"), drawer.ID);
+            FileInfo three = ecm.AddFile(TestServer.NewLocalFile("three"), drawer.ID);
 
             ecm.DeleteFile(one.ID, "not needed");
             ecm.DeleteFiles(new ECMObjectID[] { two.ID, three.ID }, "not needed");
 
-            Assert.Throws<ECMException>(() => Details(ecm, one.ID));
-            Assert.Throws<ECMException>(() => Details(ecm, three.ID));
+            Assert.Throws<ECMException>(() => TestServer.FileDetails(ecm, one.ID));
+            Assert.Throws<ECMException>(() => TestServer.FileDetails(ecm, three.ID));
             Assert.Equal(0, drawer.GetFileInfos().Count);
         }
 
@@ -147,13 +114,13 @@ namespace Agilent.ECMAPI.Tests
         public void MoveFileChangesItsFolder()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo drawer = NewDrawer(ecm);
-            FolderInfo target = ecm.AddFolder(drawer.ID, "Target-" + Guid.NewGuid().ToString("N"));
-            FileInfo file = ecm.AddFile(NewLocalFile("moving"), drawer.ID);
+            FolderInfo drawer = TestServer.AddTree(ecm)[2];
+            FolderInfo target = ecm.AddFolder(drawer.ID, TestServer.NewName("Target"));
+            FileInfo file = ecm.AddFile(TestServer.NewLocalFile("moving"), drawer.ID);
 
             ecm.MoveFile(file.ID, target.ID, true, "reorganised");
 
-            Assert.Equal(target.ID.StringValue, Details(ecm, file.ID).FolderID.StringValue);
+            Assert.Equal(target.ID.StringValue, TestServer.FileDetails(ecm, file.ID).FolderID.StringValue);
             Assert.Equal(1, target.GetFileInfos().Count);
             Assert.Equal(0, drawer.GetFileInfos().Count);
         }
@@ -162,12 +129,12 @@ namespace Agilent.ECMAPI.Tests
         public void FlagsAndExpiryDateAreKept()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo drawer = NewDrawer(ecm);
-            FileInfo file = ecm.AddFile(NewLocalFile("flags"), drawer.ID);
+            FolderInfo drawer = TestServer.AddTree(ecm)[2];
+            FileInfo file = ecm.AddFile(TestServer.NewLocalFile("flags"), drawer.ID);
 
             ecm.SetFileReadOnly(file.ID, true);
             ecm.AllowFileRevisions(file.ID, false);
-            FileInfo after = Details(ecm, file.ID);
+            FileInfo after = TestServer.FileDetails(ecm, file.ID);
             Assert.True(after.ReadOnly);
             Assert.False(after.CanHaveRevisions);
             Assert.True(ecm.IsFileReadOnly(drawer.ID, file.OriginalName));
@@ -182,16 +149,16 @@ namespace Agilent.ECMAPI.Tests
         public void CheckinWithoutRevisionsReplacesTheContent()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo drawer = NewDrawer(ecm);
-            FileInfo file = ecm.AddFile(NewLocalFile("old"), drawer.ID);
+            FolderInfo drawer = TestServer.AddTree(ecm)[2];
+            FileInfo file = ecm.AddFile(TestServer.NewLocalFile("old"), drawer.ID);
             ecm.AllowFileRevisions(file.ID, false);
-            string work = NewLocalFolder();
+            string work = TestServer.NewLocalFolder();
 
             ecm.CheckoutFile(file.ID, work, false, true, false);
             File.WriteAllText(Path.Combine(work, file.OriginalName), "replaced");
             ecm.CheckinFile(file.ID, "", true, "");
 
-            FileInfo after = Details(ecm, file.ID);
+            FileInfo after = TestServer.FileDetails(ecm, file.ID);
             Assert.Equal(0, after.RevisionNumber);
             Assert.Equal("replaced".Length, after.FileSize);
             Assert.False(File.Exists(Path.Combine(work, file.OriginalName)));
@@ -201,9 +168,9 @@ namespace Agilent.ECMAPI.Tests
         public void QueuedFilesReachTheGroupCache()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo drawer = NewDrawer(ecm);
-            FileInfo file = ecm.AddFile(NewLocalFile("queued"), drawer.ID);
-            ecm.AddFile(NewLocalFile("queued too"), drawer.ID);
+            FolderInfo drawer = TestServer.AddTree(ecm)[2];
+            FileInfo file = ecm.AddFile(TestServer.NewLocalFile("queued"), drawer.ID);
+            ecm.AddFile(TestServer.NewLocalFile("queued too"), drawer.ID);
 
             string group;
             ecm.AddFileToFileDownloadQueue(file.ID, out group);
@@ -220,7 +187,7 @@ namespace Agilent.ECMAPI.Tests
             Assert.Equal("", fileError);
 
             // A new revision makes the cached copy stale; updating the cache drops it.
-            string work = NewLocalFolder();
+            string work = TestServer.NewLocalFolder();
             ecm.CheckoutFile(file.ID, work, false, true, false);
             File.WriteAllText(Path.Combine(work, file.OriginalName), "queued, changed");
             ecm.CheckinFile(file.ID, "", false, "");
@@ -242,7 +209,7 @@ namespace Agilent.ECMAPI.Tests
         public void SecureDownloadGivesAFreshLinkEachTime()
         {
             ECM ecm = TestServer.Connect();
-            FileInfo file = ecm.AddFile(NewLocalFile("secure"), NewDrawer(ecm).ID);
+            FileInfo file = TestServer.AddFile(ecm, "secure");
 
             string url1;
             string url2;
@@ -257,10 +224,10 @@ namespace Agilent.ECMAPI.Tests
         public void MetadataExportCarriesTheFileRecord()
         {
             ECM ecm = TestServer.Connect();
-            FileInfo file = ecm.AddFile(NewLocalFile("metadata"), NewDrawer(ecm).ID);
+            FileInfo file = TestServer.AddFile(ecm, "metadata");
 
             string xml = ecm.ExportFileMetadataToXMLString(file.ID);
-            string target = Path.Combine(NewLocalFolder(), "meta.xml");
+            string target = Path.Combine(TestServer.NewLocalFolder(), "meta.xml");
             ecm.ExportFileMetadataToXMLFile(file.ID, target);
             Assert.Equal(xml, File.ReadAllText(target));
 
@@ -282,9 +249,9 @@ namespace Agilent.ECMAPI.Tests
         public void UploadFromTempAddsRevisionsAndSignatures()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo drawer = NewDrawer(ecm);
-            string temp = NewLocalFile("uploaded");
-            string finalName = "final-" + Guid.NewGuid().ToString("N") + ".txt";
+            FolderInfo drawer = TestServer.AddTree(ecm)[2];
+            string temp = TestServer.NewLocalFile("uploaded");
+            string finalName = TestServer.NewName("final") + ".txt";
 
             bool isNew;
             Assert.False(ecm.DoesFileCheckSumMatch(temp, finalName, drawer.ID, out isNew));
@@ -307,16 +274,13 @@ namespace Agilent.ECMAPI.Tests
         public void CheckoutRulesAndUnknownFilesAreRefused()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo drawer = NewDrawer(ecm);
-            FileInfo file = ecm.AddFile(NewLocalFile("rules"), drawer.ID);
-            string work = NewLocalFolder();
+            FolderInfo drawer = TestServer.AddTree(ecm)[2];
+            FileInfo file = ecm.AddFile(TestServer.NewLocalFile("rules"), drawer.ID);
+            string work = TestServer.NewLocalFolder();
 
             // A checked-out file can't be checked out again, by either call.
             ecm.CheckoutFile(file.ID, work, false, true, false);
-            ECMException again = Assert.Throws<ECMException>(() =>
-                ecm.CheckoutFiles(new ECMObjectID[] { file.ID }, work, false, true, false));
-            Assert.NotEqual(0, again.ECMCode);
-            Assert.NotEqual("", again.ECMMessage);
+            TestServer.AssertECMError(() => ecm.CheckoutFiles(new ECMObjectID[] { file.ID }, work, false, true, false));
             ecm.UndoCheckoutFile(file.ID);
 
             // A read-only file can't be checked out.
@@ -325,14 +289,12 @@ namespace Agilent.ECMAPI.Tests
 
             // A local file that differs from the stored one doesn't match its checksum.
             bool isNew;
-            Assert.False(ecm.DoesFileCheckSumMatch(NewLocalFile("other"), file.OriginalName, drawer.ID, out isNew));
+            Assert.False(ecm.DoesFileCheckSumMatch(TestServer.NewLocalFile("other"), file.OriginalName, drawer.ID, out isNew));
             Assert.False(isNew);
 
             // An unknown file ID is an error with a code and a message.
             ECMObjectID unknown = new ECMObjectID("F-none");
-            ECMException e = Assert.Throws<ECMException>(() => Details(ecm, unknown));
-            Assert.NotEqual(0, e.ECMCode);
-            Assert.NotEqual("", e.ECMMessage);
+            TestServer.AssertECMError(() => TestServer.FileDetails(ecm, unknown));
             Assert.Throws<ECMException>(() => ecm.GetExpiryDateForFile(unknown));
             Assert.Throws<ECMException>(() => ecm.DeleteFile(unknown, ""));
             string url;

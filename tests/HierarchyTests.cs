@@ -10,15 +10,6 @@ namespace Agilent.ECMAPI.Tests
     /// </summary>
     public class HierarchyTests
     {
-        // A new location with a cabinet, a drawer and a folder "Fld" in it; returns the folder.
-        private static FolderInfo AddTree(ECM ecm, string locationName)
-        {
-            FolderInfo location = ecm.AddFolder(null, locationName);
-            FolderInfo cabinet = ecm.AddFolder(location.ID, "Cab");
-            FolderInfo drawer = ecm.AddFolder(cabinet.ID, "Drw");
-            return ecm.AddFolder(drawer.ID, "Fld");
-        }
-
         // A folder object filled by GetDetails.
         private static FolderInfo Details(ECM ecm, ECMObjectID id)
         {
@@ -37,8 +28,9 @@ namespace Agilent.ECMAPI.Tests
         public void BrowseLevelsAndDetails()
         {
             ECM ecm = TestServer.Connect();
-            string name = "Lab-" + Guid.NewGuid();
-            FolderInfo folder = AddTree(ecm, name);
+            FolderInfo[] tree = TestServer.AddTree(ecm);
+            string name = tree[0].Name;
+            FolderInfo folder = tree[3];
 
             Assert.Equal(@"\" + name + @"\Cab\Drw\Fld", folder.Path);
             Assert.Equal(3, folder.GetFolderLevel());
@@ -62,7 +54,7 @@ namespace Agilent.ECMAPI.Tests
             ECM ecm = TestServer.Connect();
             ecm.ChunkFoldersByDefault = true;
             ecm.ChunkSizeFoldersDefault = 2;
-            FolderInfo drawer = Details(ecm, AddTree(ecm, "Lab-" + Guid.NewGuid()).ParentID);
+            FolderInfo drawer = Details(ecm, TestServer.AddTree(ecm)[2].ID);
             ecm.AddFolder(drawer.ID, "c");
             ecm.AddFolder(drawer.ID, "a");
 
@@ -88,7 +80,7 @@ namespace Agilent.ECMAPI.Tests
         public void PathsAndIDsRoundTrip()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo folder = AddTree(ecm, "Lab-" + Guid.NewGuid());
+            FolderInfo folder = TestServer.AddTree(ecm)[3];
             FolderInfo sub = ecm.AddFolder(folder.ID, "Sub");
 
             Assert.Equal(folder.Path + @"\Sub", ecm.GetFullPathFromID(sub.ID));
@@ -101,7 +93,7 @@ namespace Agilent.ECMAPI.Tests
         public void AddRenameMoveAndDeleteFolders()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo folder = AddTree(ecm, "Lab-" + Guid.NewGuid());
+            FolderInfo folder = TestServer.AddTree(ecm)[3];
             FolderInfo drawer = Details(ecm, folder.ParentID);
             FolderInfo other = ecm.AddFolder(drawer.ParentID, "Drw2");
             FolderInfo sub = ecm.AddFolder(folder.ID, "Sub");
@@ -122,7 +114,7 @@ namespace Agilent.ECMAPI.Tests
         public void CloneAndFindByName()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo folder = AddTree(ecm, "Lab-" + Guid.NewGuid());
+            FolderInfo folder = TestServer.AddTree(ecm)[3];
             FolderInfo sub = ecm.AddFolder(folder.ID, "Sub");
             string cloneName = "Clone-" + Guid.NewGuid();
 
@@ -144,8 +136,7 @@ namespace Agilent.ECMAPI.Tests
             ECM ecm = TestServer.Connect();
             ECMObjectID unknown = new ECMObjectID("NoSuchID");
 
-            ECMException e = Assert.Throws<ECMException>(() => ecm.GetFullPathFromID(unknown));
-            Assert.NotEqual(0, e.ECMCode);
+            ECMException e = TestServer.AssertECMError(() => ecm.GetFullPathFromID(unknown));
             Assert.Contains("NoSuchID", e.ECMMessage);
             Assert.Throws<ECMException>(() => ecm.AddFolder(unknown, "x"));
             Assert.Throws<ECMException>(() => ecm.RenameFolder(unknown, "x"));
@@ -156,13 +147,12 @@ namespace Agilent.ECMAPI.Tests
         public void FolderRulesAreKept()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo folder = AddTree(ecm, "Lab-" + Guid.NewGuid());
+            FolderInfo folder = TestServer.AddTree(ecm)[3];
             FolderInfo sub = ecm.AddFolder(folder.ID, "Sub");
             FolderInfo sibling = ecm.AddFolder(folder.ParentID, "Sibling");
 
             // A name is unique among siblings.
-            ECMException e = Assert.Throws<ECMException>(() => ecm.AddFolder(folder.ParentID, "fld"));
-            Assert.NotEqual(0, e.ECMCode);
+            TestServer.AssertECMError(() => ecm.AddFolder(folder.ParentID, "fld"));
             Assert.Throws<ECMException>(() => ecm.RenameFolder(sibling.ID, "Fld"));
             Assert.Throws<ECMException>(() => ecm.Clone(sibling.ID, "Fld"));
 

@@ -1,4 +1,3 @@
-using System;
 using System.Xml;
 using Xunit;
 
@@ -10,59 +9,14 @@ namespace Agilent.ECMAPI.Tests
     /// </summary>
     public class KeysTests
     {
-        private static string NewName(string prefix)
-        {
-            return prefix + "-" + Guid.NewGuid().ToString("N");
-        }
-
-        /// <summary>
-        /// A folder at the bottom of a new location > cabinet > drawer > folder chain.
-        /// </summary>
-        private static FolderInfo NewFolder(ECM ecm)
-        {
-            FolderInfo location = ecm.AddFolder(null, NewName("Loc"));
-            FolderInfo cabinet = ecm.AddFolder(location.ID, NewName("Cab"));
-            FolderInfo drawer = ecm.AddFolder(cabinet.ID, NewName("Drw"));
-            return ecm.AddFolder(drawer.ID, NewName("Fld"));
-        }
-
-        /// <summary>
-        /// A local file of that name in a new temporary directory.
-        /// </summary>
-        private static string NewLocalFile(string name)
-        {
-            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-            System.IO.Directory.CreateDirectory(dir);
-            string path = System.IO.Path.Combine(dir, name);
-            System.IO.File.WriteAllText(path, "content of " + name);
-            return path;
-        }
-
-        private static SystemUDK NewSystemUDK(ECM ecm, enumSystemUDKDataType dataType)
-        {
-            SystemUDK udk = new SystemUDK(ecm);
-            udk.AttributeName = NewName("Key");
-            udk.DataType = dataType;
-            udk.IsActive = true;
-            ecm.AddSystemUDK(udk);
-            return udk;
-        }
-
-        private static void AssertECMError(Action action)
-        {
-            ECMException e = Assert.Throws<ECMException>(action);
-            Assert.NotEqual(0, e.ECMCode);
-            Assert.False(string.IsNullOrEmpty(e.ECMMessage));
-        }
-
         [Fact]
         public void SystemUDKsAreAddedUpdatedListedAndDeleted()
         {
             ECM ecm = TestServer.Connect();
-            SystemUDK udk = NewSystemUDK(ecm, enumSystemUDKDataType.Number);
+            SystemUDK udk = TestServer.NewSystemUDK(ecm, enumSystemUDKDataType.Number);
             Assert.NotEqual(0, udk.AttributeID);
 
-            udk.AttributeName = NewName("Renamed");
+            udk.AttributeName = TestServer.NewName("Renamed");
             udk.KeyFormat = "0.00";
             udk.Required = true;
             ecm.UpdateSystemUDK(udk);
@@ -85,9 +39,9 @@ namespace Agilent.ECMAPI.Tests
         public void FileUDKsAreSetAndReadBack()
         {
             ECM ecm = TestServer.Connect();
-            SystemUDK sample = NewSystemUDK(ecm, enumSystemUDKDataType.String);
-            SystemUDK volume = NewSystemUDK(ecm, enumSystemUDKDataType.Number);
-            FileInfo file = ecm.AddFile(NewLocalFile("udk.txt"), NewFolder(ecm).ID);
+            SystemUDK sample = TestServer.NewSystemUDK(ecm, enumSystemUDKDataType.String);
+            SystemUDK volume = TestServer.NewSystemUDK(ecm, enumSystemUDKDataType.Number);
+            FileInfo file = TestServer.AddFile(ecm, "udk");
 
             UserDefinedKeys keys = file.GetUserDefinedKeys();
             Assert.Equal(0, keys.Count);
@@ -107,8 +61,8 @@ namespace Agilent.ECMAPI.Tests
         public void FolderUDKDefaultsFollowAttributesAndSaves()
         {
             ECM ecm = TestServer.Connect();
-            SystemUDK udk = NewSystemUDK(ecm, enumSystemUDKDataType.Datetime);
-            FolderInfo folder = NewFolder(ecm);
+            SystemUDK udk = TestServer.NewSystemUDK(ecm, enumSystemUDKDataType.Datetime);
+            FolderInfo folder = TestServer.AddTree(ecm)[3];
 
             ecm.AddAttributeToFolder(folder.ID, udk.AttributeID);
             UserDefinedKeyDefaults defaults = new UserDefinedKeyDefaults(ecm);
@@ -133,11 +87,11 @@ namespace Agilent.ECMAPI.Tests
         public void SearchFindsFilesByNameInChunks()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo folder = NewFolder(ecm);
-            string tag = NewName("Report");
-            ecm.AddFile(NewLocalFile(tag + "-B.txt"), folder.ID);
-            ecm.AddFile(NewLocalFile(tag + "-A.txt"), folder.ID);
-            ecm.AddFile(NewLocalFile("Other.txt"), folder.ID);
+            FolderInfo folder = TestServer.AddTree(ecm)[3];
+            string tag = TestServer.NewName("Report");
+            ecm.AddFile(TestServer.NewLocalFile("B", tag + "-B.txt"), folder.ID);
+            ecm.AddFile(TestServer.NewLocalFile("A", tag + "-A.txt"), folder.ID);
+            ecm.AddFile(TestServer.NewLocalFile("other"), folder.ID);
 
             FileFinder finder = new FileFinder(ecm);
             finder.SrchType = enumSearchType.QuickSearch;
@@ -163,7 +117,7 @@ namespace Agilent.ECMAPI.Tests
         public void ActivityLogEntriesAreAddedAndSearchedInChunks()
         {
             ECM ecm = TestServer.Connect();
-            string tag = NewName("Calibrated");
+            string tag = TestServer.NewName("Calibrated");
             ActivityLog log = new ActivityLog(ecm, enumActivityLogType.AuditTrail);
             for (int i = 1; i <= 3; i++)
             {
@@ -194,7 +148,7 @@ namespace Agilent.ECMAPI.Tests
         public void FileActivityLogIsLoadedWholeAndInChunks()
         {
             ECM ecm = TestServer.Connect();
-            ECMObjectID fileID = new ECMObjectID(NewName("FILE"));
+            ECMObjectID fileID = new ECMObjectID(TestServer.NewName("FILE"));
             ActivityLog log = new ActivityLog(ecm, enumActivityLogType.AuditTrail);
             log.AddEntry("viewed", "", enumLogActivityType.File, "PC-1", "Tests", fileID.StringValue, enumLogObjectType.File);
             log.AddEntry("printed", "", enumLogActivityType.File, "PC-1", "Tests", fileID.StringValue, enumLogObjectType.File);
@@ -217,8 +171,8 @@ namespace Agilent.ECMAPI.Tests
         public void SignatureOfAnUploadIsListed()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo folder = NewFolder(ecm);
-            string local = NewLocalFile("signed.txt");
+            FolderInfo folder = TestServer.AddTree(ecm)[3];
+            string local = TestServer.NewLocalFile("signed");
             ecm.UploadFileFromTemp(local, "signed.txt", System.IO.Path.GetDirectoryName(local), "tester", folder.ID, "approved", true);
 
             FileFinder finder = new FileFinder(ecm);
@@ -264,63 +218,63 @@ namespace Agilent.ECMAPI.Tests
         public void SystemUDKNamesAreUniqueAndIDsMustExist()
         {
             ECM ecm = TestServer.Connect();
-            SystemUDK first = NewSystemUDK(ecm, enumSystemUDKDataType.String);
-            SystemUDK second = NewSystemUDK(ecm, enumSystemUDKDataType.String);
+            SystemUDK first = TestServer.NewSystemUDK(ecm, enumSystemUDKDataType.String);
+            SystemUDK second = TestServer.NewSystemUDK(ecm, enumSystemUDKDataType.String);
 
             SystemUDK duplicate = new SystemUDK(ecm) { AttributeName = first.AttributeName };
-            AssertECMError(() => ecm.AddSystemUDK(duplicate));
+            TestServer.AssertECMError(() => ecm.AddSystemUDK(duplicate));
             second.AttributeName = first.AttributeName;
-            AssertECMError(() => ecm.UpdateSystemUDK(second));
+            TestServer.AssertECMError(() => ecm.UpdateSystemUDK(second));
 
-            SystemUDK unknown = new SystemUDK(ecm) { AttributeID = -5, AttributeName = NewName("Key") };
-            AssertECMError(() => ecm.UpdateSystemUDK(unknown));
-            AssertECMError(() => ecm.DeleteSystemUDK(unknown, "cleanup"));
+            SystemUDK unknown = new SystemUDK(ecm) { AttributeID = -5, AttributeName = TestServer.NewName("Key") };
+            TestServer.AssertECMError(() => ecm.UpdateSystemUDK(unknown));
+            TestServer.AssertECMError(() => ecm.DeleteSystemUDK(unknown, "cleanup"));
         }
 
         [Fact]
         public void UDKsNeedKnownKeysFilesAndFolders()
         {
             ECM ecm = TestServer.Connect();
-            SystemUDK udk = NewSystemUDK(ecm, enumSystemUDKDataType.String);
-            FolderInfo folder = NewFolder(ecm);
-            FileInfo file = ecm.AddFile(NewLocalFile("rules.txt"), folder.ID);
+            SystemUDK udk = TestServer.NewSystemUDK(ecm, enumSystemUDKDataType.String);
+            FolderInfo folder = TestServer.AddTree(ecm)[3];
+            FileInfo file = ecm.AddFile(TestServer.NewLocalFile("rules"), folder.ID);
 
             // An unknown key name is refused by the check before saving, and by the server.
             UserDefinedKeys keys = new UserDefinedKeys(ecm);
-            keys.Add(new UserDefinedKey(ecm) { Key = NewName("NoSuchKey"), Value = "x", DataType = enumUserDefinedKeyDataType.String });
+            keys.Add(new UserDefinedKey(ecm) { Key = TestServer.NewName("NoSuchKey"), Value = "x", DataType = enumUserDefinedKeyDataType.String });
             ECMException e = Assert.Throws<ECMException>(() => keys.SaveToECM(file.ID));
             Assert.Equal((int)ECMErrorCode.UDKCantFindNamedSUDK, e.ECMCode);
             keys.ValidateOnSave(false);
-            AssertECMError(() => keys.SaveToECM(file.ID));
+            TestServer.AssertECMError(() => keys.SaveToECM(file.ID));
 
-            AssertECMError(() => new UserDefinedKeys(ecm).LoadFromECM(new ECMObjectID(NewName("NOFILE"))));
-            AssertECMError(() => new UserDefinedKeyDefaults(ecm).LoadFromECM(new ECMObjectID(NewName("NOFOLDER"))));
+            TestServer.AssertECMError(() => new UserDefinedKeys(ecm).LoadFromECM(new ECMObjectID(TestServer.NewName("NOFILE"))));
+            TestServer.AssertECMError(() => new UserDefinedKeyDefaults(ecm).LoadFromECM(new ECMObjectID(TestServer.NewName("NOFOLDER"))));
 
             ecm.AddAttributeToFolder(folder.ID, udk.AttributeID);
-            AssertECMError(() => ecm.AddAttributeToFolder(folder.ID, udk.AttributeID));
+            TestServer.AssertECMError(() => ecm.AddAttributeToFolder(folder.ID, udk.AttributeID));
             ecm.RemoveAttributeFromFolder(folder.ID, udk.AttributeID);
-            AssertECMError(() => ecm.RemoveAttributeFromFolder(folder.ID, udk.AttributeID));
-            AssertECMError(() => ecm.AddAttributeToFolder(folder.ID, -5));
+            TestServer.AssertECMError(() => ecm.RemoveAttributeFromFolder(folder.ID, udk.AttributeID));
+            TestServer.AssertECMError(() => ecm.AddAttributeToFolder(folder.ID, -5));
         }
 
         [Fact]
         public void LookupsRefuseUnknownIDsAndBadInput()
         {
             ECM ecm = TestServer.Connect();
-            AssertECMError(() => new MetaCategories(ecm).LoadFromECM(-5));
-            AssertECMError(() => new MetaAttributes(ecm).LoadFromECM(-5));
+            TestServer.AssertECMError(() => new MetaCategories(ecm).LoadFromECM(-5));
+            TestServer.AssertECMError(() => new MetaAttributes(ecm).LoadFromECM(-5));
 
             ActivityLog log = new ActivityLog(ecm, enumActivityLogType.AuditTrail);
-            AssertECMError(() => log.Search("", "not a date", "", "", "", "", false, false, false, false, false));
+            TestServer.AssertECMError(() => log.Search("", "not a date", "", "", "", "", false, false, false, false, false));
 
             FileFinder finder = new FileFinder(ecm);
             finder.SrchType = enumSearchType.GetFolderFiles;
-            finder.FolderID = new ECMObjectID(NewName("NOFOLDER"));
-            AssertECMError(() => finder.DoSearch());
+            finder.FolderID = new ECMObjectID(TestServer.NewName("NOFOLDER"));
+            TestServer.AssertECMError(() => finder.DoSearch());
             finder.SrchType = enumSearchType.QuickSearch;
             finder.FolderID = new ECMObjectID("");
             finder.SearchExpression = "(alpha OR";
-            AssertECMError(() => finder.DoSearch());
+            TestServer.AssertECMError(() => finder.DoSearch());
         }
     }
 }

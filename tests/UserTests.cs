@@ -11,30 +11,25 @@ namespace Agilent.ECMAPI.Tests
     {
         private const string Domain = "LAB";
 
-        private static string NewName(string prefix)
-        {
-            return prefix + Guid.NewGuid().ToString("N").Substring(0, 12);
-        }
-
         private static UserInfo AddUser(ECM ecm)
         {
-            UserInfo user = new UserInfo(ecm) { UserName = NewName("u"), FullName = "Test User", Password = "secret1" };
+            UserInfo user = new UserInfo(ecm) { UserName = TestServer.NewName("u"), FullName = "Test User", Password = "secret1" };
             ecm.AddUser(user);
             return user;
         }
 
         private static GroupInfo AddGroup(ECM ecm)
         {
-            GroupInfo group = new GroupInfo(ecm) { Name = NewName("g"), Description = "test group" };
+            GroupInfo group = new GroupInfo(ecm) { Name = TestServer.NewName("g"), Description = "test group" };
             ecm.AddGroup(group);
             return group;
         }
 
         private static Role AddRoleWithPrivilege(ECM ecm, out Privilege privilege)
         {
-            Role role = new Role(ecm) { Name = NewName("r"), Description = "test role", AvailableInFolder = true };
+            Role role = new Role(ecm) { Name = TestServer.NewName("r"), Description = "test role", AvailableInFolder = true };
             ecm.AddRole(role);
-            privilege = new Privilege(ecm) { Name = NewName("p"), ActionType = enumPrivilegeActionType.View, IsEnabled = true };
+            privilege = new Privilege(ecm) { Name = TestServer.NewName("p"), ActionType = enumPrivilegeActionType.View, IsEnabled = true };
             ecm.AddPrivilege(privilege);
             ecm.AddPrivilegeToRole(privilege.ID, role.ID);
             return role;
@@ -171,12 +166,12 @@ namespace Agilent.ECMAPI.Tests
         public void PrivilegeGroup_AddToRole_Delete()
         {
             ECM ecm = TestServer.Connect();
-            Role role = new Role(ecm) { Name = NewName("r") };
+            Role role = new Role(ecm) { Name = TestServer.NewName("r") };
             ecm.AddRole(role);
             Privileges group = new Privileges(ecm);
             foreach (enumPrivilegeActionType action in Enum.GetValues(typeof(enumPrivilegeActionType)))
             {
-                group.Add(new Privilege(ecm) { Name = NewName("p"), ActionType = action });
+                group.Add(new Privilege(ecm) { Name = TestServer.NewName("p"), ActionType = action });
             }
             ecm.AddPrivilegeGroup(0, group);
             int groupID = group[0].GroupID;
@@ -233,9 +228,9 @@ namespace Agilent.ECMAPI.Tests
             Privilege privilege;
             Role role = AddRoleWithPrivilege(ecm, out privilege);
             int[] ids = { int.Parse(privilege.ID.StringValue) };
-            FolderInfo location = ecm.AddFolder(null, NewName("Lab-"));
-            FolderInfo cabinet = ecm.AddFolder(location.ID, NewName("Cab-"));
-            FolderInfo other = ecm.AddFolder(null, NewName("Lab-"));
+            FolderInfo location = ecm.AddFolder(null, TestServer.NewName("Lab"));
+            FolderInfo cabinet = ecm.AddFolder(location.ID, TestServer.NewName("Cab-"));
+            FolderInfo other = ecm.AddFolder(null, TestServer.NewName("Lab"));
             // No access yet: false is the answer, not an error.
             Assert.False(ecm.HasPrivilege(user.ID.StringValue, cabinet.ID, ids));
 
@@ -267,7 +262,7 @@ namespace Agilent.ECMAPI.Tests
             Privilege privilege;
             Role role = AddRoleWithPrivilege(ecm, out privilege);
             int[] ids = { int.Parse(privilege.ID.StringValue) };
-            FolderInfo location = ecm.AddFolder(null, NewName("Lab-"));
+            FolderInfo location = ecm.AddFolder(null, TestServer.NewName("Lab"));
 
             ecm.AddGroupAccessToFolder(Domain, group.ID, location.ID, role.ID);
             FolderAccessInfos access = new FolderAccessInfos(ecm);
@@ -284,15 +279,13 @@ namespace Agilent.ECMAPI.Tests
         {
             ECM ecm = TestServer.Connect();
             UserInfo user = AddUser(ecm);
-            ECMException e = Assert.Throws<ECMException>(() =>
+            TestServer.AssertECMError(() =>
                 ecm.AddUser(new UserInfo(ecm) { UserName = user.UserName, FullName = "Other", Password = "secret2" }));
-            Assert.NotEqual(0, e.ECMCode);
-            Assert.NotEqual("", e.ECMMessage);
 
             GroupInfo group = AddGroup(ecm);
             Assert.Throws<ECMException>(() => ecm.AddGroup(new GroupInfo(ecm) { Name = group.Name }));
 
-            Role role = new Role(ecm) { Name = NewName("r") };
+            Role role = new Role(ecm) { Name = TestServer.NewName("r") };
             ecm.AddRole(role);
             Assert.Throws<ECMException>(() => ecm.AddRole(new Role(ecm) { Name = role.Name }));
         }
@@ -302,14 +295,13 @@ namespace Agilent.ECMAPI.Tests
         {
             ECM ecm = TestServer.Connect();
             string domainID = ecm.ECMConnection.DomainID;
-            ECMException e = Assert.Throws<ECMException>(() => ecm.GetAllUsersInGroup("no-such-group", Domain));
-            Assert.NotEqual(0, e.ECMCode);
+            ECMException e = TestServer.AssertECMError(() => ecm.GetAllUsersInGroup("no-such-group", Domain));
             Assert.Contains("no-such-group", e.ECMMessage);
 
             Assert.Throws<ECMException>(() => ecm.GetRolesAssignedToUser("no-such-user", domainID));
             Assert.Throws<ECMException>(() => ecm.IsUserAdministrator(Domain + "\\no-such-user"));
             Assert.Throws<ECMException>(() => ecm.DeleteRole(new ECMObjectID("no-such-role")));
-            Role role = new Role(ecm) { Name = NewName("r") };
+            Role role = new Role(ecm) { Name = TestServer.NewName("r") };
             ecm.AddRole(role);
             Assert.Throws<ECMException>(() => ecm.AddPrivilegeToRole(new PrivilegeID("987654321"), role.ID));
             Assert.Throws<ECMException>(() => ecm.HasPrivilege(ecm.ECMConnection.UserID, new ECMObjectID("no-such-object"), new int[] { 1 }));
@@ -319,12 +311,12 @@ namespace Agilent.ECMAPI.Tests
         public void LocalValidation_RefusesBadUserBeforeTheServer()
         {
             ECM ecm = TestServer.Connect();
-            string name = "1" + NewName("u");
+            string name = "1" + TestServer.NewName("u");
             ECMException e = Assert.Throws<ECMException>(() =>
                 ecm.AddUser(new UserInfo(ecm) { UserName = name, FullName = "Bad", Password = "secret1" }));
             Assert.Equal((int)ECMErrorCode.NumericFirstCharacterInUserName, e.ECMCode);
 
-            string shortPassword = NewName("u");
+            string shortPassword = TestServer.NewName("u");
             e = Assert.Throws<ECMException>(() =>
                 ecm.AddUser(new UserInfo(ecm) { UserName = shortPassword, FullName = "Bad", Password = "abc" }));
             Assert.Equal((int)ECMErrorCode.PasswordTooShort, e.ECMCode);

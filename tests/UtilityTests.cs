@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using Xunit;
 
@@ -10,61 +9,6 @@ namespace Agilent.ECMAPI.Tests
     /// </summary>
     public class UtilityTests
     {
-        private static string NewName(string prefix)
-        {
-            return prefix + "-" + Guid.NewGuid().ToString("N");
-        }
-
-        // A new location > cabinet > drawer chain; the drawer.
-        private static FolderInfo NewDrawer(ECM ecm)
-        {
-            FolderInfo location = ecm.AddFolder(null, NewName("Loc"));
-            FolderInfo cabinet = ecm.AddFolder(location.ID, NewName("Cab"));
-            return ecm.AddFolder(cabinet.ID, NewName("Drw"));
-        }
-
-        private static string NewLocalFolder()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), NewName("UtilityTests"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
-        private static string NewLocalFile(string text)
-        {
-            string path = Path.Combine(NewLocalFolder(), NewName("doc") + ".txt");
-            File.WriteAllText(path, text);
-            return path;
-        }
-
-        private static FileInfo Details(ECM ecm, ECMObjectID id)
-        {
-            FileInfo info = new FileInfo(ecm);
-            info.ID.StringValue = id.StringValue;
-            info.GetDetails();
-            return info;
-        }
-
-        // Runs a dialog with these answers, one a line, on standard input; returns what it wrote.
-        private static string Dialog(Action action, params string[] answers)
-        {
-            TextReader oldIn = Console.In;
-            TextWriter oldOut = Console.Out;
-            StringWriter output = new StringWriter();
-            try
-            {
-                Console.SetIn(new StringReader(string.Join("\n", answers) + "\n"));
-                Console.SetOut(output);
-                action();
-            }
-            finally
-            {
-                Console.SetIn(oldIn);
-                Console.SetOut(oldOut);
-            }
-            return output.ToString();
-        }
-
         // The file's one key, read afresh (a FileInfo keeps the keys it loaded first).
         private static string KeyValue(ECM ecm, FileInfo file)
         {
@@ -78,13 +22,13 @@ namespace Agilent.ECMAPI.Tests
         public void RetrieveFilesWritesTheNewestRevisions()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo drawer = NewDrawer(ecm);
-            string local = NewLocalFile("revision zero");
+            FolderInfo drawer = TestServer.AddTree(ecm)[2];
+            string local = TestServer.NewLocalFile("revision zero");
             ecm.AddFile(local, drawer.ID);
             File.WriteAllText(local, "revision one");
             FileInfo first = ecm.AddFile(local, drawer.ID);
-            FileInfo second = ecm.AddFile(NewLocalFile("second"), drawer.ID);
-            string target = NewLocalFolder();
+            FileInfo second = ecm.AddFile(TestServer.NewLocalFile("second"), drawer.ID);
+            string target = TestServer.NewLocalFolder();
 
             ecm.RetrieveFile(first.ID, target, false, false);
             Assert.Equal("revision one", File.ReadAllText(Path.Combine(target, first.OriginalName)));
@@ -99,11 +43,12 @@ namespace Agilent.ECMAPI.Tests
         public void RetrieveAllFilesFromFolderTakesTheFoldersBelow()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo drawer = NewDrawer(ecm);
-            FolderInfo sub = ecm.AddFolder(drawer.ID, NewName("Sub"));
-            FileInfo top = ecm.AddFile(NewLocalFile("in the drawer"), drawer.ID);
-            FileInfo inner = ecm.AddFile(NewLocalFile("in the folder"), sub.ID);
-            string target = NewLocalFolder();
+            FolderInfo[] tree = TestServer.AddTree(ecm);
+            FolderInfo drawer = tree[2];
+            FolderInfo sub = tree[3];
+            FileInfo top = ecm.AddFile(TestServer.NewLocalFile("in the drawer"), drawer.ID);
+            FileInfo inner = ecm.AddFile(TestServer.NewLocalFile("in the folder"), sub.ID);
+            string target = TestServer.NewLocalFolder();
 
             ecm.RetrieveAllFilesFromFolder(drawer.ID, target, true, false);
 
@@ -116,9 +61,9 @@ namespace Agilent.ECMAPI.Tests
         public void FileLinksComeFromTheServerURL()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo drawer = NewDrawer(ecm);
-            FileInfo one = ecm.AddFile(NewLocalFile("one"), drawer.ID);
-            FileInfo two = ecm.AddFile(NewLocalFile("two"), drawer.ID);
+            FolderInfo drawer = TestServer.AddTree(ecm)[2];
+            FileInfo one = ecm.AddFile(TestServer.NewLocalFile("one"), drawer.ID);
+            FileInfo two = ecm.AddFile(TestServer.NewLocalFile("two"), drawer.ID);
             ECMObjectID[] ids = { one.ID, two.ID };
             string server = ecm.ECMConnection.ServerURL.TrimEnd('/');
 
@@ -132,32 +77,31 @@ namespace Agilent.ECMAPI.Tests
             Assert.NotEqual(secure[0], secure[1]);
             Assert.NotEqual(secure[0], ecm.GetFileLink(one.ID, true, "", false));
 
-            string shown = Dialog(() => ecm.GetFilesLinksDialog(ids));
+            string shown = TestServer.Dialog(() => ecm.GetFilesLinksDialog(ids));
             Assert.Contains(plain, shown);
             Assert.Contains(ecm.GetFileLink(two.ID, false, "", false), shown);
-            Assert.Contains(plain, Dialog(() => ecm.GetFileLinkDialog(one.ID)));
+            Assert.Contains(plain, TestServer.Dialog(() => ecm.GetFileLinkDialog(one.ID)));
         }
 
         [Fact]
         public void RekeyAppliesFolderDefaultsAndTheDialogStoresAnswers()
         {
             ECM ecm = TestServer.Connect();
-            SystemUDK udk = new SystemUDK(ecm) { AttributeName = NewName("Key"), DataType = enumSystemUDKDataType.String, IsActive = true };
-            ecm.AddSystemUDK(udk);
-            FolderInfo drawer = NewDrawer(ecm);
+            SystemUDK udk = TestServer.NewSystemUDK(ecm, enumSystemUDKDataType.String);
+            FolderInfo drawer = TestServer.AddTree(ecm)[2];
             ecm.AddAttributeToFolder(drawer.ID, udk.AttributeID);
             UserDefinedKeyDefaults defaults = new UserDefinedKeyDefaults(ecm);
             defaults.LoadFromECM(drawer.ID);
             defaults[0].Value = "Batch-1";
             drawer.SaveUserDefinedKeyDefaultsToECM(defaults);
-            FileInfo one = ecm.AddFile(NewLocalFile("one"), drawer.ID);
-            FileInfo two = ecm.AddFile(NewLocalFile("two"), drawer.ID);
+            FileInfo one = ecm.AddFile(TestServer.NewLocalFile("one"), drawer.ID);
+            FileInfo two = ecm.AddFile(TestServer.NewLocalFile("two"), drawer.ID);
 
             ecm.Rekey(new ECMObjectID[] { drawer.ID });
             Assert.Equal("Batch-1", KeyValue(ecm, one));
             Assert.Equal("Batch-1", KeyValue(ecm, two));
 
-            string shown = Dialog(() => ecm.RekeyItemDialog(one.ID), "Batch-2");
+            string shown = TestServer.Dialog(() => ecm.RekeyItemDialog(one.ID), "Batch-2");
             Assert.Contains(udk.AttributeName, shown);
             Assert.Equal("Batch-2", KeyValue(ecm, one));
             Assert.Equal("Batch-1", KeyValue(ecm, two));
@@ -170,19 +114,19 @@ namespace Agilent.ECMAPI.Tests
         public void AddFilesDialogsAddTheLocalFiles()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo drawer = NewDrawer(ecm);
-            string a = NewLocalFile("a");
-            string b = NewLocalFile("b");
-            string c = NewLocalFile("c");
+            FolderInfo drawer = TestServer.AddTree(ecm)[2];
+            string a = TestServer.NewLocalFile("a");
+            string b = TestServer.NewLocalFile("b");
+            string c = TestServer.NewLocalFile("c");
 
             FileInfos picked = null;
-            Dialog(() => picked = ecm.AddFilesDialog(drawer.ID), a, b, "", "first batch");
+            TestServer.Dialog(() => picked = ecm.AddFilesDialog(drawer.ID), a, b, "", "first batch");
             Assert.Equal(2, picked.Count);
             Assert.Equal(Path.GetFileName(a), picked[0].OriginalName);
             Assert.Equal("first batch", picked[1].UploadReason);
 
             FileInfos given = null;
-            Dialog(() => given = ecm.AddFilesDialogNoPicker(new string[] { c }, drawer.ID), "second batch");
+            TestServer.Dialog(() => given = ecm.AddFilesDialogNoPicker(new string[] { c }, drawer.ID), "second batch");
             Assert.Equal(1, given.Count);
             Assert.Equal("second batch", given[0].UploadReason);
             Assert.Equal(3, drawer.GetFileInfos().Count);
@@ -192,16 +136,16 @@ namespace Agilent.ECMAPI.Tests
         public void CheckoutAndCheckinDialogsStoreANewRevision()
         {
             ECM ecm = TestServer.Connect();
-            FileInfo file = ecm.AddFile(NewLocalFile("revision zero"), NewDrawer(ecm).ID);
-            string work = NewLocalFolder();
+            FileInfo file = TestServer.AddFile(ecm, "revision zero");
+            string work = TestServer.NewLocalFolder();
 
-            Dialog(() => ecm.CheckoutFileDialog(file.ID, work), "y");
+            TestServer.Dialog(() => ecm.CheckoutFileDialog(file.ID, work), "y");
             string copy = Path.Combine(work, file.OriginalName);
             Assert.Equal("revision zero", File.ReadAllText(copy));
             File.WriteAllText(copy, "revision one");
-            Dialog(() => ecm.CheckinFileDialog(file.ID), "edited");
+            TestServer.Dialog(() => ecm.CheckinFileDialog(file.ID), "edited");
 
-            FileInfo after = Details(ecm, file.ID);
+            FileInfo after = TestServer.FileDetails(ecm, file.ID);
             Assert.Equal(1, after.RevisionNumber);
             Assert.Equal("edited", after.UploadReason);
             Assert.Equal(enumUndoCheckoutStatus.NotCheckedOut, ecm.UndoCheckoutFile(file.ID));
@@ -211,21 +155,21 @@ namespace Agilent.ECMAPI.Tests
         public void RetrieveDialogsAskForTheLocalFolder()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo drawer = NewDrawer(ecm);
-            FileInfo file = ecm.AddFile(NewLocalFile("stored"), drawer.ID);
-            string chosen = NewLocalFolder();
+            FolderInfo drawer = TestServer.AddTree(ecm)[2];
+            FileInfo file = ecm.AddFile(TestServer.NewLocalFile("stored"), drawer.ID);
+            string chosen = TestServer.NewLocalFolder();
             string local = Path.Combine(chosen, file.OriginalName);
 
             string target = "";
-            Dialog(() => ecm.RetrieveFileDialog(file.ID, ref target), chosen);
+            TestServer.Dialog(() => ecm.RetrieveFileDialog(file.ID, ref target), chosen);
             Assert.Equal(chosen, target);
             Assert.Equal("stored", File.ReadAllText(local));
 
             // An existing local file is kept when the user says no.
             File.WriteAllText(local, "edited locally");
-            Dialog(() => ecm.RetrieveAllFilesFromFolderDialog(drawer.ID, ""), chosen, "n");
+            TestServer.Dialog(() => ecm.RetrieveAllFilesFromFolderDialog(drawer.ID, ""), chosen, "n");
             Assert.Equal("edited locally", File.ReadAllText(local));
-            Dialog(() => ecm.RetrieveAllFilesFromFolderDialog(drawer.ID, ""), chosen, "y");
+            TestServer.Dialog(() => ecm.RetrieveAllFilesFromFolderDialog(drawer.ID, ""), chosen, "y");
             Assert.Equal("stored", File.ReadAllText(local));
         }
 
@@ -233,18 +177,18 @@ namespace Agilent.ECMAPI.Tests
         public void MoveDialogsMoveFilesAndFolders()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo drawer = NewDrawer(ecm);
-            FolderInfo folder = ecm.AddFolder(drawer.ID, NewName("Fld"));
-            FileInfo file = ecm.AddFile(NewLocalFile("moving"), drawer.ID);
-            FolderInfo other = NewDrawer(ecm);
+            FolderInfo drawer = TestServer.AddTree(ecm)[2];
+            FolderInfo folder = ecm.AddFolder(drawer.ID, TestServer.NewName("Fld"));
+            FileInfo file = ecm.AddFile(TestServer.NewLocalFile("moving"), drawer.ID);
+            FolderInfo other = TestServer.AddTree(ecm)[2];
 
             ECMObjectID fileTarget = new ECMObjectID("");
-            Dialog(() => ecm.MoveFileDialog(file.ID, ref fileTarget), folder.ID.StringValue);
+            TestServer.Dialog(() => ecm.MoveFileDialog(file.ID, ref fileTarget), folder.ID.StringValue);
             Assert.Equal(folder.ID.StringValue, fileTarget.StringValue);
-            Assert.Equal(folder.ID.StringValue, Details(ecm, file.ID).FolderID.StringValue);
+            Assert.Equal(folder.ID.StringValue, TestServer.FileDetails(ecm, file.ID).FolderID.StringValue);
 
             ECMObjectID folderTarget = new ECMObjectID("");
-            string shown = Dialog(() => ecm.MoveFolderDialog(folder.ID, ref folderTarget), other.ID.StringValue);
+            string shown = TestServer.Dialog(() => ecm.MoveFolderDialog(folder.ID, ref folderTarget), other.ID.StringValue);
             Assert.Contains(ecm.GetFullPathFromID(other.ID), shown);
             Assert.Equal(other.ID.StringValue, folderTarget.StringValue);
             Assert.Equal(ecm.GetFullPathFromID(other.ID) + "\\" + folder.Name, ecm.GetFullPathFromID(folder.ID));
@@ -254,13 +198,14 @@ namespace Agilent.ECMAPI.Tests
         public void CloneDialogCopiesTheFolderUnderTheNewName()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo drawer = NewDrawer(ecm);
-            FolderInfo folder = ecm.AddFolder(drawer.ID, NewName("Fld"));
-            string copyName = NewName("Copy");
+            FolderInfo[] tree = TestServer.AddTree(ecm);
+            FolderInfo drawer = tree[2];
+            FolderInfo folder = tree[3];
+            string copyName = TestServer.NewName("Copy");
 
             string newName = "";
             ECMObjectID copy = null;
-            Dialog(() => copy = ecm.CloneDialog(folder.ID, ref newName), copyName);
+            TestServer.Dialog(() => copy = ecm.CloneDialog(folder.ID, ref newName), copyName);
 
             Assert.Equal(copyName, newName);
             Assert.NotEqual(folder.ID.StringValue, copy.StringValue);
@@ -271,14 +216,14 @@ namespace Agilent.ECMAPI.Tests
         public void PropertiesDialogsShowTheObjects()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo drawer = NewDrawer(ecm);
-            FileInfo file = ecm.AddFile(NewLocalFile("props"), drawer.ID);
+            FolderInfo drawer = TestServer.AddTree(ecm)[2];
+            FileInfo file = ecm.AddFile(TestServer.NewLocalFile("props"), drawer.ID);
 
-            string fileShown = Dialog(() => ecm.FilePropertiesDialog(file.ID));
+            string fileShown = TestServer.Dialog(() => ecm.FilePropertiesDialog(file.ID));
             Assert.Contains(file.OriginalName, fileShown);
             Assert.Contains(ecm.GetFullPathFromID(drawer.ID), fileShown);
 
-            string folderShown = Dialog(() => ecm.FolderPropertiesDialog(drawer.ID));
+            string folderShown = TestServer.Dialog(() => ecm.FolderPropertiesDialog(drawer.ID));
             Assert.Contains(ecm.GetFullPathFromID(drawer.ID), folderShown);
             Assert.Contains("Files:     1", folderShown);
         }
@@ -287,10 +232,10 @@ namespace Agilent.ECMAPI.Tests
         public void ESigDialogReturnsTheSigner()
         {
             ECM ecm = TestServer.Connect();
-            FileInfo file = ecm.AddFile(NewLocalFile("to sign"), NewDrawer(ecm).ID);
+            FileInfo file = TestServer.AddFile(ecm, "to sign");
             string user = null, location = null, reason = null;
 
-            string shown = Dialog(() => ecm.ShowESigDialog(file.ID, out user, out location, out reason),
+            string shown = TestServer.Dialog(() => ecm.ShowESigDialog(file.ID, out user, out location, out reason),
                 "admin", "admin", "Lab 3", "Approved");
 
             Assert.Contains(file.OriginalName, shown);
@@ -303,12 +248,12 @@ namespace Agilent.ECMAPI.Tests
         public void SelectFilesDialogReturnsTheChosenFiles()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo folder = ecm.AddFolder(NewDrawer(ecm).ID, NewName("Fld"));
-            FileInfo one = ecm.AddFile(NewLocalFile("one"), folder.ID);
-            FileInfo two = ecm.AddFile(NewLocalFile("two"), folder.ID);
+            FolderInfo folder = TestServer.AddTree(ecm)[3];
+            FileInfo one = ecm.AddFile(TestServer.NewLocalFile("one"), folder.ID);
+            FileInfo two = ecm.AddFile(TestServer.NewLocalFile("two"), folder.ID);
 
             FileInfos chosen = null;
-            Dialog(() => chosen = ecm.SelectFilesDialog(enumSelectFilesDialogType.Open, folder.ID, "", true, false, false),
+            TestServer.Dialog(() => chosen = ecm.SelectFilesDialog(enumSelectFilesDialogType.Open, folder.ID, "", true, false, false),
                 two.ID.StringValue + " " + one.ID.StringValue);
 
             Assert.Equal(2, chosen.Count);
@@ -320,38 +265,39 @@ namespace Agilent.ECMAPI.Tests
         public void CancelledDialogsChangeNothing()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo drawer = NewDrawer(ecm);
-            FolderInfo folder = ecm.AddFolder(drawer.ID, NewName("Fld"));
-            FileInfo file = ecm.AddFile(NewLocalFile("kept"), drawer.ID);
+            FolderInfo[] tree = TestServer.AddTree(ecm);
+            FolderInfo drawer = tree[2];
+            FolderInfo folder = tree[3];
+            FileInfo file = ecm.AddFile(TestServer.NewLocalFile("kept"), drawer.ID);
             string path = ecm.GetFullPathFromID(folder.ID);
-            string local = NewLocalFile("not added");
+            string local = TestServer.NewLocalFile("not added");
 
             FileInfos added = new FileInfos(ecm);
-            Dialog(() => added = ecm.AddFilesDialog(drawer.ID), "");
+            TestServer.Dialog(() => added = ecm.AddFilesDialog(drawer.ID), "");
             Assert.Null(added);
-            Dialog(() => added = ecm.AddFilesDialogNoPicker(new string[] { local }, drawer.ID), "");
+            TestServer.Dialog(() => added = ecm.AddFilesDialogNoPicker(new string[] { local }, drawer.ID), "");
             Assert.Null(added);
             Assert.Equal(1, drawer.GetFileInfos().Count);
 
-            string work = NewLocalFolder();
-            Dialog(() => ecm.CheckoutFileDialog(file.ID, work), "n");
+            string work = TestServer.NewLocalFolder();
+            TestServer.Dialog(() => ecm.CheckoutFileDialog(file.ID, work), "n");
             Assert.Empty(Directory.GetFiles(work));
             Assert.Equal(enumUndoCheckoutStatus.NotCheckedOut, ecm.UndoCheckoutFile(file.ID));
 
             string target = work;
-            Dialog(() => ecm.RetrieveFileDialog(file.ID, ref target), "");
+            TestServer.Dialog(() => ecm.RetrieveFileDialog(file.ID, ref target), "");
             Assert.Equal("", target);
             Assert.Empty(Directory.GetFiles(work));
 
             ECMObjectID moveTo = new ECMObjectID("");
-            Dialog(() => ecm.MoveFileDialog(file.ID, ref moveTo), "");
-            Assert.Equal(drawer.ID.StringValue, Details(ecm, file.ID).FolderID.StringValue);
-            Dialog(() => ecm.MoveFolderDialog(folder.ID, ref moveTo), "");
+            TestServer.Dialog(() => ecm.MoveFileDialog(file.ID, ref moveTo), "");
+            Assert.Equal(drawer.ID.StringValue, TestServer.FileDetails(ecm, file.ID).FolderID.StringValue);
+            TestServer.Dialog(() => ecm.MoveFolderDialog(folder.ID, ref moveTo), "");
             Assert.Equal(path, ecm.GetFullPathFromID(folder.ID));
 
             string newName = "";
             ECMObjectID copy = new ECMObjectID("");
-            Dialog(() => copy = ecm.CloneDialog(folder.ID, ref newName), "");
+            TestServer.Dialog(() => copy = ecm.CloneDialog(folder.ID, ref newName), "");
             Assert.Null(copy);
             Assert.Equal(1, drawer.GetFolderInfos().Count);
         }
@@ -360,23 +306,21 @@ namespace Agilent.ECMAPI.Tests
         public void RetrievalNeedsAnExistingFolderAndLeavesLocalFiles()
         {
             ECM ecm = TestServer.Connect();
-            FileInfo file = ecm.AddFile(NewLocalFile("stored"), NewDrawer(ecm).ID);
-            string missing = Path.Combine(NewLocalFolder(), "missing");
+            FileInfo file = TestServer.AddFile(ecm, "stored");
+            string missing = Path.Combine(TestServer.NewLocalFolder(), "missing");
             ECMObjectID[] ids = { file.ID };
 
             ECMException e = Assert.Throws<ECMException>(() => ecm.RetrieveFiles(ids, missing, false, true));
             Assert.Equal((int)ECMErrorCode.InvalidLocalFolder, e.ECMCode);
             string target = "";
-            e = Assert.Throws<ECMException>(() => Dialog(() => ecm.RetrieveFilesDialog(ids, ref target), missing));
-            Assert.NotEqual(0, e.ECMCode);
+            e = TestServer.AssertECMError(() => TestServer.Dialog(() => ecm.RetrieveFilesDialog(ids, ref target), missing));
             Assert.Contains(missing, e.ECMMessage);
             Assert.False(Directory.Exists(missing));
 
             // Without overwrite an existing local file is refused and kept.
-            string dir = NewLocalFolder();
+            string dir = TestServer.NewLocalFolder();
             File.WriteAllText(Path.Combine(dir, file.OriginalName), "local");
-            e = Assert.Throws<ECMException>(() => ecm.RetrieveFiles(ids, dir, false, false));
-            Assert.NotEqual("", e.ECMMessage);
+            TestServer.AssertECMError(() => ecm.RetrieveFiles(ids, dir, false, false));
             Assert.Equal("local", File.ReadAllText(Path.Combine(dir, file.OriginalName)));
         }
 
@@ -384,14 +328,11 @@ namespace Agilent.ECMAPI.Tests
         public void ESigDialogRefusesAWrongPassword()
         {
             ECM ecm = TestServer.Connect();
-            FileInfo file = ecm.AddFile(NewLocalFile("to sign"), NewDrawer(ecm).ID);
+            FileInfo file = TestServer.AddFile(ecm, "to sign");
             string user, location, reason;
 
-            ECMException e = Assert.Throws<ECMException>(() => Dialog(() =>
+            TestServer.AssertECMError(() => TestServer.Dialog(() =>
                 ecm.ShowESigDialog(file.ID, out user, out location, out reason), "admin", "wrong", "Lab 3", "Approved"));
-
-            Assert.NotEqual(0, e.ECMCode);
-            Assert.NotEqual("", e.ECMMessage);
         }
     }
 }
