@@ -41,9 +41,10 @@ namespace Agilent.ECMAPI.Tests
 
             // Updated to an encrypted value: stored encrypted, read back plain only on request.
             ecm.UpdateLocalConfiguration(name, "secret", enumLocalConfigurationType.Datetime, true);
-            Assert.Equal("secret", ecm.GetLocalConfiguration(name, true).Value);
+            lc = ecm.GetLocalConfiguration(name, true);
+            Assert.Equal("secret", lc.Value);
+            Assert.Equal(enumLocalConfigurationType.Datetime, lc.SourceType);
             Assert.NotEqual("secret", ecm.GetLocalConfiguration(name, false).Value);
-            Assert.Equal(enumLocalConfigurationType.Datetime, ecm.GetLocalConfiguration(name, true).SourceType);
 
             LocalConfigurations all = new LocalConfigurations(ecm);
             all.LoadFromECM();
@@ -65,9 +66,10 @@ namespace Agilent.ECMAPI.Tests
             Assert.Equal(enumGlobalConfigurationType.Number, gc.SourceType);
 
             ecm.UpdateGlobalConfiguration(name, "pa55word", enumGlobalConfigurationType.String, true);
-            Assert.Equal("pa55word", ecm.GetGlobalConfiguration(name, true).Value);
+            gc = ecm.GetGlobalConfiguration(name, true);
+            Assert.Equal("pa55word", gc.Value);
+            Assert.Equal(enumGlobalConfigurationType.String, gc.SourceType);
             Assert.NotEqual("pa55word", ecm.GetGlobalConfiguration(name, false).Value);
-            Assert.Equal(enumGlobalConfigurationType.String, ecm.GetGlobalConfiguration(name, true).SourceType);
 
             GlobalConfigurations all = new GlobalConfigurations(ecm);
             all.LoadFromECM();

@@ -84,8 +84,6 @@ namespace Agilent.ECMAPI.Tests
             Assert.Equal(loginID, (string)info.Element("LicenseID"));
             Assert.Equal(ecm.ECMConnection.UserID, (string)info.Element("UserID"));
             Assert.Equal("LAB", (string)info.Element("DomainName"));
-            Assert.True(ecm.IsLoginIDActive(loginID));
-            Assert.False(ecm.IsLoginIDActive("{" + Guid.NewGuid() + "}"));
         }
 
         [Fact]

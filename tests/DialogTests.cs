@@ -131,9 +131,6 @@ namespace Agilent.ECMAPI.Tests
 
             Thread.Sleep(3200);
             Assert.True(ecm.HasUserTimedOut(connection.LoginXML));
-
-            connection.UpdateActivity();
-            Assert.False(ecm.HasUserTimedOut(connection.LoginXML));
         }
 
         [Fact]

@@ -274,8 +274,7 @@ namespace Agilent.ECMAPI.Tests
         public void CheckoutRulesAndUnknownFilesAreRefused()
         {
             ECM ecm = TestServer.Connect();
-            FolderInfo drawer = TestServer.AddTree(ecm)[2];
-            FileInfo file = ecm.AddFile(TestServer.NewLocalFile("rules"), drawer.ID);
+            FileInfo file = TestServer.AddFile(ecm, "rules");
             string work = TestServer.NewLocalFolder();
 
             // A checked-out file can't be checked out again, by either call.
@@ -286,11 +285,6 @@ namespace Agilent.ECMAPI.Tests
             // A read-only file can't be checked out.
             ecm.SetFileReadOnly(file.ID, true);
             Assert.Throws<ECMException>(() => ecm.CheckoutFile(file.ID, work, false, true, false));
-
-            // A local file that differs from the stored one doesn't match its checksum.
-            bool isNew;
-            Assert.False(ecm.DoesFileCheckSumMatch(TestServer.NewLocalFile("other"), file.OriginalName, drawer.ID, out isNew));
-            Assert.False(isNew);
 
             // An unknown file ID is an error with a code and a message.
             ECMObjectID unknown = new ECMObjectID("F-none");

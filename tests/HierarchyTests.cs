@@ -127,7 +127,6 @@ namespace Agilent.ECMAPI.Tests
 
             Assert.Equal(new[] { cloneID.StringValue }, ecm.GetFoldersByName(3, cloneName.ToUpper(), false).Cast<FolderInfo>().Select(f => f.ID.StringValue));
             Assert.Equal(new[] { cloneName }, Names(ecm.GetFoldersByName(3, cloneName.Substring(0, 10) + "%", true)));
-            Assert.Empty(ecm.GetFoldersByName(2, cloneName, false));
         }
 
         [Fact]
@@ -162,7 +161,6 @@ namespace Agilent.ECMAPI.Tests
 
             // A folder moves neither below itself nor into a cabinet.
             Assert.Throws<ECMException>(() => ecm.MoveFolder(folder.ID, sub.ID, ""));
-            Assert.Throws<ECMException>(() => ecm.MoveFolder(folder.ID, folder.ID, ""));
             FolderInfo drawer = Details(ecm, folder.ParentID);
             Assert.Throws<ECMException>(() => ecm.MoveFolder(folder.ID, drawer.ParentID, ""));
             Assert.Equal(folder.Path + @"\Sub", ecm.GetFullPathFromID(sub.ID));

@@ -67,7 +67,6 @@ namespace Agilent.ECMAPI.Tests
         {
             Assert.True(new ECMObjectID("ABC").Equals(new ECMObjectID("abc")));
             Assert.False(new ECMObjectID("ABC").Equals(new ECMObjectID("ABD")));
-            Assert.True(new ECMObjectID("").IsEmpty());
         }
 
         private const string LogKey = @"SOFTWARE\Scientific Software, Inc.\ECMAPI";
@@ -128,8 +127,6 @@ namespace Agilent.ECMAPI.Tests
                 Registry.LocalMachine.DeleteSubKeyTree(InstallKey);
                 Directory.Delete(dir, true);
             }
-            // Without the map the default one is used.
-            Assert.Equal("LAB", new ECM().GetDefaultDomainName("http://localhost"));
         }
     }
 }

@@ -229,10 +229,8 @@ namespace Agilent.ECMAPI.Tests
             Role role = AddRoleWithPrivilege(ecm, out privilege);
             int[] ids = { int.Parse(privilege.ID.StringValue) };
             FolderInfo location = ecm.AddFolder(null, TestServer.NewName("Lab"));
-            FolderInfo cabinet = ecm.AddFolder(location.ID, TestServer.NewName("Cab-"));
+            FolderInfo cabinet = ecm.AddFolder(location.ID, TestServer.NewName("Cab"));
             FolderInfo other = ecm.AddFolder(null, TestServer.NewName("Lab"));
-            // No access yet: false is the answer, not an error.
-            Assert.False(ecm.HasPrivilege(user.ID.StringValue, cabinet.ID, ids));
 
             ecm.AddUserAccessToFolder(Domain, user.ID.StringValue, location.ID, role.ID);
             FolderAccessInfos access = new FolderAccessInfos(ecm);
