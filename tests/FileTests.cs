@@ -286,6 +286,11 @@ namespace Agilent.ECMAPI.Tests
             ecm.SetFileReadOnly(file.ID, true);
             Assert.Throws<ECMException>(() => ecm.CheckoutFile(file.ID, work, false, true, false));
 
+            // A local file that differs from the stored one doesn't match its checksum.
+            bool isNew;
+            Assert.False(ecm.DoesFileCheckSumMatch(TestServer.NewLocalFile("other"), file.OriginalName, file.FolderID, out isNew));
+            Assert.False(isNew);
+
             // An unknown file ID is an error with a code and a message.
             ECMObjectID unknown = new ECMObjectID("F-none");
             TestServer.AssertECMError(() => TestServer.FileDetails(ecm, unknown));

@@ -127,6 +127,7 @@ namespace Agilent.ECMAPI.Tests
 
             Assert.Equal(new[] { cloneID.StringValue }, ecm.GetFoldersByName(3, cloneName.ToUpper(), false).Cast<FolderInfo>().Select(f => f.ID.StringValue));
             Assert.Equal(new[] { cloneName }, Names(ecm.GetFoldersByName(3, cloneName.Substring(0, 10) + "%", true)));
+            Assert.Empty(ecm.GetFoldersByName(2, cloneName, false));
         }
 
         [Fact]
