@@ -61,31 +61,11 @@ namespace Agilent.ECMAPI
       object oRetVal = m_typeCLExplorer.InvokeMember( "ExploreEx2", BindingFlags.InvokeMethod, null,
         m_oCLExplorer, args, new ParameterModifier[] { mods }, null, null );
       returnXML = Convert.ToString( args[6] );
-      bool bOK = ObjectReturnValueToBool( oRetVal );
+      bool bOK = CLSearchWrapper.ObjectReturnValueToBool( oRetVal );
       ECMAPILog.LogExit();
       return bOK;
     }
 
-    //---------------------
-    private bool ObjectReturnValueToBool( object oRetVal )
-    {
-      if ( oRetVal == null )
-      {
-        return false;
-      }
-      bool b = false;
-      TypeCode tc = Type.GetTypeCode( oRetVal.GetType() );
-      switch ( tc )
-      {
-        case TypeCode.Boolean:
-          b = (bool)oRetVal;
-          break;
-        case TypeCode.Int32:
-          if ( (int)oRetVal == 1 ) b = true; else b = false;
-          break;
-      } // switch
-      return b;
-    }
 
 
   } // BelvaRexLCDFBrowserHelper

@@ -108,7 +108,7 @@ namespace Agilent.ECMAPI
 		}
 
 		//---------------------
-		private bool ObjectReturnValueToBool(object oRetVal)
+		internal static bool ObjectReturnValueToBool(object oRetVal)
 		{
 			if (oRetVal == null)
 			{

@@ -357,7 +357,7 @@ namespace Agilent.ECMAPI
             }
             object[] args = new object[] { domainID, userID, fileID, parentID };
             object oRetVal = InvokeRDSHelper("FilePropertiesDialog", args);
-            bool bOK = ObjectReturnValueToBool(oRetVal);
+            bool bOK = CLSearchWrapper.ObjectReturnValueToBool(oRetVal);
             ECMAPILog.LogExit();
             return bOK;
         }
@@ -380,7 +380,7 @@ namespace Agilent.ECMAPI
                 folderID, retValue };
             object oRetVal = InvokeRDSHelper("FolderPropertiesDialog", args, 8);
             retValue = Convert.ToString(args[8]);
-            bool bOK = ObjectReturnValueToBool(oRetVal);
+            bool bOK = CLSearchWrapper.ObjectReturnValueToBool(oRetVal);
             ECMAPILog.LogExit();
             return bOK;
         }
@@ -528,7 +528,7 @@ namespace Agilent.ECMAPI
         // call, so the caller always has an error to report.
         private bool ResultToBool(string methodName, object oRetVal, ref int iErrorCode, ref string sErrorMessage)
         {
-            bool bOK = ObjectReturnValueToBool(oRetVal);
+            bool bOK = CLSearchWrapper.ObjectReturnValueToBool(oRetVal);
             if (bOK == false && iErrorCode == 0)
             {
                 iErrorCode = -1; // unknown
@@ -559,25 +559,5 @@ namespace Agilent.ECMAPI
             }
         }
 
-        //---------------------
-        private bool ObjectReturnValueToBool(object oRetVal)
-        {
-            if (oRetVal == null)
-            {
-                return false;
-            }
-            bool b = false;
-            TypeCode tc = Type.GetTypeCode(oRetVal.GetType());
-            switch (tc)
-            {
-                case TypeCode.Boolean:
-                    b = (bool)oRetVal;
-                    break;
-                case TypeCode.Int32:
-                    if ((int)oRetVal == 1) b = true; else b = false;
-                    break;
-            } // switch
-            return b;
-        }
 	}
 }

@@ -77,7 +77,7 @@ namespace Agilent.ECMAPI
             object[] args = new object[] { domainID, userID, serverName, fileIDs };
             object oRetVal = m_typeLH.InvokeMember("ShowApplyHold", BindingFlags.InvokeMethod, null,
                 m_oLH, args);
-            bool bOK = ObjectReturnValueToBool(oRetVal);
+            bool bOK = CLSearchWrapper.ObjectReturnValueToBool(oRetVal);
             ECMAPILog.LogExit();
             return bOK;
         }
@@ -97,30 +97,10 @@ namespace Agilent.ECMAPI
             object[] args = new object[] { domainID, userID, serverName, fileIDs };
             object oRetVal = m_typeLH.InvokeMember("ShowRemoveHold", BindingFlags.InvokeMethod, null,
                 m_oLH, args);
-            bool bOK = ObjectReturnValueToBool(oRetVal);
+            bool bOK = CLSearchWrapper.ObjectReturnValueToBool(oRetVal);
             ECMAPILog.LogExit();
             return bOK;
         }
 
-        //---------------------
-        private bool ObjectReturnValueToBool(object oRetVal)
-        {
-            if (oRetVal == null)
-            {
-                return false;
-            }
-            bool b = false;
-            TypeCode tc = Type.GetTypeCode(oRetVal.GetType());
-            switch (tc)
-            {
-                case TypeCode.Boolean:
-                    b = (bool)oRetVal;
-                    break;
-                case TypeCode.Int32:
-                    if ((int)oRetVal == 1) b = true; else b = false;
-                    break;
-            } // switch
-            return b;
-        }
     }  
 }
