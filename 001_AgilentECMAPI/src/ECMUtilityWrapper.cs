@@ -68,17 +68,8 @@ namespace Agilent.ECMAPI
             ECMAPILog.LogEntry();
             m_serverURL = serverURL;
             m_isServerSide = serverSide;
-            if (IsValid() == false)
-            {
-                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
-                ECMAPILog.LogExit();
-                return false;
-            }
             object[] args = new object[] { m_serverURL, m_isServerSide, iErrorCode, sErrorMessage };
-            object oRetVal = InvokeRDSHelper("Initialize", args, 2, 3);
-            iErrorCode = Convert.ToInt32(args[2]);
-            sErrorMessage = Convert.ToString(args[3]);
-            bool bOK = ResultToBool("Initialize", oRetVal, ref iErrorCode, ref sErrorMessage);
+            bool bOK = CallRDSHelper("Initialize", args, ref iErrorCode, ref sErrorMessage);
             m_isInitialized = bOK;
             ECMAPILog.LogExit();
             return bOK;
@@ -93,21 +84,12 @@ namespace Agilent.ECMAPI
             ref int iErrorCode, ref string sErrorMessage)
         {
             ECMAPILog.LogEntry();
-            if (IsValid() == false)
-            {
-                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
-                ECMAPILog.LogExit();
-                return false;
-            }
             object[] args = new object[] { domainID, userID, fileID, signerUserID, location, reason,
                 iErrorCode, sErrorMessage };
-            object oRetVal = InvokeRDSHelper("ShowESigDialog", args, 3, 4, 5, 6, 7);
+            bool bOK = CallRDSHelper("ShowESigDialog", args, ref iErrorCode, ref sErrorMessage, 3, 4, 5);
             signerUserID = Convert.ToString(args[3]);
             location = Convert.ToString(args[4]);
             reason = Convert.ToString(args[5]);
-            iErrorCode = Convert.ToInt32(args[6]);
-            sErrorMessage = Convert.ToString(args[7]);
-            bool bOK = ResultToBool("ShowESigDialog", oRetVal, ref iErrorCode, ref sErrorMessage);
             ECMAPILog.LogExit();
             return bOK;
         }
@@ -120,19 +102,10 @@ namespace Agilent.ECMAPI
             ref FileInfos fileInfos, ref int iErrorCode, ref string sErrorMessage)
         {
             ECMAPILog.LogEntry();
-            if (IsValid() == false)
-            {
-                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
-                ECMAPILog.LogExit();
-                return false;
-            }
             object oNewFileIDs = null;
             object[] args = new object[] { domainID, userID, targetFolderID, oNewFileIDs, iErrorCode, sErrorMessage };
-            object oRetVal = InvokeRDSHelper("AddFilesDialog", args, 3, 4, 5);
+            bool bOK = CallRDSHelper("AddFilesDialog", args, ref iErrorCode, ref sErrorMessage, 3);
             oNewFileIDs = args[3];
-            iErrorCode = Convert.ToInt32(args[4]);
-            sErrorMessage = Convert.ToString(args[5]);
-            bool bOK = ResultToBool("AddFilesDialog", oRetVal, ref iErrorCode, ref sErrorMessage);
             if (bOK)
             {
                 AddFileInfos(oNewFileIDs, fileInfos);
@@ -150,20 +123,11 @@ namespace Agilent.ECMAPI
             string targetFolderID, ref FileInfos fileInfos, ref int iErrorCode, ref string sErrorMessage)
         {
             ECMAPILog.LogEntry();
-            if (IsValid() == false)
-            {
-                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
-                ECMAPILog.LogExit();
-                return false;
-            }
             object oNewFileIDs = null;
             object[] args = new object[] { domainID, userID, localFilePaths, targetFolderID, oNewFileIDs,
                 iErrorCode, sErrorMessage };
-            object oRetVal = InvokeRDSHelper("AddFilesDialogNoPicker", args, 4, 5, 6);
+            bool bOK = CallRDSHelper("AddFilesDialogNoPicker", args, ref iErrorCode, ref sErrorMessage, 4);
             oNewFileIDs = args[4];
-            iErrorCode = Convert.ToInt32(args[5]);
-            sErrorMessage = Convert.ToString(args[6]);
-            bool bOK = ResultToBool("AddFilesDialogNoPicker", oRetVal, ref iErrorCode, ref sErrorMessage);
             if (bOK)
             {
                 AddFileInfos(oNewFileIDs, fileInfos);
@@ -177,18 +141,9 @@ namespace Agilent.ECMAPI
             ref int iErrorCode, ref string sErrorMessage)
         {
             ECMAPILog.LogEntry();
-            if (IsValid() == false)
-            {
-                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
-                ECMAPILog.LogExit();
-                return false;
-            }
             object[] args = new object[] { domainID, userID, folderID, targetFolder, recreateDirectoryStructure,
                 overwriteWithoutPrompt, iErrorCode, sErrorMessage };
-            object oRetVal = InvokeRDSHelper("RetrieveAllFilesFromFolder", args, 6, 7);
-            iErrorCode = Convert.ToInt32(args[6]);
-            sErrorMessage = Convert.ToString(args[7]);
-            bool bOK = ResultToBool("RetrieveAllFilesFromFolder", oRetVal, ref iErrorCode, ref sErrorMessage);
+            bool bOK = CallRDSHelper("RetrieveAllFilesFromFolder", args, ref iErrorCode, ref sErrorMessage);
             ECMAPILog.LogExit();
             return bOK;
         }
@@ -198,18 +153,9 @@ namespace Agilent.ECMAPI
             ref int iErrorCode, ref string sErrorMessage)
         {
             ECMAPILog.LogEntry();
-            if (IsValid() == false)
-            {
-                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
-                ECMAPILog.LogExit();
-                return false;
-            }
             object[] args = new object[] { domainID, userID, folderID, targetFolder, recreateDirectoryStructure,
                 overwriteWithoutPrompt, iErrorCode, sErrorMessage };
-            object oRetVal = InvokeRDSHelper("RetrieveAllFilesFromFolderDialog", args, 6, 7);
-            iErrorCode = Convert.ToInt32(args[6]);
-            sErrorMessage = Convert.ToString(args[7]);
-            bool bOK = ResultToBool("RetrieveAllFilesFromFolderDialog", oRetVal, ref iErrorCode, ref sErrorMessage);
+            bool bOK = CallRDSHelper("RetrieveAllFilesFromFolderDialog", args, ref iErrorCode, ref sErrorMessage);
             ECMAPILog.LogExit();
             return bOK;
         }
@@ -218,18 +164,9 @@ namespace Agilent.ECMAPI
             bool recreateDirectoryStructure, bool overwriteWithoutPrompt, ref int iErrorCode, ref string sErrorMessage)
         {
             ECMAPILog.LogEntry();
-            if (IsValid() == false)
-            {
-                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
-                ECMAPILog.LogExit();
-                return false;
-            }
             object[] args = new object[] { domainID, userID, fileIDs, targetFolder, recreateDirectoryStructure,
                 overwriteWithoutPrompt, iErrorCode, sErrorMessage };
-            object oRetVal = InvokeRDSHelper("RetrieveFiles", args, 6, 7);
-            iErrorCode = Convert.ToInt32(args[6]);
-            sErrorMessage = Convert.ToString(args[7]);
-            bool bOK = ResultToBool("RetrieveFiles", oRetVal, ref iErrorCode, ref sErrorMessage);
+            bool bOK = CallRDSHelper("RetrieveFiles", args, ref iErrorCode, ref sErrorMessage);
             ECMAPILog.LogExit();
             return bOK;
         }
@@ -242,19 +179,10 @@ namespace Agilent.ECMAPI
             bool recreateDirectoryStructure, bool overwriteWithoutPrompt, ref int iErrorCode, ref string sErrorMessage)
         {
             ECMAPILog.LogEntry();
-            if (IsValid() == false)
-            {
-                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
-                ECMAPILog.LogExit();
-                return false;
-            }
             object[] args = new object[] { domainID, userID, fileIDs, targetFolder, recreateDirectoryStructure,
                 overwriteWithoutPrompt, iErrorCode, sErrorMessage };
-            object oRetVal = InvokeRDSHelper("RetrieveFilesDialog", args, 3, 6, 7);
+            bool bOK = CallRDSHelper("RetrieveFilesDialog", args, ref iErrorCode, ref sErrorMessage, 3);
             targetFolder = Convert.ToString(args[3]);
-            iErrorCode = Convert.ToInt32(args[6]);
-            sErrorMessage = Convert.ToString(args[7]);
-            bool bOK = ResultToBool("RetrieveFilesDialog", oRetVal, ref iErrorCode, ref sErrorMessage);
             ECMAPILog.LogExit();
             return bOK;
         }
@@ -264,18 +192,9 @@ namespace Agilent.ECMAPI
             ref int iErrorCode, ref string sErrorMessage)
         {
             ECMAPILog.LogEntry();
-            if (IsValid() == false)
-            {
-                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
-                ECMAPILog.LogExit();
-                return false;
-            }
             object[] args = new object[] { domainID, userID, fileIDs, targetFolder, recreateDirectoryStructure,
                 overwriteWithoutPrompt, dontGetLocalCopy, iErrorCode, sErrorMessage };
-            object oRetVal = InvokeRDSHelper("CheckoutFilesDialog", args, 7, 8);
-            iErrorCode = Convert.ToInt32(args[7]);
-            sErrorMessage = Convert.ToString(args[8]);
-            bool bOK = ResultToBool("CheckoutFilesDialog", oRetVal, ref iErrorCode, ref sErrorMessage);
+            bool bOK = CallRDSHelper("CheckoutFilesDialog", args, ref iErrorCode, ref sErrorMessage);
             ECMAPILog.LogExit();
             return bOK;
         }
@@ -284,17 +203,8 @@ namespace Agilent.ECMAPI
             ref int iErrorCode, ref string sErrorMessage)
         {
             ECMAPILog.LogEntry();
-            if (IsValid() == false)
-            {
-                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
-                ECMAPILog.LogExit();
-                return false;
-            }
             object[] args = new object[] { domainID, userID, folderID, fileIDs, iErrorCode, sErrorMessage };
-            object oRetVal = InvokeRDSHelper("CheckInFilesDialog", args, 4, 5);
-            iErrorCode = Convert.ToInt32(args[4]);
-            sErrorMessage = Convert.ToString(args[5]);
-            bool bOK = ResultToBool("CheckInFilesDialog", oRetVal, ref iErrorCode, ref sErrorMessage);
+            bool bOK = CallRDSHelper("CheckInFilesDialog", args, ref iErrorCode, ref sErrorMessage);
             ECMAPILog.LogExit();
             return bOK;
         }
@@ -303,17 +213,8 @@ namespace Agilent.ECMAPI
             ref int iErrorCode, ref string sErrorMessage)
         {
             ECMAPILog.LogEntry();
-            if (IsValid() == false)
-            {
-                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
-                ECMAPILog.LogExit();
-                return false;
-            }
             object[] args = new object[] { domainID, userID, fileIDs, iErrorCode, sErrorMessage };
-            object oRetVal = InvokeRDSHelper("GetFilesLinksDialog", args, 3, 4);
-            iErrorCode = Convert.ToInt32(args[3]);
-            sErrorMessage = Convert.ToString(args[4]);
-            bool bOK = ResultToBool("GetFilesLinksDialog", oRetVal, ref iErrorCode, ref sErrorMessage);
+            bool bOK = CallRDSHelper("GetFilesLinksDialog", args, ref iErrorCode, ref sErrorMessage);
             ECMAPILog.LogExit();
             return bOK;
         }
@@ -326,19 +227,10 @@ namespace Agilent.ECMAPI
             ref int iErrorCode, ref string sErrorMessage)
         {
             ECMAPILog.LogEntry();
-            if (IsValid() == false)
-            {
-                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
-                ECMAPILog.LogExit();
-                return false;
-            }
             object[] args = new object[] { domainID, userID, fileIDs, secure, expiresDatetime, placeInClipboard,
                 linksCRLF, iErrorCode, sErrorMessage };
-            object oRetVal = InvokeRDSHelper("GetFilesLinks", args, 6, 7, 8);
+            bool bOK = CallRDSHelper("GetFilesLinks", args, ref iErrorCode, ref sErrorMessage, 6);
             linksCRLF = Convert.ToString(args[6]);
-            iErrorCode = Convert.ToInt32(args[7]);
-            sErrorMessage = Convert.ToString(args[8]);
-            bool bOK = ResultToBool("GetFilesLinks", oRetVal, ref iErrorCode, ref sErrorMessage);
             ECMAPILog.LogExit();
             return bOK;
         }
@@ -393,19 +285,10 @@ namespace Agilent.ECMAPI
             ref bool wasCancelled, ref int iErrorCode, ref string sErrorMessage)
         {
             ECMAPILog.LogEntry();
-            if (IsValid() == false)
-            {
-                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
-                ECMAPILog.LogExit();
-                return false;
-            }
             object[] args = new object[] { domainID, userID, localPath, newName, wasCancelled, iErrorCode, sErrorMessage };
-            object oRetVal = InvokeRDSHelper("CloneFolderDialog", args, 3, 4, 5, 6);
+            bool bOK = CallRDSHelper("CloneFolderDialog", args, ref iErrorCode, ref sErrorMessage, 3, 4);
             newName = Convert.ToString(args[3]);
             wasCancelled = Convert.ToBoolean(args[4]);
-            iErrorCode = Convert.ToInt32(args[5]);
-            sErrorMessage = Convert.ToString(args[6]);
-            bool bOK = ResultToBool("CloneFolderDialog", oRetVal, ref iErrorCode, ref sErrorMessage);
             ECMAPILog.LogExit();
             return bOK;
         }
@@ -414,17 +297,8 @@ namespace Agilent.ECMAPI
             ref int iErrorCode, ref string sErrorMessage)
         {
             ECMAPILog.LogEntry();
-            if (IsValid() == false)
-            {
-                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
-                ECMAPILog.LogExit();
-                return false;
-            }
             object[] args = new object[] { domainID, userID, folderAndFileIDs, iErrorCode, sErrorMessage };
-            object oRetVal = InvokeRDSHelper("RekeyDialog", args, 3, 4);
-            iErrorCode = Convert.ToInt32(args[3]);
-            sErrorMessage = Convert.ToString(args[4]);
-            bool bOK = ResultToBool("RekeyDialog", oRetVal, ref iErrorCode, ref sErrorMessage);
+            bool bOK = CallRDSHelper("RekeyDialog", args, ref iErrorCode, ref sErrorMessage);
             ECMAPILog.LogExit();
             return bOK;
         }
@@ -433,17 +307,8 @@ namespace Agilent.ECMAPI
             ref int iErrorCode, ref string sErrorMessage)
         {
             ECMAPILog.LogEntry();
-            if (IsValid() == false)
-            {
-                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
-                ECMAPILog.LogExit();
-                return false;
-            }
             object[] args = new object[] { domainID, userID, folderAndFileIDs, iErrorCode, sErrorMessage };
-            object oRetVal = InvokeRDSHelper("Rekey", args, 3, 4);
-            iErrorCode = Convert.ToInt32(args[3]);
-            sErrorMessage = Convert.ToString(args[4]);
-            bool bOK = ResultToBool("Rekey", oRetVal, ref iErrorCode, ref sErrorMessage);
+            bool bOK = CallRDSHelper("Rekey", args, ref iErrorCode, ref sErrorMessage);
             ECMAPILog.LogExit();
             return bOK;
         }
@@ -492,19 +357,10 @@ namespace Agilent.ECMAPI
             ref bool retBool, ref int iErrorCode, ref string sErrorMessage)
         {
             ECMAPILog.LogEntry();
-            if (IsValid() == false)
-            {
-                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
-                ECMAPILog.LogExit();
-                return false;
-            }
             object[] args = new object[] { domainID, userID, fileIDs, targetID, retBool, iErrorCode, sErrorMessage };
-            object oRetVal = InvokeRDSHelper("MoveFilesDialog", args, 3, 4, 5, 6);
+            bool bOK = CallRDSHelper("MoveFilesDialog", args, ref iErrorCode, ref sErrorMessage, 3, 4);
             targetID = Convert.ToString(args[3]);
             retBool = Convert.ToBoolean(args[4]);
-            iErrorCode = Convert.ToInt32(args[5]);
-            sErrorMessage = Convert.ToString(args[6]);
-            bool bOK = ResultToBool("MoveFilesDialog", oRetVal, ref iErrorCode, ref sErrorMessage);
             ECMAPILog.LogExit();
             return bOK;
         }
@@ -522,6 +378,28 @@ namespace Agilent.ECMAPI
             }
             return m_typeRDSHelper.InvokeMember(methodName, BindingFlags.InvokeMethod, null,
                 m_oRDSHelper, args, new ParameterModifier[] { mods }, null, null);
+        }
+
+        // Calls methodName on the helper component, when there is one, with args whose last two
+        // slots are the error code and message; copies them back into the error outputs. refSlots
+        // are the other positions the component writes back.
+        private bool CallRDSHelper(string methodName, object[] args, ref int iErrorCode, ref string sErrorMessage,
+            params int[] refSlots)
+        {
+            if (IsValid() == false)
+            {
+                ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
+                return false;
+            }
+            int n = args.Length;
+            int[] slots = new int[refSlots.Length + 2];
+            refSlots.CopyTo(slots, 0);
+            slots[refSlots.Length] = n - 2;
+            slots[refSlots.Length + 1] = n - 1;
+            object oRetVal = InvokeRDSHelper(methodName, args, slots);
+            iErrorCode = Convert.ToInt32(args[n - 2]);
+            sErrorMessage = Convert.ToString(args[n - 1]);
+            return ResultToBool(methodName, oRetVal, ref iErrorCode, ref sErrorMessage);
         }
 
         // A false result that comes back without an error code gets -1 and a message naming the
