@@ -401,7 +401,8 @@ namespace ECMAPIRDSHelper
         /// The open (dialogType 1) or save (2) file dialog, as text: it lists the files of the
         /// folder that configXML (LCDFInfo/File/Folder/ID) names, asking for a folder first when it
         /// names none, then reads the IDs of the files to open (or the name to save as) from a line.
-        /// An empty answer cancels, with empty results. The results are an LCDFInfo with one File
+        /// Only names that match the file types of initXML are listed and accepted. An empty
+        /// answer cancels, with empty results. The results are an LCDFInfo with one File
         /// per chosen file.
         /// </summary>
         public bool OpenDialogXML(string serverName, string domainID, string userID, int dialogType, string initXML,
@@ -420,10 +421,12 @@ namespace ECMAPIRDSHelper
                 bool save = dialogType == 2;
                 bool multiSelect;
                 string folderID;
+                List<string> patterns;
                 try
                 {
                     multiSelect = !save && XmlValue(initXML, "Options/EnableMultiSelect") != "0";
                     folderID = XmlValue(configXML, "LCDFInfo/File/Folder/ID");
+                    patterns = ConnFileTypePatterns(initXML);
                 }
                 catch (XmlException e)
                 {
@@ -450,7 +453,8 @@ namespace ECMAPIRDSHelper
                     return Fail(ref err, ref msg, ConnErrNotFound, "Unknown folder ID " + folderID + ".");
                 }
 
-                DataRow[] files = Select(Files, "PDRW = " + Quote(folderID) + " AND LAST = '1'");
+                Func<string, bool> matches = name => patterns.Count == 0 || patterns.Exists(p => MatchesPattern(name, p));
+                DataRow[] files = Select(Files, "PDRW = " + Quote(folderID) + " AND LAST = '1'").Where(f => matches(f["NAME"].ToString())).ToArray();
                 Console.WriteLine("Folder " + Hierarchy.FolderPath(folder) + ":");
                 UtilPrintFiles(files);
                 string answer = UtilAsk(save ? "File name to save as: " :
@@ -464,6 +468,10 @@ namespace ECMAPIRDSHelper
                 XElement results = new XElement("LCDFInfo");
                 if (save)
                 {
+                    if (!matches(answer))
+                    {
+                        return Fail(ref err, ref msg, ConnErrInvalidInput, answer + " is none of the dialog's file types.");
+                    }
                     DataRow existing = files.FirstOrDefault(f => string.Equals(f["NAME"].ToString(), answer, StringComparison.OrdinalIgnoreCase));
                     results.Add(ConnFileElement(existing == null ? "" : existing["PBASE"].ToString(), answer,
                         existing == null ? "0" : existing["REVISNUM"].ToString(), folder));
@@ -600,6 +608,35 @@ namespace ECMAPIRDSHelper
             chain.Reverse();
             file.Add(Hierarchy.LevelElements(chain));
             return file;
+        }
+
+        /// <summary>
+        /// The name patterns of the dialog's file types (Options/FileTypes/FileType, such as "Text
+        /// (*.txt)": the patterns in the parentheses, else the whole text); "*.*" stands for any
+        /// name. None when initXML gives no file type.
+        /// </summary>
+        private static List<string> ConnFileTypePatterns(string initXML)
+        {
+            List<string> patterns = new List<string>();
+            if (string.IsNullOrEmpty(initXML))
+            {
+                return patterns;
+            }
+            foreach (XElement type in XElement.Parse(initXML).Elements("FileTypes").Elements("FileType"))
+            {
+                string text = type.Value;
+                int open = text.LastIndexOf('(');
+                int close = text.LastIndexOf(')');
+                if (open >= 0 && close > open)
+                {
+                    text = text.Substring(open + 1, close - open - 1);
+                }
+                foreach (string p in text.Split(new char[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    patterns.Add(p == "*.*" ? "*" : p);
+                }
+            }
+            return patterns;
         }
 
         private static int ConnNumber(DataRow row, string column)

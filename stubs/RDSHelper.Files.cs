@@ -70,9 +70,15 @@ namespace ECMAPIRDSHelper
                 }
                 if (haveNewSignature)
                 {
-                    DataRow user = UserRow(userID);
-                    AddRow(Signatures, SignatureColumns, fileID, Now(), userID, Environment.MachineName, reason,
+                    // The signature of the dialog, else the present user, computer and reason.
+                    DataRow[] pending = Select(PendingSignatures, "CALLERID = " + Quote(userID) + " AND FILEID = " + Quote(fileID));
+                    string signerID = pending.Length > 0 ? Convert.ToString(pending[0]["USERID"]) : userID;
+                    DataRow user = UserRow(signerID);
+                    AddRow(Signatures, SignatureColumns, fileID, Now(), signerID,
+                        pending.Length > 0 ? pending[0]["LOCATION"] : Environment.MachineName,
+                        pending.Length > 0 ? pending[0]["REASON"] : reason,
                         user == null ? "" : Convert.ToString(user["TITLE"]));
+                    DeleteRows(pending);
                     string count = Select(Signatures, "FILEID = " + Quote(fileID)).Length.ToString();
                     foreach (DataRow r in FileStore.Revisions(fileID))
                     {
@@ -328,12 +334,15 @@ namespace ECMAPIRDSHelper
         {
             lock (Data)
             {
-                DataRow latest = FileStore.Latest(fileID);
-                if (latest == null)
+                DataRow row = FileStore.Latest(fileID) ?? FileStore.Revision(fileID);
+                if (row == null)
                 {
                     return Fail(ref err, ref msg, FileStore.FileNotFound, "No file with ID " + fileID);
                 }
-                recordSet = RecordSet(new DataRow[] { latest }, FileRecordColumns);
+                object[,] record = RecordSet(new DataRow[] { row }, FileRecordColumns);
+                // The record carries the ID asked for: the file's, or that older revision's.
+                record[Array.IndexOf(FileRecordColumns, "PBASE"), 0] = fileID;
+                recordSet = record;
                 return true;
             }
         }
@@ -674,6 +683,12 @@ namespace ECMAPIRDSHelper
                 return rows.Length > 0 ? rows[0] : null;
             }
 
+            internal static DataRow Revision(string revisionID)
+            {
+                DataRow[] rows = Select(Files, RevisionIDColumn + " = " + Quote(revisionID));
+                return rows.Length > 0 ? rows[0] : null;
+            }
+
             internal static DataRow[] Revisions(string fileID)
             {
                 return Select(Files, "PBASE = " + Quote(fileID));
@@ -799,8 +814,9 @@ namespace ECMAPIRDSHelper
             }
 
             /// <summary>
-            /// New content for a file: its next revision (LAST moves to it) when it can have
-            /// revisions, else the newest revision's content replaced.
+            /// New content for a file: its next revision (LAST and the file's ID move to it, the
+            /// older one gets its own ID) when it can have revisions, else the newest revision's
+            /// content replaced.
             /// </summary>
             internal static void StoreRevision(DataRow latest, byte[] content, string userID, string clientDir, string owner, string reason)
             {
@@ -814,6 +830,7 @@ namespace ECMAPIRDSHelper
                 string revision = (Convert.ToInt64(latest["REVISNUM"]) + 1).ToString();
                 r["REVISNUM"] = revision;
                 latest["LAST"] = "0";
+                latest[RevisionIDColumn] = NewID("F");
                 WriteContent(r, content, userID, clientDir, owner, reason);
                 Files.Rows.Add(r);
                 foreach (DataRow rev in Revisions(Convert.ToString(latest["PBASE"])))

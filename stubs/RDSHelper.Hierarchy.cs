@@ -251,8 +251,8 @@ namespace ECMAPIRDSHelper
         }
 
         /// <summary>
-        /// As GetObjectIDFromPath, for a path that ends in a file: fileID is that file's, found
-        /// by its revision number.
+        /// As GetObjectIDFromPath, for a path that ends in a file: fileID is that revision's own
+        /// ID, or the file's for its newest revision.
         /// </summary>
         public bool GetObjectIDFromPathWithVersion(string domainID, string userID, string path, string revision,
                                                    ref string locationID, ref string cabinetID, ref string drawerID, ref string folderID, ref string fileID,
@@ -280,7 +280,7 @@ namespace ECMAPIRDSHelper
                 cabinetID = ids[1];
                 drawerID = ids[2];
                 folderID = ids[3];
-                fileID = Hierarchy.Str(file, "PBASE");
+                fileID = Hierarchy.Str(file, IsSet(file, "LAST") ? "PBASE" : RevisionIDColumn);
                 return true;
             }
         }

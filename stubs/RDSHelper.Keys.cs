@@ -615,7 +615,9 @@ namespace ECMAPIRDSHelper
         /// Runs a search and keeps its results under a new GUID (search type 5 reads the results
         /// of an earlier search again). Types: 1 the subfolders and files of a folder; 2 files by
         /// name; 3 files by name or key value; 4 files by name or "Key=pattern" terms; 5 the
-        /// results of the search searchGUID; 8 the revisions of a file. Types 2 to 4 take an
+        /// results of the search searchGUID; 7 the files of the file group groupID; 8 the
+        /// revisions of a file. Type 6 (by record retention class) is refused: no file has a
+        /// retention class here. Types 2 to 4 take an
         /// expression of terms (patterns, see MatchesPattern) with AND, OR and parentheses (AND binds
         /// closer; terms side by side are ANDed), and look in the folder's tree when a folder is
         /// given. The file type filter, dates (on the modified date) and sort apply to files.
@@ -626,7 +628,8 @@ namespace ECMAPIRDSHelper
         public bool DoSearch(string domainID, string userID, int searchType, string searchExpression, string folderID,
                              string[] filetypeFilter, string[] sortColumns, bool sortAscending, int startIndex,
                              int chunkSize, bool getCount, bool getFoldersOnly, string startDate, string endDate,
-                             string fileID, string searchGUID, ref object folderResults, ref object fileResults,
+                             string fileID, string searchGUID, string groupID, string recordRetentionClass,
+                             ref object folderResults, ref object fileResults,
                              ref int rowCount, ref string newSearchGUID, ref int originalSearchType,
                              ref int metatableNumber, ref int lastMetatableNumber, ref int err, ref string msg)
         {
@@ -662,7 +665,7 @@ namespace ECMAPIRDSHelper
                 {
                     List<DataRow> folders = new List<DataRow>();
                     List<DataRow> files = new List<DataRow>();
-                    if (!FindSearchRows(searchType, searchExpression, folderID, getFoldersOnly, fileID, folders, files, ref err, ref msg)
+                    if (!FindSearchRows(searchType, searchExpression, folderID, getFoldersOnly, fileID, groupID, folders, files, ref err, ref msg)
                         || !FilterAndSortFiles(files, filetypeFilter, startDate, endDate, sortColumns, sortAscending, ref err, ref msg))
                     {
                         return false;
@@ -710,10 +713,10 @@ namespace ECMAPIRDSHelper
         }
 
         /// <summary>
-        /// The folders and files a search of types 1 to 4 and 8 finds, before filters.
+        /// The folders and files a search of types 1 to 4, 7 and 8 finds, before filters.
         /// </summary>
         private static bool FindSearchRows(int searchType, string searchExpression, string folderID, bool getFoldersOnly,
-                                           string fileID, List<DataRow> folders, List<DataRow> files,
+                                           string fileID, string groupID, List<DataRow> folders, List<DataRow> files,
                                            ref int err, ref string msg)
         {
             bool hasFolder = !string.IsNullOrEmpty(folderID);
@@ -749,6 +752,20 @@ namespace ECMAPIRDSHelper
                             && (expression == null || expression.Matches(term => TermMatches(searchType, term, f))))
                         {
                             files.Add(f);
+                        }
+                    }
+                    return true;
+                case 7:
+                    if (Select(FileGroups, "ID = " + Quote(groupID)).Length == 0)
+                    {
+                        return Fail(ref err, ref msg, -1138, "No file group has the ID " + groupID);
+                    }
+                    foreach (DataRow m in Select(FileGroupMembers, "GROUPID = " + Quote(groupID)))
+                    {
+                        DataRow latest = FileStore.Latest(m["FILEID"].ToString());
+                        if (latest != null)
+                        {
+                            files.Add(latest);
                         }
                     }
                     return true;

@@ -75,8 +75,9 @@ namespace ECMAPIRDSHelper
                     return Fail(ref err, ref msg, AccessDuplicate, "A user of this name exists: " + name);
                 }
                 newID = NewID("USR");
-                AddRow(Users, UserColumns, newID, domainID, name, password, fullName, title, description, email,
-                       Flag(canChangePassword), Flag(mustChangePassword), daysToExpire, Flag(disabled), "0");
+                DataRow u = AddRow(UserLogins, UserColumns, newID, domainID, name, password, fullName, title, description, email,
+                                   Flag(canChangePassword), Flag(mustChangePassword), daysToExpire, Flag(disabled), "0");
+                u["PWDCHANGED"] = Now();
                 return true;
             }
         }
@@ -105,6 +106,7 @@ namespace ECMAPIRDSHelper
                 if (password.Length > 0)
                 {
                     u["PASSWORD"] = password;
+                    u[UserLogins.Columns["PWDCHANGED"]] = Now();
                 }
                 u["TITLE"] = title;
                 u["DESCRIPTION"] = description;

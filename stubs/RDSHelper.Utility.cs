@@ -22,6 +22,11 @@ namespace ECMAPIRDSHelper
         // The secure download keys of the files area, with the expiry date a link was given.
         internal static DataTable LinkKeys { get { Table("DownloadKeys", DownloadKeyColumns); return Table("DownloadKeys", "EXPIRES"); } }
 
+        // The signature the dialog last gave a user (CALLERID) for a file, until an upload of that
+        // file with a new signature records it.
+        internal static readonly string[] PendingSignatureColumns = { "CALLERID", "FILEID", "USERID", "LOCATION", "REASON" };
+        internal static DataTable PendingSignatures { get { return Table("PendingSignatures", PendingSignatureColumns); } }
+
         #region Retrieval
 
         public bool RetrieveFiles(string domainID, string userID, string[] fileIDs, string targetFolder, bool recreate,
@@ -563,8 +568,8 @@ namespace ECMAPIRDSHelper
         /// <summary>
         /// Asks for the signer's user name and password (a user of the caller's domain), the
         /// location and the reason; signerUserID receives the signer's ID. An empty user name
-        /// cancels, leaving the outputs empty. A signature is recorded only when the file is then
-        /// stored with it.
+        /// cancels, leaving the outputs empty. The signature is kept for the caller and the file, and
+        /// recorded only when the file is then stored with a new signature.
         /// </summary>
         public bool ShowESigDialog(string domainID, string userID, string fileID, ref string signerUserID, ref string location,
                                    ref string reason, ref int err, ref string msg)
@@ -592,6 +597,8 @@ namespace ECMAPIRDSHelper
                 signerUserID = Convert.ToString(signer[0]["ID"]);
                 location = where;
                 reason = why;
+                DeleteRows(PendingSignatures, "CALLERID = " + Quote(userID) + " AND FILEID = " + Quote(fileID));
+                AddRow(PendingSignatures, PendingSignatureColumns, userID, fileID, signerUserID, location, reason);
                 return true;
             }
         }

@@ -32,9 +32,11 @@ namespace ECMAPIRDSHelper
         internal static DataTable Folders { get { return Table("Folders", FolderColumns); } }
         // The content of each revision, base64, beside its record.
         internal const string ContentColumn = "CONTENT";
+        // The own ID of an older revision; the newest answers to the file's ID (PBASE).
+        internal const string RevisionIDColumn = "REVID";
         internal static readonly string[] SignatureColumns = { "FILEID", "SIGNDATE", "USERID", "LOCATION", "REASON", "TITLE" };
 
-        internal static DataTable Files { get { Table("Files", FileRecordColumns); return Table("Files", ContentColumn); } }
+        internal static DataTable Files { get { Table("Files", FileRecordColumns); return Table("Files", ContentColumn, RevisionIDColumn); } }
         internal static DataTable Signatures { get { return Table("Signatures", SignatureColumns); } }
 
         private string m_serverURL = "";

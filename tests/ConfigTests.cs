@@ -159,6 +159,9 @@ namespace Agilent.ECMAPI.Tests
             FileGroupInfo listed = Assert.Single(groups.Cast<FileGroupInfo>());
             Assert.Equal(group.ID.StringValue, listed.ID.StringValue);
             Assert.Equal(2, listed.GetFileInfos().Count);
+            FileFinder finder = new FileFinder(ecm) { SrchType = enumSearchType.FilesInFileGroup, GroupID = group.ID };
+            finder.DoSearch();
+            Assert.Equal(2, finder.FileResults.Count);
 
             FileInfos again = new FileInfos(ecm);
             again.Add(second);

@@ -90,18 +90,21 @@ namespace Agilent.ECMAPI.Tests
         public void ValidateUserCountsBadAttempts()
         {
             ECM ecm = TestServer.Connect();
+            UserInfo user = new UserInfo(ecm) { UserName = TestServer.NewName("u"), FullName = "Test User", Password = "secret1" };
+            ecm.AddUser(user);
             bool mustChange, disabled;
             string lastChange, fullName;
             int expiryDays, badAttempts;
 
-            Assert.Throws<ECMException>(() => ecm.ValidateUser("LAB", "admin", "wrong", "", out mustChange,
+            Assert.Throws<ECMException>(() => ecm.ValidateUser("LAB", user.UserName, "wrong", "", out mustChange,
                 out lastChange, out expiryDays, out badAttempts, out disabled, out fullName));
-            ecm.ValidateUser("LAB", "admin", "admin", "", out mustChange, out lastChange, out expiryDays,
+            ecm.ValidateUser("LAB", user.UserName, "secret1", "", out mustChange, out lastChange, out expiryDays,
                 out badAttempts, out disabled, out fullName);
 
-            Assert.Equal("Administrator", fullName);
+            Assert.Equal("Test User", fullName);
             Assert.Equal(1, badAttempts);
             Assert.False(disabled);
+            Assert.NotEqual("", lastChange);
         }
 
         [Fact]

@@ -77,6 +77,22 @@ namespace Agilent.ECMAPI.Tests
         }
 
         [Fact]
+        public void DefaultLoginFileWithoutTMPIsNotFound()
+        {
+            string tmp = Environment.GetEnvironmentVariable("TMP");
+            Environment.SetEnvironmentVariable("TMP", null);
+            try
+            {
+                ECMException e = Assert.Throws<ECMException>(() => TestServer.NewConnection().ConnectUsingConfigFile(0, "", true));
+                Assert.Equal((int)ECMErrorCode.FileNotFound, e.ECMCode);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TMP", tmp);
+            }
+        }
+
+        [Fact]
         public void UpdateActivityAndKeepAliveThread()
         {
             ECMConnection connection = ConnectDialog(0);

@@ -73,7 +73,12 @@ namespace Agilent.ECMAPI.Tests
             Assert.Equal("edited", after.UploadReason);
             Assert.Equal(2, ecm.GetNumberOfFileRevisions(drawer.ID, file.OriginalName));
             string path = ecm.GetFullPathFromID(drawer.ID) + "\\" + file.OriginalName;
-            Assert.Equal(file.ID.StringValue, ecm.GetFileIDFromPathAndVersion(path, 0).StringValue);
+            Assert.Equal(file.ID.StringValue, ecm.GetFileIDFromPathAndVersion(path, 1).StringValue);
+            FileInfo first = TestServer.FileDetails(ecm, ecm.GetFileIDFromPathAndVersion(path, 0));
+            Assert.NotEqual(file.ID.StringValue, first.ID.StringValue);
+            Assert.Equal(0, first.RevisionNumber);
+            Assert.False(first.LatestRevision);
+            Assert.Equal("revision zero".Length, first.FileSize);
             Assert.Equal(enumUndoCheckoutStatus.NotCheckedOut, ecm.UndoCheckoutFile(file.ID));
         }
 

@@ -49,6 +49,16 @@ namespace Agilent.ECMAPI.Tests
         }
 
         [Fact]
+        public void FolderListsItsSubFolders()
+        {
+            ECM ecm = TestServer.Connect();
+            FolderInfo folder = Details(ecm, TestServer.AddTree(ecm)[3].ID);
+            ecm.AddFolder(folder.ID, "Sub");
+
+            Assert.Equal(new[] { "Sub" }, Names(folder.GetFolderInfos()));
+        }
+
+        [Fact]
         public void BrowseInChunks()
         {
             ECM ecm = TestServer.Connect();

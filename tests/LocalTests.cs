@@ -102,6 +102,25 @@ namespace Agilent.ECMAPI.Tests
             Assert.Throws<ECMException>(() => new SearchXML().Parse("bad"));
         }
 
+        [Fact]
+        public void InterfaceMapBesideTheDLLIsReadAsECMStarts()
+        {
+            string map = Path.Combine(Path.GetDirectoryName(typeof(ECM).Assembly.Location), "ECMInterfaceMap.xml");
+            File.WriteAllText(map, "<ECMInterfaceMaps>" +
+                "<ECMInterfaceMap ProgID=\"Agilent.ECMAPI.ECMInterfaceRDS.RDSHelperWrapper\" UseForAll=\"YES\"/>" +
+                "<ECMInterfaceMap ProgID=\"Other.Connector\" UseForAll=\"YES\"/>" +
+                "</ECMInterfaceMaps>");
+            try
+            {
+                ECMException e = Assert.Throws<ECMException>(() => new ECM());
+                Assert.Equal((int)ECMErrorCode.MultipleUseForAll, e.ECMCode);
+            }
+            finally
+            {
+                File.Delete(map);
+            }
+        }
+
         private const string InstallKey = @"SOFTWARE\Example Vendor\ECMAPI";
 
         [Fact]

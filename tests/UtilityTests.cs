@@ -242,6 +242,12 @@ namespace Agilent.ECMAPI.Tests
             Assert.Equal(ecm.ECMConnection.UserID, user);
             Assert.Equal("Lab 3", location);
             Assert.Equal("Approved", reason);
+
+            // The next upload with a new signature records the dialog's.
+            ecm.UploadFileFromTemp(TestServer.NewLocalFile("signed"), file.OriginalName, "C:\\data", "labuser", file.FolderID, "upload", true);
+            ElectronicSignature signature = TestServer.FileDetails(ecm, file.ID).GetElectronicSignatures()[0];
+            Assert.Equal("Lab 3", signature.Location);
+            Assert.Equal("Approved", signature.Reason);
         }
 
         [Fact]
@@ -259,6 +265,13 @@ namespace Agilent.ECMAPI.Tests
             Assert.Equal(2, chosen.Count);
             Assert.Equal(two.ID.StringValue, chosen[0].ID.StringValue);
             Assert.Equal(one.OriginalName, chosen[1].OriginalName);
+
+            // With a file-type filter, a .txt file is neither listed nor accepted.
+            FileInfo csv = ecm.AddFile(TestServer.NewLocalFile("a,b", TestServer.NewName("data") + ".csv"), folder.ID);
+            string shown = TestServer.Dialog(() => Assert.Throws<ECMException>(() =>
+                ecm.SelectFilesDialog(enumSelectFilesDialogType.Open, folder.ID, "CSV (*.csv)", true, false, false)), one.ID.StringValue);
+            Assert.Contains(csv.OriginalName, shown);
+            Assert.DoesNotContain(one.OriginalName, shown);
         }
 
         [Fact]

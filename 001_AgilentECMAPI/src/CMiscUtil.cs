@@ -276,8 +276,7 @@ namespace Agilent.ECMAPI
 		//--------------------------------------------------------
 		public static string GetEnvTMPDir() 
 		{
-			// Returns null when TMP is not set.
-			string envTemp = System.Environment.GetEnvironmentVariable("TMP");		
+			string envTemp = System.Environment.GetEnvironmentVariable("TMP") ?? "";
 			return envTemp;
 		}
 

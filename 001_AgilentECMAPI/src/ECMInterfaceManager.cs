@@ -383,9 +383,7 @@ namespace Agilent.ECMAPI
             // to locate the ECMInterfaceMap.xml file
 
             // First, the directory this assembly was loaded from.
-            sConfigFile = CMiscUtil.StripFile(Assembly.GetExecutingAssembly().Location);
-            // StripFile is assumed to return the folder without a trailing separator, because one
-            // is added here.
+            sConfigFile = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             sConfigFile += @"\" + m_baseConfigFileName;
             if (File.Exists(sConfigFile))
             {

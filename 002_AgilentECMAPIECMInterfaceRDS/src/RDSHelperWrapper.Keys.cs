@@ -246,13 +246,14 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
                         oFileFinder.SortAscending, oFileFinder.StartIndex, oFileFinder.ChunkSize, oFileFinder.GetCount,
                         oFileFinder.GetFoldersOnly, oFileFinder.StartDate, oFileFinder.EndDate,
                         oFileFinder.ixFileID.StringValue, oFileFinder.SearchGUID,
+                        oFileFinder.ixGroupID.StringValue, oFileFinder.RecordRetentionClass,
                         null, null, 0, "", 0, 0, 0 };
       if (!CallHelper("DoSearch", args, ref iErrorCode, ref sErrorMessage))
       {
         return false;
       }
 
-      System.Array saFolders = (System.Array)args[16];
+      System.Array saFolders = (System.Array)args[18];
       for (int i = 0; i < saFolders.GetLength(1); i++)
       {
         IFolderInfo oInfo = m_ecm.Factory_IFolderInfo();
@@ -261,7 +262,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
         oFileFinder.ixFolderResults.ixAdd(oInfo);
       }
 
-      System.Array saFiles = (System.Array)args[17];
+      System.Array saFiles = (System.Array)args[19];
       for (int i = 0; i < saFiles.GetLength(1); i++)
       {
         IFileInfo oInfo = m_ecm.Factory_IFileInfo();
@@ -275,14 +276,14 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
         oFileFinder.ixFileResults.ixAdd(oInfo);
       }
 
-      oFileFinder.CustomSet_RowCount(m_magic, Convert.ToInt32(args[18]));
-      oFileFinder.CustomSet_SearchGUID(m_magic, Convert.ToString(args[19]));
-      oFileFinder.CustomSet_MetatableNumber(m_magic, Convert.ToInt32(args[21]));
-      oFileFinder.CustomSet_LastMetatableNumber(m_magic, Convert.ToInt32(args[22]));
+      oFileFinder.CustomSet_RowCount(m_magic, Convert.ToInt32(args[20]));
+      oFileFinder.CustomSet_SearchGUID(m_magic, Convert.ToString(args[21]));
+      oFileFinder.CustomSet_MetatableNumber(m_magic, Convert.ToInt32(args[23]));
+      oFileFinder.CustomSet_LastMetatableNumber(m_magic, Convert.ToInt32(args[24]));
 
       IAsyncSearchStatus oStatus = m_ecm.Factory_IAsyncSearchStatus();
       oStatus.CustomSet_StatusCode(m_magic, enumAsyncSearchStatusCode.Complete);
-      oStatus.CustomSet_OriginalSearchType(m_magic, (enumSearchType)Convert.ToInt32(args[20]));
+      oStatus.CustomSet_OriginalSearchType(m_magic, (enumSearchType)Convert.ToInt32(args[22]));
       oFileFinder.ixCustomSet_SearchStatus(m_magic, oStatus);
       return true;
     }

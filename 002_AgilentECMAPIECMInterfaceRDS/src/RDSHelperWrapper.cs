@@ -285,12 +285,9 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
             iTypeID = 2;  //Drawers
             break;
           case 2:
+          case 3:
             iTypeID = 3;  //Folders
             break;
-          case 3:
-            // A type 3 parent yields no child folders, so this returns success with oFolderInfos
-            // unchanged.
-            return true;
           default:
             IECMResource o2 = m_ecm.Factory_IECMResource();
             o2.GetInfoExt(ECMErrorCode.DOMAIN_CODE + (int)ECMErrorCode.ASSERTION_FAILED, ref iErrorCode, ref sErrorMessage);
