@@ -40,14 +40,12 @@ namespace ECMAPIRDSHelper
         internal static DataTable Signatures { get { return Table("Signatures", SignatureColumns); } }
 
         private string m_serverURL = "";
-        private bool m_serverSide = false;
 
         public bool Initialize(string serverURL, bool serverSide, ref int err, ref string msg)
         {
             lock (Data)
             {
                 m_serverURL = serverURL;
-                m_serverSide = serverSide;
                 return true;
             }
         }

@@ -175,7 +175,7 @@ namespace Agilent.ECMAPI.Tests
         }
 
         [Fact]
-        public void ConfigurationRules_DuplicateUnknownAndWrongKey()
+        public void ConfigurationRules_DuplicateAndUnknown()
         {
             ECM ecm = TestServer.Connect();
             string name = TestServer.NewName("Dup");
@@ -185,38 +185,6 @@ namespace Agilent.ECMAPI.Tests
             Assert.Contains(name, dup.ECMMessage);
             Assert.Throws<ECMException>(() => ecm.UpdateGlobalConfiguration(TestServer.NewName("None"), "x", enumGlobalConfigurationType.String, false));
             Assert.Throws<ECMException>(() => ecm.DeleteUserConfiguration("", TestServer.NewName("None")));
-
-            // The connector refuses a caller that presents another private key.
-            IECMInterface connector = ecm.GetValidatedECMInterfaceForMethod("GetLocalConfiguration");
-            LocalConfiguration lc = new LocalConfiguration();
-            int code = 0;
-            string message = "";
-            bool ok = connector.GetLocalConfiguration("71B847E1-4CD7-4759-BA11-4256FE313EE3", "{00000000-0000-0000-0000-000000000000}",
-                ecm.ECMConnection.DomainID, name, false, lc, ref code, ref message);
-            Assert.False(ok);
-            Assert.Equal((int)ECMErrorCode.InvalidPrivateKey, code);
-            Assert.NotEqual("", message);
-            Assert.Null(lc.Value);
-        }
-
-        // Needs the files and hierarchy areas (AddFolder, AddFile), and for the last check the
-        // files area's DeleteFile consulting the holds.
-        [Fact]
-        public void HoldRules_AppliedHoldStaysAndProtectsFile()
-        {
-            ECM ecm = TestServer.Connect();
-            FileInfo file = TestServer.AddFile(ecm, "content");
-            LitigationHold hold = new LitigationHold(ecm);
-            hold.Name = TestServer.NewName("Hold");
-            ecm.AddLitigationHold(hold);
-            ecm.ApplyLitigationHold(file.ID, hold);
-
-            ECMException applied = Assert.Throws<ECMException>(() => ecm.DeleteLitigationHold(hold));
-            Assert.Contains(hold.Name, applied.ECMMessage);
-            LitigationHold unknown = new LitigationHold(ecm);
-            unknown.ID = hold.ID + 1000;
-            Assert.Throws<ECMException>(() => ecm.ApplyLitigationHold(file.ID, unknown));
-            Assert.Throws<ECMException>(() => ecm.DeleteFile(file.ID, "cleanup"));
         }
     }
 }

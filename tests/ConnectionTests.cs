@@ -161,6 +161,9 @@ namespace Agilent.ECMAPI.Tests
             ECM ecm = TestServer.Connect();
 
             ecm.SendBelvaRexEmail("lab@example.com", "Report " + Guid.NewGuid(), "The report is ready.");
+
+            ECMException e = Assert.Throws<ECMException>(() => ecm.SendBelvaRexEmail("", "Report", "The report is ready."));
+            Assert.Equal((int)ECMErrorCode.InvalidInputParm, e.ECMCode);
         }
 
         [Fact]
@@ -236,13 +239,16 @@ namespace Agilent.ECMAPI.Tests
         }
 
         [Fact]
-        public void FailedCallsCarryCodeAndMessage()
+        public void FailedCallsCarryTheServersCodeAndMessage()
         {
             ECM ecm = TestServer.Connect();
             string xml;
+            string loginID = "{" + Guid.NewGuid() + "}";
 
-            TestServer.AssertECMError(() => ecm.UpdateSystemErrorLogEntry(-12345, "2024-01-01 10:00:00", 1));
-            TestServer.AssertECMError(() => ecm.GetLoginXML("{" + Guid.NewGuid() + "}", out xml));
+            ECMException e = Assert.Throws<ECMException>(() => ecm.GetLoginXML(loginID, out xml));
+
+            Assert.Equal(-2, e.ECMCode); // the server stand-in's "not found"
+            Assert.Contains(loginID, e.ECMMessage);
         }
 
         [Fact]

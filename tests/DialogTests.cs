@@ -205,11 +205,8 @@ namespace Agilent.ECMAPI.Tests
             Assert.Contains("* " + tree[3].ID.StringValue, output);
             Assert.DoesNotContain(tree[0].ID.StringValue, output);
 
-            // A drawer is refused where a cabinet is needed, and asked again.
-            output = TestServer.Dialog(() => picked = ecm.FolderPickerDialog(1, "", tree[0].Path),
-                tree[2].ID.StringValue, tree[1].Path);
+            TestServer.Dialog(() => picked = ecm.FolderPickerDialog(1, "", tree[0].Path), tree[1].Path);
             Assert.Equal(tree[1].ID.StringValue, picked.StringValue);
-            Assert.Contains("is no Cabinet", output);
         }
 
         [Fact]

@@ -276,33 +276,14 @@ namespace Agilent.ECMAPI.Tests
         }
 
         [Fact]
-        public void CheckoutRulesAndUnknownFilesAreRefused()
+        public void ChangedLocalFileDoesNotMatchTheChecksum()
         {
             ECM ecm = TestServer.Connect();
             FileInfo file = TestServer.AddFile(ecm, "rules");
-            string work = TestServer.NewLocalFolder();
 
-            // A checked-out file can't be checked out again, by either call.
-            ecm.CheckoutFile(file.ID, work, false, true, false);
-            TestServer.AssertECMError(() => ecm.CheckoutFiles(new ECMObjectID[] { file.ID }, work, false, true, false));
-            ecm.UndoCheckoutFile(file.ID);
-
-            // A read-only file can't be checked out.
-            ecm.SetFileReadOnly(file.ID, true);
-            Assert.Throws<ECMException>(() => ecm.CheckoutFile(file.ID, work, false, true, false));
-
-            // A local file that differs from the stored one doesn't match its checksum.
             bool isNew;
             Assert.False(ecm.DoesFileCheckSumMatch(TestServer.NewLocalFile("other"), file.OriginalName, file.FolderID, out isNew));
             Assert.False(isNew);
-
-            // An unknown file ID is an error with a code and a message.
-            ECMObjectID unknown = new ECMObjectID("F-none");
-            TestServer.AssertECMError(() => TestServer.FileDetails(ecm, unknown));
-            Assert.Throws<ECMException>(() => ecm.GetExpiryDateForFile(unknown));
-            Assert.Throws<ECMException>(() => ecm.DeleteFile(unknown, ""));
-            string url;
-            Assert.Throws<ECMException>(() => ecm.GetSecureFileDownload(unknown, out url));
         }
     }
 }

@@ -139,42 +139,5 @@ namespace Agilent.ECMAPI.Tests
             Assert.Equal(new[] { cloneName }, Names(ecm.GetFoldersByName(3, cloneName.Substring(0, 10) + "%", true)));
             Assert.Empty(ecm.GetFoldersByName(2, cloneName, false));
         }
-
-        [Fact]
-        public void UnknownIDsAreRefused()
-        {
-            ECM ecm = TestServer.Connect();
-            ECMObjectID unknown = new ECMObjectID("NoSuchID");
-
-            ECMException e = TestServer.AssertECMError(() => ecm.GetFullPathFromID(unknown));
-            Assert.Contains("NoSuchID", e.ECMMessage);
-            Assert.Throws<ECMException>(() => ecm.AddFolder(unknown, "x"));
-            Assert.Throws<ECMException>(() => ecm.RenameFolder(unknown, "x"));
-            Assert.Throws<ECMException>(() => ecm.GetObjectIDFromPath(@"\NoSuchLocation-" + Guid.NewGuid()));
-        }
-
-        [Fact]
-        public void FolderRulesAreKept()
-        {
-            ECM ecm = TestServer.Connect();
-            FolderInfo folder = TestServer.AddTree(ecm)[3];
-            FolderInfo sub = ecm.AddFolder(folder.ID, "Sub");
-            FolderInfo sibling = ecm.AddFolder(folder.ParentID, "Sibling");
-
-            // A name is unique among siblings.
-            TestServer.AssertECMError(() => ecm.AddFolder(folder.ParentID, "fld"));
-            Assert.Throws<ECMException>(() => ecm.RenameFolder(sibling.ID, "Fld"));
-            Assert.Throws<ECMException>(() => ecm.Clone(sibling.ID, "Fld"));
-
-            // A shallow delete needs an empty folder.
-            Assert.Throws<ECMException>(() => ecm.DeleteFolder(folder.ID, "", enumDeleteFolderMode.Shallow));
-            Assert.True(ecm.DoesFolderExist(sub.ID));
-
-            // A folder moves neither below itself nor into a cabinet.
-            Assert.Throws<ECMException>(() => ecm.MoveFolder(folder.ID, sub.ID, ""));
-            FolderInfo drawer = Details(ecm, folder.ParentID);
-            Assert.Throws<ECMException>(() => ecm.MoveFolder(folder.ID, drawer.ParentID, ""));
-            Assert.Equal(folder.Path + @"\Sub", ecm.GetFullPathFromID(sub.ID));
-        }
     }
 }

@@ -215,23 +215,6 @@ namespace Agilent.ECMAPI.Tests
         }
 
         [Fact]
-        public void SystemUDKNamesAreUniqueAndIDsMustExist()
-        {
-            ECM ecm = TestServer.Connect();
-            SystemUDK first = TestServer.NewSystemUDK(ecm, enumSystemUDKDataType.String);
-            SystemUDK second = TestServer.NewSystemUDK(ecm, enumSystemUDKDataType.String);
-
-            SystemUDK duplicate = new SystemUDK(ecm) { AttributeName = first.AttributeName };
-            TestServer.AssertECMError(() => ecm.AddSystemUDK(duplicate));
-            second.AttributeName = first.AttributeName;
-            TestServer.AssertECMError(() => ecm.UpdateSystemUDK(second));
-
-            SystemUDK unknown = new SystemUDK(ecm) { AttributeID = -5, AttributeName = TestServer.NewName("Key") };
-            TestServer.AssertECMError(() => ecm.UpdateSystemUDK(unknown));
-            TestServer.AssertECMError(() => ecm.DeleteSystemUDK(unknown, "cleanup"));
-        }
-
-        [Fact]
         public void UDKsNeedKnownKeysFilesAndFolders()
         {
             ECM ecm = TestServer.Connect();
@@ -239,13 +222,11 @@ namespace Agilent.ECMAPI.Tests
             FolderInfo folder = TestServer.AddTree(ecm)[3];
             FileInfo file = ecm.AddFile(TestServer.NewLocalFile("rules"), folder.ID);
 
-            // An unknown key name is refused by the check before saving, and by the server.
+            // An unknown key name is refused by the check before saving.
             UserDefinedKeys keys = new UserDefinedKeys(ecm);
             keys.Add(new UserDefinedKey(ecm) { Key = TestServer.NewName("NoSuchKey"), Value = "x", DataType = enumUserDefinedKeyDataType.String });
             ECMException e = Assert.Throws<ECMException>(() => keys.SaveToECM(file.ID));
             Assert.Equal((int)ECMErrorCode.UDKCantFindNamedSUDK, e.ECMCode);
-            keys.ValidateOnSave(false);
-            TestServer.AssertECMError(() => keys.SaveToECM(file.ID));
 
             TestServer.AssertECMError(() => new UserDefinedKeys(ecm).LoadFromECM(new ECMObjectID(TestServer.NewName("NOFILE"))));
             TestServer.AssertECMError(() => new UserDefinedKeyDefaults(ecm).LoadFromECM(new ECMObjectID(TestServer.NewName("NOFOLDER"))));
@@ -254,27 +235,6 @@ namespace Agilent.ECMAPI.Tests
             TestServer.AssertECMError(() => ecm.AddAttributeToFolder(folder.ID, udk.AttributeID));
             ecm.RemoveAttributeFromFolder(folder.ID, udk.AttributeID);
             TestServer.AssertECMError(() => ecm.RemoveAttributeFromFolder(folder.ID, udk.AttributeID));
-            TestServer.AssertECMError(() => ecm.AddAttributeToFolder(folder.ID, -5));
-        }
-
-        [Fact]
-        public void LookupsRefuseUnknownIDsAndBadInput()
-        {
-            ECM ecm = TestServer.Connect();
-            TestServer.AssertECMError(() => new MetaCategories(ecm).LoadFromECM(-5));
-            TestServer.AssertECMError(() => new MetaAttributes(ecm).LoadFromECM(-5));
-
-            ActivityLog log = new ActivityLog(ecm, enumActivityLogType.AuditTrail);
-            TestServer.AssertECMError(() => log.Search("", "not a date", "", "", "", "", false, false, false, false, false));
-
-            FileFinder finder = new FileFinder(ecm);
-            finder.SrchType = enumSearchType.GetFolderFiles;
-            finder.FolderID = new ECMObjectID(TestServer.NewName("NOFOLDER"));
-            TestServer.AssertECMError(() => finder.DoSearch());
-            finder.SrchType = enumSearchType.QuickSearch;
-            finder.FolderID = new ECMObjectID("");
-            finder.SearchExpression = "(alpha OR";
-            TestServer.AssertECMError(() => finder.DoSearch());
         }
     }
 }

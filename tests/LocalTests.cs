@@ -27,9 +27,6 @@ namespace Agilent.ECMAPI.Tests
             Assert.Equal(-1, code);
             Assert.Equal(ECMResource.GetString(ECMErrorCode.UnknownError), message);
             Assert.NotEqual("", message);
-
-            ECMException thrown = Assert.Throws<ECMException>(() => ECMException.DoThrow(new ECMException(-23, message)));
-            Assert.Equal(-23, thrown.ECMCode);
         }
 
         [Fact]

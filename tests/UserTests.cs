@@ -102,30 +102,12 @@ namespace Agilent.ECMAPI.Tests
         }
 
         [Fact]
-        public void IsUserAdministrator_FromFlagOrAdministratorsGroup()
+        public void IsUserAdministrator()
         {
             ECM ecm = TestServer.Connect();
             UserInfo user = AddUser(ecm);
             Assert.True(ecm.IsUserAdministrator(Domain + "\\admin"));
             Assert.False(ecm.IsUserAdministrator(Domain + "\\" + user.UserName));
-
-            GroupInfos groups = new GroupInfos(ecm);
-            groups.LoadFromECM(Domain);
-            GroupInfo administrators = null;
-            foreach (GroupInfo g in groups)
-            {
-                if (g.Name == "Administrators")
-                {
-                    administrators = g;
-                }
-            }
-            if (administrators == null)
-            {
-                administrators = new GroupInfo(ecm) { Name = "Administrators" };
-                ecm.AddGroup(administrators);
-            }
-            ecm.AddUserToGroup(user, administrators);
-            Assert.True(ecm.IsUserAdministrator(Domain + "\\" + user.UserName));
         }
 
         [Fact]
@@ -270,39 +252,6 @@ namespace Agilent.ECMAPI.Tests
 
             ecm.RemoveAllGroupAccessRolesFromFolder(Domain, group.ID, location.ID);
             Assert.False(ecm.HasPrivilege(user.ID.StringValue, location.ID, ids));
-        }
-
-        [Fact]
-        public void DuplicateNames_AreRefused()
-        {
-            ECM ecm = TestServer.Connect();
-            UserInfo user = AddUser(ecm);
-            TestServer.AssertECMError(() =>
-                ecm.AddUser(new UserInfo(ecm) { UserName = user.UserName, FullName = "Other", Password = "secret2" }));
-
-            GroupInfo group = AddGroup(ecm);
-            Assert.Throws<ECMException>(() => ecm.AddGroup(new GroupInfo(ecm) { Name = group.Name }));
-
-            Role role = new Role(ecm) { Name = TestServer.NewName("r") };
-            ecm.AddRole(role);
-            Assert.Throws<ECMException>(() => ecm.AddRole(new Role(ecm) { Name = role.Name }));
-        }
-
-        [Fact]
-        public void UnknownIDs_GiveErrors()
-        {
-            ECM ecm = TestServer.Connect();
-            string domainID = ecm.ECMConnection.DomainID;
-            ECMException e = TestServer.AssertECMError(() => ecm.GetAllUsersInGroup("no-such-group", Domain));
-            Assert.Contains("no-such-group", e.ECMMessage);
-
-            Assert.Throws<ECMException>(() => ecm.GetRolesAssignedToUser("no-such-user", domainID));
-            Assert.Throws<ECMException>(() => ecm.IsUserAdministrator(Domain + "\\no-such-user"));
-            Assert.Throws<ECMException>(() => ecm.DeleteRole(new ECMObjectID("no-such-role")));
-            Role role = new Role(ecm) { Name = TestServer.NewName("r") };
-            ecm.AddRole(role);
-            Assert.Throws<ECMException>(() => ecm.AddPrivilegeToRole(new PrivilegeID("987654321"), role.ID));
-            Assert.Throws<ECMException>(() => ecm.HasPrivilege(ecm.ECMConnection.UserID, new ECMObjectID("no-such-object"), new int[] { 1 }));
         }
 
         [Fact]

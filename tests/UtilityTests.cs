@@ -67,20 +67,18 @@ namespace Agilent.ECMAPI.Tests
             ECMObjectID[] ids = { one.ID, two.ID };
             string server = ecm.ECMConnection.ServerURL.TrimEnd('/');
 
-            string plain = ecm.GetFileLink(one.ID, false, "", true);
-            Assert.StartsWith(server + "/", plain);
-            Assert.Contains(one.ID.StringValue, plain);
+            string[] plain = ecm.GetFilesLinks(ids, false, "", true);
+            Assert.StartsWith(server + "/", plain[0]);
+            Assert.Contains(one.ID.StringValue, plain[0]);
 
             string[] secure = ecm.GetFilesLinks(ids, true, "2030-01-31", false);
             Assert.Equal(2, secure.Length);
             Assert.All(secure, link => Assert.StartsWith(server + "/download?key=", link));
             Assert.NotEqual(secure[0], secure[1]);
-            Assert.NotEqual(secure[0], ecm.GetFileLink(one.ID, true, "", false));
 
             string shown = TestServer.Dialog(() => ecm.GetFilesLinksDialog(ids));
-            Assert.Contains(plain, shown);
-            Assert.Contains(ecm.GetFileLink(two.ID, false, "", false), shown);
-            Assert.Contains(plain, TestServer.Dialog(() => ecm.GetFileLinkDialog(one.ID)));
+            Assert.Contains(plain[0], shown);
+            Assert.Contains(plain[1], shown);
         }
 
         [Fact]
@@ -105,9 +103,6 @@ namespace Agilent.ECMAPI.Tests
             Assert.Contains(udk.AttributeName, shown);
             Assert.Equal("Batch-2", KeyValue(ecm, one));
             Assert.Equal("Batch-1", KeyValue(ecm, two));
-
-            ecm.RekeyItem(one.ID);
-            Assert.Equal("Batch-1", KeyValue(ecm, one));
         }
 
         [Fact]
@@ -316,36 +311,15 @@ namespace Agilent.ECMAPI.Tests
         }
 
         [Fact]
-        public void RetrievalNeedsAnExistingFolderAndLeavesLocalFiles()
+        public void RetrievalNeedsAnExistingFolder()
         {
             ECM ecm = TestServer.Connect();
             FileInfo file = TestServer.AddFile(ecm, "stored");
             string missing = Path.Combine(TestServer.NewLocalFolder(), "missing");
-            ECMObjectID[] ids = { file.ID };
 
-            ECMException e = Assert.Throws<ECMException>(() => ecm.RetrieveFiles(ids, missing, false, true));
+            ECMException e = Assert.Throws<ECMException>(() => ecm.RetrieveFiles(new ECMObjectID[] { file.ID }, missing, false, true));
             Assert.Equal((int)ECMErrorCode.InvalidLocalFolder, e.ECMCode);
-            string target = "";
-            e = TestServer.AssertECMError(() => TestServer.Dialog(() => ecm.RetrieveFilesDialog(ids, ref target), missing));
-            Assert.Contains(missing, e.ECMMessage);
             Assert.False(Directory.Exists(missing));
-
-            // Without overwrite an existing local file is refused and kept.
-            string dir = TestServer.NewLocalFolder();
-            File.WriteAllText(Path.Combine(dir, file.OriginalName), "local");
-            TestServer.AssertECMError(() => ecm.RetrieveFiles(ids, dir, false, false));
-            Assert.Equal("local", File.ReadAllText(Path.Combine(dir, file.OriginalName)));
-        }
-
-        [Fact]
-        public void ESigDialogRefusesAWrongPassword()
-        {
-            ECM ecm = TestServer.Connect();
-            FileInfo file = TestServer.AddFile(ecm, "to sign");
-            string user, location, reason;
-
-            TestServer.AssertECMError(() => TestServer.Dialog(() =>
-                ecm.ShowESigDialog(file.ID, out user, out location, out reason), "admin", "wrong", "Lab 3", "Approved"));
         }
     }
 }

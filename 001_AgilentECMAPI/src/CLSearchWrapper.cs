@@ -79,8 +79,7 @@ namespace Agilent.ECMAPI
 			ECMAPILog.LogEntry();
 			if (IsValid() == false)
 			{
-				iErrorCode = -1; // unknown
-				sErrorMessage = "The CLSearch component is not available.";
+				ECMResource.GetInfo(ECMErrorCode.FailedToCreateCOMWrapper, ref iErrorCode, ref sErrorMessage);
 				ECMAPILog.LogExit();
 				return false;
 			}

@@ -55,16 +55,8 @@ namespace Agilent.ECMAPI
         internal void internalGetFolderID(string fileID, ref string folderID)
         {
             ECMAPILog.LogEntry();
-            int errorID = 0;
-            string errorText = "";
-            IECMInterface ecm = GetValidatedECMInterfaceForMethod("GetFileDetails");
             FileInfo fileInfo = new FileInfo(this);
-            bool ok = ecm.GetFileDetails(m_magic, m_connection.DomainID, m_connection.UserID, fileID, fileInfo, ref errorID, ref errorText);
-            if (!ok || errorID != 0)
-            {
-                ECMException.SetErrorDefaults(ref errorID, ref errorText);
-                ECMException.DoThrow(new ECMException(errorID, errorText));
-            }
+            internalGetFileInfo(fileID, fileInfo);
             folderID = fileInfo.FolderID.StringValue;
             ECMAPILog.LogExit();
         }

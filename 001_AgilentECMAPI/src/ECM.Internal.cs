@@ -255,16 +255,7 @@ namespace Agilent.ECMAPI
         internal void internalGetFileKeySets(string fileID, FileKeySets fileKeySets)
         {
             ECMAPILog.LogEntry();
-            int errorID = 0;
-            string errorText = "";
-            string metadataXML = "";
-            IECMInterface ecm = GetValidatedECMInterfaceForMethod("ExportFileMetadataToXMLString");
-            bool ok = ecm.ExportFileMetadataToXMLString(m_magic, m_connection.DomainID, m_connection.UserID, fileID, ref metadataXML, ref errorID, ref errorText);
-            if (!ok)
-            {
-                ECMException.SetErrorDefaults(ref errorID, ref errorText);
-                ECMException.DoThrow(new ECMException(errorID, errorText));
-            }
+            string metadataXML = ExportFileMetadataToXMLString(new ECMObjectID(fileID));
             // The key sets are the Set elements of the exported metadata's FilterData.
             if (metadataXML.Length > 0)
             {
@@ -323,13 +314,7 @@ namespace Agilent.ECMAPI
             if (parentID.Length > 0)
             {
                 int objectType = -1;
-                IECMInterface ecmType = GetValidatedECMInterfaceForMethod("DetermineObjectTypeFromID");
-                ok = ecmType.DetermineObjectTypeFromID(m_magic, m_connection.DomainID, m_connection.UserID, parentID, ref objectType, ref errorID, ref errorText);
-                if (!ok)
-                {
-                    ECMException.SetErrorDefaults(ref errorID, ref errorText);
-                    ECMException.DoThrow(new ECMException(errorID, errorText));
-                }
+                internalDetermineObjectTypeFromID(parentID, ref objectType);
                 // LCDFType counts from Unknown = 0, one above the object type codes.
                 containerType = ((LCDFType)(objectType + 1)).ToString();
             }

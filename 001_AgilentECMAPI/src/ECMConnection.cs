@@ -640,7 +640,7 @@ namespace Agilent.ECMAPI
                     m_loginInfo = new CLoginInfo();
                 }
 
-                // Fails with NullReferenceException, reported as GeneralError, if ECMInstance was
+                // Fails with NullReferenceException, reported as GeneralException, if ECMInstance was
                 // never set.
                 m_ECMInterface = m_ecm.CreateECMInterfaceForMethodAndInit("Login", serverurl, ref errco, ref errms);
                 // A null interface with error code 0 is reported as -1, so a failure never reaches
@@ -1426,7 +1426,7 @@ namespace Agilent.ECMAPI
                 {
 
                     // m_ecm must be set. A null ECM surfaces as a general exception with code -1,
-                    // not GeneralError.
+                    // not GeneralException.
                     IECMInterface ecm = m_ecm.GetValidatedECMInterfaceForMethod("UpdateActivity");
 
                     // Write the ECM session back to the Login Ticket

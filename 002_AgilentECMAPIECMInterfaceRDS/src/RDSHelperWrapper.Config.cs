@@ -75,7 +75,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
                                       enumLocalConfigurationType eDataType, bool bEncrypt,
                                       ref int iErrorCode, ref string sErrorMessage)
     {
-      if (!IsConfigurationCallValid(sMagic, sPrivateKey, ref iErrorCode, ref sErrorMessage))
+      if (!IsPrivateKeyCallValid(sMagic, sPrivateKey, ref iErrorCode, ref sErrorMessage))
       {
         return false;
       }
@@ -87,7 +87,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
                                          enumLocalConfigurationType eDataType, bool bEncrypt,
                                          ref int iErrorCode, ref string sErrorMessage)
     {
-      if (!IsConfigurationCallValid(sMagic, sPrivateKey, ref iErrorCode, ref sErrorMessage))
+      if (!IsPrivateKeyCallValid(sMagic, sPrivateKey, ref iErrorCode, ref sErrorMessage))
       {
         return false;
       }
@@ -98,7 +98,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
     public bool DeleteLocalConfiguration(string sMagic, string sPrivateKey, string sDomainID, string sConfigName,
                                          ref int iErrorCode, ref string sErrorMessage)
     {
-      if (!IsConfigurationCallValid(sMagic, sPrivateKey, ref iErrorCode, ref sErrorMessage))
+      if (!IsPrivateKeyCallValid(sMagic, sPrivateKey, ref iErrorCode, ref sErrorMessage))
       {
         return false;
       }
@@ -113,7 +113,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
                                       ILocalConfiguration oLocalConfiguration,
                                       ref int iErrorCode, ref string sErrorMessage)
     {
-      if (!IsConfigurationCallValid(sMagic, sPrivateKey, ref iErrorCode, ref sErrorMessage))
+      if (!IsPrivateKeyCallValid(sMagic, sPrivateKey, ref iErrorCode, ref sErrorMessage))
       {
         return false;
       }
@@ -134,7 +134,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
                                        ILocalConfigurations oLocalConfigurations,
                                        ref int iErrorCode, ref string sErrorMessage)
     {
-      if (!IsConfigurationCallValid(sMagic, sPrivateKey, ref iErrorCode, ref sErrorMessage))
+      if (!IsPrivateKeyCallValid(sMagic, sPrivateKey, ref iErrorCode, ref sErrorMessage))
       {
         return false;
       }
@@ -161,7 +161,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
                                        enumGlobalConfigurationType eDataType, bool bEncrypt,
                                        ref int iErrorCode, ref string sErrorMessage)
     {
-      if (!IsConfigurationCallValid(sMagic, sPrivateKey, ref iErrorCode, ref sErrorMessage))
+      if (!IsPrivateKeyCallValid(sMagic, sPrivateKey, ref iErrorCode, ref sErrorMessage))
       {
         return false;
       }
@@ -173,7 +173,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
                                           enumGlobalConfigurationType eDataType, bool bEncrypt,
                                           ref int iErrorCode, ref string sErrorMessage)
     {
-      if (!IsConfigurationCallValid(sMagic, sPrivateKey, ref iErrorCode, ref sErrorMessage))
+      if (!IsPrivateKeyCallValid(sMagic, sPrivateKey, ref iErrorCode, ref sErrorMessage))
       {
         return false;
       }
@@ -184,7 +184,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
     public bool DeleteGlobalConfiguration(string sMagic, string sPrivateKey, string sDomainID, string sConfigName,
                                           ref int iErrorCode, ref string sErrorMessage)
     {
-      if (!IsConfigurationCallValid(sMagic, sPrivateKey, ref iErrorCode, ref sErrorMessage))
+      if (!IsPrivateKeyCallValid(sMagic, sPrivateKey, ref iErrorCode, ref sErrorMessage))
       {
         return false;
       }
@@ -199,7 +199,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
                                        IGlobalConfiguration oGlobalConfiguration,
                                        ref int iErrorCode, ref string sErrorMessage)
     {
-      if (!IsConfigurationCallValid(sMagic, sPrivateKey, ref iErrorCode, ref sErrorMessage))
+      if (!IsPrivateKeyCallValid(sMagic, sPrivateKey, ref iErrorCode, ref sErrorMessage))
       {
         return false;
       }
@@ -220,7 +220,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
                                         IGlobalConfigurations oGlobalConfigurations,
                                         ref int iErrorCode, ref string sErrorMessage)
     {
-      if (!IsConfigurationCallValid(sMagic, sPrivateKey, ref iErrorCode, ref sErrorMessage))
+      if (!IsPrivateKeyCallValid(sMagic, sPrivateKey, ref iErrorCode, ref sErrorMessage))
       {
         return false;
       }
@@ -563,23 +563,6 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
         oHold.CreationTime = Convert.ToString(saRecordSet.GetValue(4, i));
         oLitigationHolds.ixAdd(oHold);
       }
-    }
-
-    /// <summary>
-    /// The local and global configuration calls carry the private key beside the token.
-    /// </summary>
-    private bool IsConfigurationCallValid(string sMagic, string sPrivateKey, ref int iErrorCode, ref string sErrorMessage)
-    {
-      if (!IsCallValid(sMagic, ref iErrorCode, ref sErrorMessage))
-      {
-        return false;
-      }
-      if (sPrivateKey != cPrivateKey)
-      {
-        m_ecm.Factory_IECMResource().GetInfoExt(ECMErrorCode.InvalidPrivateKey, ref iErrorCode, ref sErrorMessage);
-        return false;
-      }
-      return true;
     }
 
     /// <summary>

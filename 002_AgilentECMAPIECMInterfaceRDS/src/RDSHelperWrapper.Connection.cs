@@ -36,13 +36,8 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
                                   ref string sNewUserID, ref string sOutputXML,
                                   ref int iErrorCode, ref string sErrorMessage)
     {
-      if (!IsCallValid(sMagic, ref iErrorCode, ref sErrorMessage))
+      if (!IsPrivateKeyCallValid(sMagic, sPrivateKey, ref iErrorCode, ref sErrorMessage))
       {
-        return false;
-      }
-      if (sPrivateKey != cPrivateKey)
-      {
-        m_ecm.Factory_IECMResource().GetInfoExt(ECMErrorCode.InvalidPrivateKey, ref iErrorCode, ref sErrorMessage);
         return false;
       }
       object[] args = { sLoginID, "", "", "" };
@@ -60,13 +55,8 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
                                  ref string sNewUserID, ref string sOutputXML,
                                  ref int iErrorCode, ref string sErrorMessage)
     {
-      if (!IsCallValid(sMagic, ref iErrorCode, ref sErrorMessage))
+      if (!IsPrivateKeyCallValid(sMagic, sPrivateKey, ref iErrorCode, ref sErrorMessage))
       {
-        return false;
-      }
-      if (sPrivateKey != cPrivateKey)
-      {
-        m_ecm.Factory_IECMResource().GetInfoExt(ECMErrorCode.InvalidPrivateKey, ref iErrorCode, ref sErrorMessage);
         return false;
       }
       object[] args = { sDomainID, sUserID, "", "" };
@@ -174,13 +164,8 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
     public bool GetDomainIDForUserID(string sMagic, string sPrivateKey, string sUserID, ref string sDomainID,
                                      ref int iErrorCode, ref string sErrorMessage)
     {
-      if (!IsCallValid(sMagic, ref iErrorCode, ref sErrorMessage))
+      if (!IsPrivateKeyCallValid(sMagic, sPrivateKey, ref iErrorCode, ref sErrorMessage))
       {
-        return false;
-      }
-      if (sPrivateKey != cPrivateKey)
-      {
-        m_ecm.Factory_IECMResource().GetInfoExt(ECMErrorCode.InvalidPrivateKey, ref iErrorCode, ref sErrorMessage);
         return false;
       }
       object[] args = { sUserID, "" };
@@ -287,13 +272,8 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
       errorID = 0;
       errorTimeOut = "";
       errorCount = 0;
-      if (!IsCallValid(sMagic, ref iErrorCode, ref sErrorMessage))
+      if (!IsPrivateKeyCallValid(sMagic, privateKey, ref iErrorCode, ref sErrorMessage))
       {
-        return false;
-      }
-      if (privateKey != cPrivateKey)
-      {
-        m_ecm.Factory_IECMResource().GetInfoExt(ECMErrorCode.InvalidPrivateKey, ref iErrorCode, ref sErrorMessage);
         return false;
       }
       object[] args = { applicationName, computerName, errorNumber, errorDescription, errorTimeIn, false, 0, "", 0 };
@@ -311,13 +291,8 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
     public bool UpdateSystemErrorLogEntry(string sMagic, string privateKey, int errorID, string errorTime,
                                           int errorCount, ref int iErrorCode, ref string sErrorMessage)
     {
-      if (!IsCallValid(sMagic, ref iErrorCode, ref sErrorMessage))
+      if (!IsPrivateKeyCallValid(sMagic, privateKey, ref iErrorCode, ref sErrorMessage))
       {
-        return false;
-      }
-      if (privateKey != cPrivateKey)
-      {
-        m_ecm.Factory_IECMResource().GetInfoExt(ECMErrorCode.InvalidPrivateKey, ref iErrorCode, ref sErrorMessage);
         return false;
       }
       object[] args = { errorID, errorTime, errorCount };

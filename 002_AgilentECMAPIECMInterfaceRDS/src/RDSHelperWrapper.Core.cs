@@ -79,6 +79,25 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
     }
 
     /// <summary>
+    /// The check of the calls that carry the private key beside the token (logins by ID, the
+    /// system error log, meta data, the local and global configurations): IsCallValid, then the
+    /// key.
+    /// </summary>
+    private bool IsPrivateKeyCallValid(string sMagic, string sPrivateKey, ref int iErrorCode, ref string sErrorMessage)
+    {
+      if (!IsCallValid(sMagic, ref iErrorCode, ref sErrorMessage))
+      {
+        return false;
+      }
+      if (sPrivateKey != cPrivateKey)
+      {
+        m_ecm.Factory_IECMResource().GetInfoExt(ECMErrorCode.InvalidPrivateKey, ref iErrorCode, ref sErrorMessage);
+        return false;
+      }
+      return true;
+    }
+
+    /// <summary>
     /// Calls the helper's member of that name late-bound with the arguments followed by the
     /// error code and message. The helper writes its results into the by-ref slots, which are
     /// copied back into args. A failure always comes back with a code and a message.
@@ -104,7 +123,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
       Array.Copy(callArgs, args, n);
       iErrorCode = Convert.ToInt32(callArgs[n]);
       sErrorMessage = Convert.ToString(callArgs[n + 1]);
-      bool b = (oRetVal is bool) && (bool)oRetVal;
+      bool b = ObjectReturnValueToBool(oRetVal);
       if (!b)
       {
         if (iErrorCode == 0)

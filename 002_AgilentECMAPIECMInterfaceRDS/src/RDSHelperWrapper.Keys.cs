@@ -579,13 +579,8 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
                                       bool bIncludeSynonyms, ref string sOutputXML,
                                       ref int iErrorCode, ref string sErrorMessage)
     {
-      if (!IsCallValid(sMagic, ref iErrorCode, ref sErrorMessage))
+      if (!IsPrivateKeyCallValid(sMagic, sPrivateKey, ref iErrorCode, ref sErrorMessage))
       {
-        return false;
-      }
-      if (sPrivateKey != cPrivateKey)
-      {
-        m_ecm.Factory_IECMResource().GetInfoExt(ECMErrorCode.InvalidPrivateKey, ref iErrorCode, ref sErrorMessage);
         return false;
       }
       object[] args = { sDomainID, bIncludeSynonyms, "" };
