@@ -438,12 +438,18 @@ namespace Agilent.ECMAPI
                 return true;
 
             // Create an EventLog instance and assign its source.
-            if (m_ECMAPILog.m_logFile.Length == 0)
+            try
             {
-                // An event source is created only in event-log mode; this can fail without admin
-                // rights.
-                if (EventLog.SourceExists(m_ECMAPILog.m_source) == false)
-                    EventLog.CreateEventSource(m_ECMAPILog.m_source, m_ECMAPILog.m_logName);
+                if (m_ECMAPILog.m_logFile.Length == 0)
+                {
+                    // An event source is created only in event-log mode; this can fail without admin
+                    // rights.
+                    if (EventLog.SourceExists(m_ECMAPILog.m_source) == false)
+                        EventLog.CreateEventSource(m_ECMAPILog.m_source, m_ECMAPILog.m_logName);
+                }
+            }
+            catch (Exception)
+            {
             }
             m_ECMAPILog.m_didSetupAndCheck = true;
             return true;
