@@ -78,7 +78,9 @@ namespace Agilent.ECMAPI
 
                     string thisAssemblyVersion = CMiscUtil.GetThisAssemblyVersion();
                     string identity = "ECMInterfaceRDS, Version=" + thisAssemblyVersion + ", Culture=neutral, PublicKeyToken=0f08eccc3191c66d";
-                    Assembly eciRDSAssembly = System.Reflection.Assembly.Load(identity);
+                    Assembly eciRDSAssembly = null;
+                    try { eciRDSAssembly = System.Reflection.Assembly.Load(identity); }
+                    catch (System.IO.IOException) { eciRDSAssembly = null; }
                     if (eciRDSAssembly != null)
                     {
                         m_typeECMInterface = eciRDSAssembly.GetType(m_sProgID);
