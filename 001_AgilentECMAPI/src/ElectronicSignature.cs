@@ -178,6 +178,7 @@ namespace Agilent.ECMAPI
 		{
             ECMAPILog.LogEntry();
             XmlDocument doc = new System.Xml.XmlDocument();
+			doc.XmlResolver = null;
 			doc.LoadXml(data);
 			// Only a root element named ElectronicSignature is read. Any other root is ignored
 			// silently, and the fields keep their values.
