@@ -198,6 +198,7 @@ namespace Agilent.ECMAPI
         {
             ECMAPILog.LogEntry();
             System.Xml.XmlDocument xmlDoc = new System.Xml.XmlDocument();
+            xmlDoc.XmlResolver = null;
             xmlDoc.LoadXml(data);
             // Only a root element named exactly FileGroupInfo is read; any other root is ignored
             // silently.
