@@ -248,6 +248,9 @@ namespace Agilent.ECMAPI.Tests
             FolderAccessInfos access = new FolderAccessInfos(ecm);
             access.LoadFromECM(ecm.ECMConnection.DomainID, ecm.ECMConnection.UserID, location.ID);
             Assert.Equal(enumFolderAccessInfoType.Group, ((FolderAccessInfo)access.ixItem(0)).Type);
+            FolderAccessInfo accessCopy = new FolderAccessInfo();
+            accessCopy.LoadFromXML(((FolderAccessInfo)access.ixItem(0)).SaveToXML());
+            Assert.Equal(enumFolderAccessInfoType.Group, accessCopy.Type);
             Assert.True(ecm.HasPrivilege(user.ID.StringValue, location.ID, ids));
 
             ecm.RemoveAllGroupAccessRolesFromFolder(Domain, group.ID, location.ID);

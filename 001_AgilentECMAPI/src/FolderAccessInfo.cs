@@ -585,7 +585,7 @@ namespace Agilent.ECMAPI
 						{
 							try
 							{
-								enumData = Convert.ToInt32(data);
+								enumData = Convert.ToInt32(Enum.Parse(typeof(enumFolderAccessInfoType), data));
 								this._Type = (enumFolderAccessInfoType) enumData;
 							}
 							catch (Exception)
