@@ -204,6 +204,9 @@ namespace Agilent.ECMAPI.Tests
             MetaAttributes attributes = categories[0].GetMetaAttributes();
             Assert.Equal(1, attributes.Count);
             Assert.Equal("Sample ID", attributes[0].Name);
+            MetaAttribute attributeCopy = new MetaAttribute();
+            attributeCopy.LoadFromXML(attributes[0].SaveToXML());
+            Assert.Equal("Sample ID", attributeCopy.Name);
 
             XmlDocument xml = new XmlDocument();
             xml.LoadXml(ecm.GetAllMetaAttributesAsXML(true));

@@ -161,9 +161,12 @@ namespace Agilent.ECMAPI
             System.Xml.XmlDocument  xmlDOM = new System.Xml.XmlDocument();
             xmlDOM.LoadXml(data);
             XmlNode node;
-            // This expects a root named "MetaAttribute", but SaveToDOM writes "MetaBase". Output
-            // from SaveToXML therefore does not match here, and nothing is loaded.
+            // This accepts a root named "MetaAttribute" or "MetaBase", the name SaveToDOM writes.
             node = xmlDOM.SelectSingleNode("MetaAttribute");
+            if(node == null)
+            {
+                node = xmlDOM.SelectSingleNode("MetaBase");
+            }
             if(node != null)
             {
                 LoadFromDOM(node);
