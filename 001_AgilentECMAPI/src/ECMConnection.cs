@@ -1591,6 +1591,7 @@ namespace Agilent.ECMAPI
 
             XmlDocument xmlDocument = new XmlDocument();
 
+            xmlDocument.XmlResolver = null;
             xmlDocument.LoadXml(data);
 
             XmlNode configNode = xmlDocument.SelectSingleNode("ECMConnection");

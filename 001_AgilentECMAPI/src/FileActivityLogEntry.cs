@@ -98,6 +98,7 @@ namespace Agilent.ECMAPI
             System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
             // LoadXml throws on malformed input before any field is touched, so a bad string
             // leaves the object unchanged.
+            doc.XmlResolver = null;
             doc.LoadXml(data);
             // Only a root element named exactly FileActivityLogEntry is read; any other root is
             // ignored silently and the fields keep their current values.

@@ -431,6 +431,7 @@ namespace Agilent.ECMAPI
 			ECMAPILog.LogEntry();
 			XmlDocument gXmlDoc = new XmlDocument();
 
+			gXmlDoc.XmlResolver = null;
 			gXmlDoc.LoadXml(data);
 			// The XPath only matches a root element named FolderInfos. Any other root is silently
 			// ignored and leaves this object unchanged.
@@ -452,6 +453,7 @@ namespace Agilent.ECMAPI
 			ECMAPILog.LogEntry();
 			XmlDocument gXmlDoc = new XmlDocument();
 
+			gXmlDoc.XmlResolver = null;
 			gXmlDoc.LoadXml(data);
 			XmlNode gRootNode = gXmlDoc.SelectSingleNode("FolderInfos");		// base class
 			if(gRootNode != null)

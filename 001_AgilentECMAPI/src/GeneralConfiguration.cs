@@ -386,6 +386,7 @@ namespace Agilent.ECMAPI
 			ECMAPILog.LogEntry();
 			XmlDocument gXmlDoc = new XmlDocument();
 
+			gXmlDoc.XmlResolver = null;
 			gXmlDoc.LoadXml(data);
 			// Only a root element named GeneralConfiguration is loaded. Any other root leaves
 			// every field unchanged without error.

@@ -85,6 +85,7 @@ namespace Agilent.ECMAPI
             XmlDocument doc = new XmlDocument();
             // LoadXml throws on malformed text. The exception reaches the caller before LogExit
             // runs.
+            doc.XmlResolver = null;
             doc.LoadXml(data);
             // This path only matches a root element named GlobalConfiguration. Any other root is
             // skipped silently and leaves the object unchanged.

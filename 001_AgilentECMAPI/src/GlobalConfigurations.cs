@@ -76,6 +76,7 @@ namespace Agilent.ECMAPI
         {
             ECMAPILog.LogEntry();
             XmlDocument doc = new XmlDocument();
+            doc.XmlResolver = null;
             doc.LoadXml(data);
             // Only a root named GlobalConfigurations is read; any other root leaves the collection
             // unchanged.

@@ -69,6 +69,7 @@ namespace Agilent.ECMAPI
         {
             ECMAPILog.LogEntry();
             XmlDocument doc = new XmlDocument();
+            doc.XmlResolver = null;
             doc.LoadXml(data);
             // Only a root named GroupInfo is read; any other root leaves the fields unchanged.
             XmlNode node = doc.SelectSingleNode("GroupInfo");

@@ -72,6 +72,7 @@ namespace Agilent.ECMAPI
         {
             ECMAPILog.LogEntry();
             XmlDocument doc = new XmlDocument();
+            doc.XmlResolver = null;
             doc.LoadXml(data);
             // Only a root named GroupInfos is read. A match appends to the current items rather
             // than replacing them.

@@ -70,6 +70,7 @@ namespace Agilent.ECMAPI
         {
             ECMAPILog.LogEntry();
             XmlDocument doc = new XmlDocument();
+            doc.XmlResolver = null;
             doc.LoadXml(data);
             // Only a root named LitigationHold is read; any other root leaves the fields
             // unchanged.

@@ -223,6 +223,7 @@ namespace Agilent.ECMAPI
         {
             ECMAPILog.LogEntry();
             System.Xml.XmlDocument  xmlDOM = new System.Xml.XmlDocument();
+            xmlDOM.XmlResolver = null;
             xmlDOM.LoadXml(data);
             XmlNode node;
             // The XPath is relative to the document, so it matches only a root element with this

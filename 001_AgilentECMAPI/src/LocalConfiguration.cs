@@ -206,6 +206,7 @@ namespace Agilent.ECMAPI
         {
             ECMAPILog.LogEntry();
             System.Xml.XmlDocument  xmlDOM = new System.Xml.XmlDocument();
+            xmlDOM.XmlResolver = null;
             xmlDOM.LoadXml(data);
             XmlNode node;
             // Only a root element named "LocalConfiguration" is read. Any other root leaves every

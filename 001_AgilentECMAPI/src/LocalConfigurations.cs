@@ -131,6 +131,7 @@ namespace Agilent.ECMAPI
         {
             ECMAPILog.LogEntry();
             System.Xml.XmlDocument  xmlDOM = new System.Xml.XmlDocument();
+            xmlDOM.XmlResolver = null;
             xmlDOM.LoadXml(data);
             XmlNode node;
             // The match is against the document root only. Any other root name leaves the

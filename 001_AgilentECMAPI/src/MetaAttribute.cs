@@ -159,6 +159,7 @@ namespace Agilent.ECMAPI
         {
             ECMAPILog.LogEntry();
             System.Xml.XmlDocument  xmlDOM = new System.Xml.XmlDocument();
+            xmlDOM.XmlResolver = null;
             xmlDOM.LoadXml(data);
             XmlNode node;
             // This accepts a root named "MetaAttribute" or "MetaBase", the name SaveToDOM writes.

@@ -217,6 +217,7 @@ namespace Agilent.ECMAPI
         {
             ECMAPILog.LogEntry();
             System.Xml.XmlDocument  xmlDOM = new System.Xml.XmlDocument();
+            xmlDOM.XmlResolver = null;
             xmlDOM.LoadXml(data);
             XmlNode node;
             // Only a root named "MetaAttributes" is read. Other roots are ignored without error.

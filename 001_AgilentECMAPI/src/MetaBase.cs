@@ -152,6 +152,7 @@ namespace Agilent.ECMAPI
 		{
 			ECMAPILog.LogEntry();
 			System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+			doc.XmlResolver = null;
 			doc.LoadXml(data);
 			// A document whose root is not MetaBase is ignored without error, leaving this object
 			// unchanged.

@@ -114,6 +114,7 @@ namespace Agilent.ECMAPI
 		{
 		  ECMAPILog.LogEntry();
 			System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+			doc.XmlResolver = null;
 			doc.LoadXml(data);
 			System.Xml.XmlNode metaBasesNode = doc.SelectSingleNode("MetaBases");
 			if (metaBasesNode != null)

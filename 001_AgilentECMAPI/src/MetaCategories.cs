@@ -150,6 +150,7 @@ namespace Agilent.ECMAPI
 		{
 		  ECMAPILog.LogEntry();
 			System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+			doc.XmlResolver = null;
 			doc.LoadXml(data);
 			// A document whose root is not MetaCategories is ignored without error.
 			System.Xml.XmlNode metaCategoriesNode = doc.SelectSingleNode("MetaCategories");

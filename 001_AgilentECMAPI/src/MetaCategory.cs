@@ -124,6 +124,7 @@ namespace Agilent.ECMAPI
 		{
 		  ECMAPILog.LogEntry();
 			System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+			doc.XmlResolver = null;
 			doc.LoadXml(data);
 			System.Xml.XmlNode mcNode = doc.SelectSingleNode("MetaCategory");
 			if (mcNode != null)

@@ -74,6 +74,7 @@ namespace Agilent.ECMAPI
             ECMAPILog.LogEntry();
 
             XmlDocument doc = new XmlDocument();
+            doc.XmlResolver = null;
             doc.LoadXml(data);
 
             // Only a root element named Privilege is read. Any other root leaves this object

@@ -218,6 +218,7 @@ namespace Agilent.ECMAPI
             ECMAPILog.LogEntry();
 
             XmlDocument doc = new XmlDocument();
+            doc.XmlResolver = null;
             doc.LoadXml(data);
             XmlNode node = null;
 

@@ -75,6 +75,7 @@ namespace Agilent.ECMAPI
             ECMAPILog.LogEntry();
 
             XmlDocument doc = new XmlDocument();
+            doc.XmlResolver = null;
             doc.LoadXml(data);
             XmlNode node = 		doc.SelectSingleNode("Role");
             if (node != null)
