@@ -124,6 +124,9 @@ namespace Agilent.ECMAPI.Tests
             Assert.Equal(1, privileges.Count);
             Assert.Equal(privilege.Name, privileges[0].Name);
             Assert.Equal(enumPrivilegeActionType.View, privileges[0].ActionType);
+            Privileges privilegesCopy = new Privileges();
+            privilegesCopy.LoadFromXML(privileges.SaveToXML());
+            Assert.Equal(1, privilegesCopy.Count);
 
             ecm.RemovePrivilegeFromRole(privilege.ID, role.ID);
             privileges = new Privileges(ecm);

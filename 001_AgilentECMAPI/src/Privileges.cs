@@ -222,9 +222,12 @@ namespace Agilent.ECMAPI
             doc.LoadXml(data);
             XmlNode node = null;
 
-            // The root element is expected to be Roles, even though SaveToXML writes Privileges.
-            // Output from SaveToXML therefore does not load back through this method.
+            // This accepts a root named "Roles" or "Privileges", the name SaveToXML writes.
             node = 			doc.SelectSingleNode("Roles"); // the server returns this node name for privilege data
+            if (node == null)
+            {
+                node = doc.SelectSingleNode("Privileges");
+            }
             if (node != null)
             {
                 LoadFromDOM(node);
