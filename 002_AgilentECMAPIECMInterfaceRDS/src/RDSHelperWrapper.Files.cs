@@ -261,32 +261,32 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
         internalLoadFileDetailSINGLE(oInfo, saRecordSet, i);
 
         // Columns 26-31 follow the file layout: the check-out state and who, when, where, why.
-        Object o = (Object)saRecordSet.GetValue(26, i); //COSTATE
+        Object o = saRecordSet.GetValue(26, i); //COSTATE
         if (o != null)
         {
           oInfo.CustomSet_COState(m_magic, (enumCheckoutState)Convert.ToInt32(o.ToString()));
         }
-        o = (Object)saRecordSet.GetValue(27, i); //CHECKOUT USER
+        o = saRecordSet.GetValue(27, i); //CHECKOUT USER
         if (o != null)
         {
           oInfo.CustomSet_CheckoutUser(m_magic, o.ToString());
         }
-        o = (Object)saRecordSet.GetValue(28, i); //CHECKOUT TIME
+        o = saRecordSet.GetValue(28, i); //CHECKOUT TIME
         if (o != null)
         {
           oInfo.CustomSet_CheckoutTime(m_magic, o.ToString());
         }
-        o = (Object)saRecordSet.GetValue(29, i); //CHECKOUT LOCATION
+        o = saRecordSet.GetValue(29, i); //CHECKOUT LOCATION
         if (o != null)
         {
           oInfo.CustomSet_CheckoutLocation(m_magic, o.ToString());
         }
-        o = (Object)saRecordSet.GetValue(30, i); //CHECKOUT REASON
+        o = saRecordSet.GetValue(30, i); //CHECKOUT REASON
         if (o != null)
         {
           oInfo.CustomSet_CheckoutReason(m_magic, o.ToString());
         }
-        o = (Object)saRecordSet.GetValue(31, i); //COMPOUND USER ID
+        o = saRecordSet.GetValue(31, i); //COMPOUND USER ID
         if (o != null)
         {
           oInfo.CustomSet_CompoundUserID(m_magic, o.ToString());

@@ -354,20 +354,20 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
       string sVal = "";
       Object o = null;
       // Record sets are indexed [column, row]; iIndex selects the row.
-      o = (Object)saRecordSet.GetValue(0, iIndex); //NAME (RDSHelper)
+      o = saRecordSet.GetValue(0, iIndex); //NAME (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFolderInfo.CustomSet_Name(m_magic, sVal);
       }
 
-      o = (Object)saRecordSet.GetValue(1, iIndex); //PGD (RDSHelper)
+      o = saRecordSet.GetValue(1, iIndex); //PGD (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFolderInfo.CustomSet_Path(m_magic, sVal);  //"PGD" == Display Path
       }
-      o = (Object)saRecordSet.GetValue(2, iIndex); //MAXFILES (RDSHelper)
+      o = saRecordSet.GetValue(2, iIndex); //MAXFILES (RDSHelper)
       // MAXFILES is read but not stored.
       if (o != null)
       {
@@ -379,7 +379,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
     {
       string sVal = "";
       Object o = null;
-      o = (Object)saRecordSet.GetValue(0, iIndex); //PCAB (RDSHelper)
+      o = saRecordSet.GetValue(0, iIndex); //PCAB (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
@@ -389,20 +389,20 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
       }
 
 
-      o = (Object)saRecordSet.GetValue(1, iIndex); //NAME (RDSHelper)
+      o = saRecordSet.GetValue(1, iIndex); //NAME (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFolderInfo.CustomSet_Name(m_magic, sVal);
       }
 
-      o = (Object)saRecordSet.GetValue(2, iIndex); //PGD (RDSHelper)
+      o = saRecordSet.GetValue(2, iIndex); //PGD (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFolderInfo.CustomSet_Path(m_magic, sVal);  //"PGD" == Display Path
       }
-      o = (Object)saRecordSet.GetValue(3, iIndex); //MAXFILES (RDSHelper)
+      o = saRecordSet.GetValue(3, iIndex); //MAXFILES (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
@@ -414,7 +414,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
     {
       string sVal = "";
       Object o = null;
-      o = (Object)saRecordSet.GetValue(0, iIndex); //PDRW (RDSHelper)
+      o = saRecordSet.GetValue(0, iIndex); //PDRW (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
@@ -422,20 +422,20 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
       }
 
 
-      o = (Object)saRecordSet.GetValue(1, iIndex); //NAME (RDSHelper)
+      o = saRecordSet.GetValue(1, iIndex); //NAME (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFolderInfo.CustomSet_Name(m_magic, sVal);
       }
 
-      o = (Object)saRecordSet.GetValue(2, iIndex); //PGD (RDSHelper)
+      o = saRecordSet.GetValue(2, iIndex); //PGD (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFolderInfo.CustomSet_Path(m_magic, sVal);  //"PGD" == Display Path
       }
-      o = (Object)saRecordSet.GetValue(3, iIndex); //MAXFILES (RDSHelper)
+      o = saRecordSet.GetValue(3, iIndex); //MAXFILES (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
@@ -447,7 +447,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
     {
       string sVal = "";
       Object o = null;
-      o = (Object)saRecordSet.GetValue(0, iIndex); //PPRJ (RDSHelper)
+      o = saRecordSet.GetValue(0, iIndex); //PPRJ (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
@@ -455,20 +455,20 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
       }
 
 
-      o = (Object)saRecordSet.GetValue(1, iIndex); //NAME (RDSHelper)
+      o = saRecordSet.GetValue(1, iIndex); //NAME (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFolderInfo.CustomSet_Name(m_magic, sVal);
       }
 
-      o = (Object)saRecordSet.GetValue(2, iIndex); //PGD (RDSHelper)
+      o = saRecordSet.GetValue(2, iIndex); //PGD (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFolderInfo.CustomSet_Path(m_magic, sVal);  //"PGD" == Display Path
       }
-      o = (Object)saRecordSet.GetValue(3, iIndex); //MAXFILES (RDSHelper)
+      o = saRecordSet.GetValue(3, iIndex); //MAXFILES (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
@@ -480,21 +480,21 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
     {
       string sVal = "";
       Object o = null;
-      o = (Object)saRecordSet.GetValue(0, iIndex); //CREADATE (RDSHelper)
+      o = saRecordSet.GetValue(0, iIndex); //CREADATE (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFileInfo.CustomSet_CreateDate(m_magic, sVal);
       }
 
-      o = (Object)saRecordSet.GetValue(1, iIndex); //MODIDATE (RDSHelper)
+      o = saRecordSet.GetValue(1, iIndex); //MODIDATE (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFileInfo.CustomSet_ModifiedDate(m_magic, sVal);
       }
 
-      o = (Object)saRecordSet.GetValue(2, iIndex); //FILESIZE (RDSHelper)
+      o = saRecordSet.GetValue(2, iIndex); //FILESIZE (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
@@ -502,7 +502,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
         oFileInfo.CustomSet_FileSize(m_magic, Convert.ToInt64(sVal));
       }
 
-      o = (Object)saRecordSet.GetValue(3, iIndex); //PERMLOCK (RDSHelper)
+      o = saRecordSet.GetValue(3, iIndex); //PERMLOCK (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
@@ -517,35 +517,35 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
         }
       }
 
-      o = (Object)saRecordSet.GetValue(4, iIndex); //PBASE (RDSHelper)
+      o = saRecordSet.GetValue(4, iIndex); //PBASE (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFileInfo.ixID.StringValue = sVal;
       }
 
-      o = (Object)saRecordSet.GetValue(5, iIndex); //NAME (RDSHelper)
+      o = saRecordSet.GetValue(5, iIndex); //NAME (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFileInfo.CustomSet_OriginalName(m_magic, sVal);
       }
 
-      o = (Object)saRecordSet.GetValue(6, iIndex); //REVISNUM (RDSHelper)
+      o = saRecordSet.GetValue(6, iIndex); //REVISNUM (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFileInfo.CustomSet_RevisionNumber(m_magic, Convert.ToInt64(sVal));
       }
 
-      o = (Object)saRecordSet.GetValue(7, iIndex); //MAXREVIS (RDSHelper)
+      o = saRecordSet.GetValue(7, iIndex); //MAXREVIS (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFileInfo.CustomSet_MaxRevisions(m_magic, Convert.ToInt64(sVal));
       }
 
-      o = (Object)saRecordSet.GetValue(8, iIndex); //HASREVIS (RDSHelper)
+      o = saRecordSet.GetValue(8, iIndex); //HASREVIS (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
@@ -559,7 +559,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
         }
       }
 
-      o = (Object)saRecordSet.GetValue(9, iIndex); //HASSIGN (RDSHelper)
+      o = saRecordSet.GetValue(9, iIndex); //HASSIGN (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
@@ -573,63 +573,63 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
         }
       }
 
-      o = (Object)saRecordSet.GetValue(10, iIndex); //NUMBASIG (RDSHelper)
+      o = saRecordSet.GetValue(10, iIndex); //NUMBASIG (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFileInfo.CustomSet_NumSignatures(m_magic, Convert.ToInt64(sVal));
       }
 
-      o = (Object)saRecordSet.GetValue(11, iIndex); //CHECKSUM (RDSHelper)
+      o = saRecordSet.GetValue(11, iIndex); //CHECKSUM (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFileInfo.CustomSet_CheckSum(m_magic, Convert.ToInt64(sVal));
       }
 
-      o = (Object)saRecordSet.GetValue(12, iIndex); //COMMENT (RDSHelper)
+      o = saRecordSet.GetValue(12, iIndex); //COMMENT (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFileInfo.CustomSet_Comment(m_magic, sVal);
       }
 
-      o = (Object)saRecordSet.GetValue(13, iIndex); //CLIENTDIR (RDSHelper)
+      o = saRecordSet.GetValue(13, iIndex); //CLIENTDIR (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFileInfo.CustomSet_SourceFolder(m_magic, sVal);
       }
 
-      o = (Object)saRecordSet.GetValue(14, iIndex); //CLIENTPC (RDSHelper)
+      o = saRecordSet.GetValue(14, iIndex); //CLIENTPC (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFileInfo.CustomSet_SourceComputerName(m_magic, sVal);
       }
 
-      o = (Object)saRecordSet.GetValue(15, iIndex); //REASON (RDSHelper)
+      o = saRecordSet.GetValue(15, iIndex); //REASON (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFileInfo.CustomSet_UploadReason(m_magic, sVal);
       }
 
-      o = (Object)saRecordSet.GetValue(16, iIndex); //JOBDATE (RDSHelper)
+      o = saRecordSet.GetValue(16, iIndex); //JOBDATE (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFileInfo.CustomSet_UploadDate(m_magic, sVal);
       }
 
-      o = (Object)saRecordSet.GetValue(17, iIndex); //USERINFO (RDSHelper)
+      o = saRecordSet.GetValue(17, iIndex); //USERINFO (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFileInfo.CustomSet_UploadUser(m_magic, sVal);
       }
 
-      o = (Object)saRecordSet.GetValue(18, iIndex); //READONLY (RDSHelper)
+      o = saRecordSet.GetValue(18, iIndex); //READONLY (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
@@ -644,28 +644,28 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
       }
 
       // Column 19 is skipped; the drawer ID at column 20 becomes the file's folder ID.
-      o = (Object)saRecordSet.GetValue(20, iIndex); //PDRW (RDSHelper)
+      o = saRecordSet.GetValue(20, iIndex); //PDRW (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFileInfo.ixFolderID.StringValue = sVal;
       }
 
-      o = (Object)saRecordSet.GetValue(21, iIndex); //OWNER (RDSHelper)
+      o = saRecordSet.GetValue(21, iIndex); //OWNER (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFileInfo.CustomSet_OSOwnerAtUpload(m_magic, sVal);
       }
 
-      o = (Object)saRecordSet.GetValue(22, iIndex); //OWNER_LOGIN (RDSHelper)
+      o = saRecordSet.GetValue(22, iIndex); //OWNER_LOGIN (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFileInfo.CustomSet_LoggedInUserAtUpload(m_magic, sVal);
       }
 
-      o = (Object)saRecordSet.GetValue(23, iIndex); //LAST (RDSHelper)
+      o = saRecordSet.GetValue(23, iIndex); //LAST (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
@@ -679,7 +679,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
         }
       }
 
-      o = (Object)saRecordSet.GetValue(24, iIndex); //MD5CHECKSUM(RDSHelper)
+      o = saRecordSet.GetValue(24, iIndex); //MD5CHECKSUM(RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
@@ -689,7 +689,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
       // sVal is reset so a null display name does not reuse the MD5 text; nothing is set in that
       // case.
       sVal = "";
-      o = (Object)saRecordSet.GetValue(25, iIndex); //DISPLAYNAME(RDSHelper)
+      o = saRecordSet.GetValue(25, iIndex); //DISPLAYNAME(RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
@@ -702,38 +702,38 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
     {
       string sVal = "";
       Object o = null;
-      o = (Object)saRecordSet.GetValue(0, iIndex); //PLAB (RDSHelper)
+      o = saRecordSet.GetValue(0, iIndex); //PLAB (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFolderInfo.ixID.StringValue = sVal;
       }
 
-      o = (Object)saRecordSet.GetValue(1, iIndex); //NAME (RDSHelper)
+      o = saRecordSet.GetValue(1, iIndex); //NAME (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFolderInfo.CustomSet_Name(m_magic, sVal);
       }
 
-      o = (Object)saRecordSet.GetValue(2, iIndex); //PGD (RDSHelper)
+      o = saRecordSet.GetValue(2, iIndex); //PGD (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFolderInfo.CustomSet_Path(m_magic, sVal);  //Display Path
       }
       
-      o = (Object)saRecordSet.GetValue(3, iIndex); //MAXFILES (RDSHelper)
+      o = saRecordSet.GetValue(3, iIndex); //MAXFILES (RDSHelper)
       // Both reads are discarded but still need columns 3 and 4 to exist, otherwise GetValue
       // throws.
-      o = (Object)saRecordSet.GetValue(4, iIndex);//NUMFILES
+      o = saRecordSet.GetValue(4, iIndex);//NUMFILES
     }
     internal void internalLoadCabinetDetail(IFolderInfo oFolderInfo,
                                             /* object[,] */System.Array saRecordSet, int iIndex)
     {
       string sVal = "";
       Object o = null;
-      o = (Object)saRecordSet.GetValue(0, iIndex); //PCAB (RDSHelper)
+      o = saRecordSet.GetValue(0, iIndex); //PCAB (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
@@ -741,21 +741,21 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
       }
 
 
-      o = (Object)saRecordSet.GetValue(1, iIndex); //NAME (RDSHelper)
+      o = saRecordSet.GetValue(1, iIndex); //NAME (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFolderInfo.CustomSet_Name(m_magic, sVal);
       }
 
-      o = (Object)saRecordSet.GetValue(2, iIndex); //PGD (RDSHelper)
+      o = saRecordSet.GetValue(2, iIndex); //PGD (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFolderInfo.CustomSet_Path(m_magic, sVal);  //Display Path
       }
-      o = (Object)saRecordSet.GetValue(3, iIndex); //MAXFILES (RDSHelper)
-      o = (Object)saRecordSet.GetValue(4, iIndex);//NUMFILES
+      o = saRecordSet.GetValue(3, iIndex); //MAXFILES (RDSHelper)
+      o = saRecordSet.GetValue(4, iIndex);//NUMFILES
     }
 
     internal void internalLoadDrawerDetail(IFolderInfo oFolderInfo,
@@ -763,7 +763,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
     {
       string sVal = "";
       Object o = null;
-      o = (Object)saRecordSet.GetValue(0, iIndex); //PDRW (RDSHelper)
+      o = saRecordSet.GetValue(0, iIndex); //PDRW (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
@@ -771,21 +771,21 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
       }
 
 
-      o = (Object)saRecordSet.GetValue(1, iIndex); //NAME (RDSHelper)
+      o = saRecordSet.GetValue(1, iIndex); //NAME (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFolderInfo.CustomSet_Name(m_magic, sVal);
       }
 
-      o = (Object)saRecordSet.GetValue(2, iIndex); //PGD (RDSHelper)
+      o = saRecordSet.GetValue(2, iIndex); //PGD (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFolderInfo.CustomSet_Path(m_magic, sVal);  //Display Path
       }
-      o = (Object)saRecordSet.GetValue(3, iIndex); //MAXFILES (RDSHelper)
-      o = (Object)saRecordSet.GetValue(4, iIndex);//NUMFILES
+      o = saRecordSet.GetValue(3, iIndex); //MAXFILES (RDSHelper)
+      o = saRecordSet.GetValue(4, iIndex);//NUMFILES
     }
 
     internal void internalLoadFolderDetail(IFolderInfo oFolderInfo,
@@ -793,7 +793,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
     {
       string sVal = "";
       Object o = null;
-      o = (Object)saRecordSet.GetValue(0, iIndex); //PPRJ (RDSHelper)
+      o = saRecordSet.GetValue(0, iIndex); //PPRJ (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
@@ -801,21 +801,21 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
       }
 
 
-      o = (Object)saRecordSet.GetValue(1, iIndex); //NAME (RDSHelper)
+      o = saRecordSet.GetValue(1, iIndex); //NAME (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFolderInfo.CustomSet_Name(m_magic, sVal);
       }
 
-      o = (Object)saRecordSet.GetValue(2, iIndex); //PGD (RDSHelper)
+      o = saRecordSet.GetValue(2, iIndex); //PGD (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFolderInfo.CustomSet_Path(m_magic, sVal);  //Display Path
       }
-      o = (Object)saRecordSet.GetValue(3, iIndex); //MAXFILES (RDSHelper)
-      o = (Object)saRecordSet.GetValue(4, iIndex);//NUMFILES
+      o = saRecordSet.GetValue(3, iIndex); //MAXFILES (RDSHelper)
+      o = saRecordSet.GetValue(4, iIndex);//NUMFILES
     }
 
     /// <summary>
@@ -826,14 +826,14 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
     {
       string sVal = "";
       Object o = null;
-      o = (Object)saRecordSet.GetValue(0, iIndex); //PPRJ (RDSHelper)
+      o = saRecordSet.GetValue(0, iIndex); //PPRJ (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
         oFolderInfo.ixID.StringValue = sVal;
       }
 
-      o = (Object)saRecordSet.GetValue(1, iIndex); //NAME (RDSHelper)
+      o = saRecordSet.GetValue(1, iIndex); //NAME (RDSHelper)
       if (o != null)
       {
         sVal = o.ToString();
