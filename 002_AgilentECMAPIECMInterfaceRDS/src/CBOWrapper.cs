@@ -102,7 +102,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
             }
         }
 
-        internal Type GetWrapperType()
+        internal Type GetCBOType()
         {
             return m_typeCBO;
         }

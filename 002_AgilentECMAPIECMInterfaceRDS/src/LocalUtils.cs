@@ -26,8 +26,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
       g = Guid.NewGuid();
       // Wraps the GUID in braces, so the result is 38 characters, e.g.
       // "{xxxxxxxx-xxxx-xxxx-xxxx-xxxxxxxxxxxx}".
-      string s = "{"+g.ToString()+"}";
-      return s;
+      return "{"+g.ToString()+"}";
     }
 
     public static IECMObjectID[] StringArrayToECMObjectIDArray(IECM ecm, string[] arrIDsIn)

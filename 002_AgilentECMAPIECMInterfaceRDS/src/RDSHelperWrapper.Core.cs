@@ -38,7 +38,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
           m_CBOWrapper.Dispose();
         }
         m_CBOWrapper = new CBOWrapper(sECMURL, bServerSide);
-        m_typeCBOWrapper = m_CBOWrapper.GetWrapperType();
+        m_typeCBO = m_CBOWrapper.GetCBOType();
         m_CBOObject = m_CBOWrapper.GetCBOObject();
       }
       catch (System.Exception e)

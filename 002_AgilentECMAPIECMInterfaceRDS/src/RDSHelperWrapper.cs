@@ -41,7 +41,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
 
     //Used when being wrapped in an ASP page (due to some RDSHelper.DLL limitations)
     private CBOWrapper m_CBOWrapper = null;
-    private Type m_typeCBOWrapper = null;
+    private Type m_typeCBO = null;
     private Object m_CBOObject = null;
     private bool m_isServerSide = false;
 
@@ -224,7 +224,7 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
       }
 
       // Late-bound call; the result is turned into a string and null is reported as failure.
-      Object oRetVal = m_typeCBOWrapper.InvokeMember("GetBelvaRexDomainName",
+      Object oRetVal = m_typeCBO.InvokeMember("GetBelvaRexDomainName",
       BindingFlags.InvokeMethod, null,
       m_CBOObject, null);
 
@@ -289,8 +289,8 @@ namespace Agilent.ECMAPI.ECMInterfaceRDS
             iTypeID = 3;  //Folders
             break;
           default:
-            IECMResource o2 = m_ecm.Factory_IECMResource();
-            o2.GetInfoExt(ECMErrorCode.DOMAIN_CODE + (int)ECMErrorCode.ASSERTION_FAILED, ref iErrorCode, ref sErrorMessage);
+            IECMResource oResource = m_ecm.Factory_IECMResource();
+            oResource.GetInfoExt(ECMErrorCode.DOMAIN_CODE + (int)ECMErrorCode.ASSERTION_FAILED, ref iErrorCode, ref sErrorMessage);
             return false;
         }
       }
