@@ -703,7 +703,7 @@ namespace ECMAPIRDSHelper
                         fileRows.Add(row);
                     }
                 }
-                folderResults = RecordSet(folderRows, 2);
+                folderResults = RecordSet(folderRows, Hierarchy.FolderChunkColumns);
                 fileResults = RecordSet(fileRows, FileRecordColumns.Length + 1);
                 rowCount = getCount ? results.Count : chunk.Count;
                 metatableNumber = SingleMetatable;
