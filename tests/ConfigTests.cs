@@ -98,7 +98,6 @@ namespace Agilent.ECMAPI.Tests
             Assert.Equal(gc.RequireReason, back.RequireReason);
         }
 
-        // Needs the files and hierarchy areas (AddFolder, AddFile).
         [Fact]
         public void LitigationHold_ApplyCheckRemoveDelete()
         {
@@ -127,7 +126,6 @@ namespace Agilent.ECMAPI.Tests
             Assert.DoesNotContain(all.Cast<LitigationHold>(), h => h.ID == hold.ID);
         }
 
-        // Needs the files and hierarchy areas (AddFolder, AddFile).
         [Fact]
         public void DeleteLock_SetCheckRemove()
         {
@@ -140,7 +138,6 @@ namespace Agilent.ECMAPI.Tests
             Assert.False(ecm.IsFileDeleteLocked(FileRestrictionsMagic, file.ID));
         }
 
-        // Needs the files and hierarchy areas (AddFolder, AddFile).
         [Fact]
         public void FileAssociation_AddListRemove()
         {

@@ -204,7 +204,6 @@ namespace Agilent.ECMAPI.Tests
             Assert.Equal(0, ecm.GetRolesAssignedToUser(user.ID.StringValue, domainID).Count);
         }
 
-        // Needs the hierarchy area (AddFolder) merged.
         [Fact]
         public void UserFolderAccess_GivesPrivilegeBelowTheFolder()
         {
@@ -234,7 +233,6 @@ namespace Agilent.ECMAPI.Tests
             Assert.False(ecm.HasPrivilege(user.ID.StringValue, cabinet.ID, ids));
         }
 
-        // Needs the hierarchy area (AddFolder) merged.
         [Fact]
         public void GroupFolderAccess_GivesPrivilegeToMembers()
         {
@@ -269,14 +267,14 @@ namespace Agilent.ECMAPI.Tests
                 ecm.AddUser(new UserInfo(ecm) { UserName = name, FullName = "Bad", Password = "secret1" }));
             Assert.Equal((int)ECMErrorCode.NumericFirstCharacterInUserName, e.ECMCode);
 
-            string shortPassword = TestServer.NewName("u");
+            string shortPasswordUser = TestServer.NewName("u");
             e = Assert.Throws<ECMException>(() =>
-                ecm.AddUser(new UserInfo(ecm) { UserName = shortPassword, FullName = "Bad", Password = "abc" }));
+                ecm.AddUser(new UserInfo(ecm) { UserName = shortPasswordUser, FullName = "Bad", Password = "abc" }));
             Assert.Equal((int)ECMErrorCode.PasswordTooShort, e.ECMCode);
 
             UserInfos users = LoadUsers(ecm);
             Assert.Null(users.FindByUserName(name));
-            Assert.Null(users.FindByUserName(shortPassword));
+            Assert.Null(users.FindByUserName(shortPasswordUser));
         }
     }
 }
