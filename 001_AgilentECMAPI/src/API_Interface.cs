@@ -12,53 +12,53 @@ namespace Agilent.ECMAPI
         /// The ix prefix marks members that take or return interface types, not the concrete
         /// classes. That lets them cross the COM boundary.
         /// </summary>
-        [DispId((int)100)]
+        [DispId(100)]
         IECM ixECMInstance { get; set; }
 
         /// <summary>
         /// Read-only flag that distinguishes a set that has been loaded from one that is merely
         /// empty.
         /// </summary>
-        [DispId((int)101)]
+        [DispId(101)]
         bool Loaded { get; }
 
-        [DispId((int)102)]
+        [DispId(102)]
         void ixLoadFromECM(IECMObjectID fileID);
 
         /// <summary>
         /// SaveToXML and LoadFromXML are a pair. Whatever one writes, the other has to be able to
         /// read back.
         /// </summary>
-        [DispId((int)103)]
+        [DispId(103)]
         string SaveToXML();
 
-        [DispId((int)104)]
+        [DispId(104)]
         void LoadFromXML(string data);
 
-        [DispId((int)105)]
+        [DispId(105)]
         IFileKeySet ixGetFileKeySetByFilter(string filter);
 
-        [DispId((int)106)]
+        [DispId(106)]
         IFileKeySet ixGetFileKeySetByKeyType(string keytype);
 
         /// <summary>
         /// The collection members use 200–203 in every collection contract, so generic client code
         /// can count and index any of them with the same IDs.
         /// </summary>
-        [DispId((int)200)]
+        [DispId(200)]
         int ixCount { get; }
 
-        [DispId((int)201)]
+        [DispId(201)]
         void ixAdd(IFileKeySet item);
 
-        [DispId((int)202)]
+        [DispId(202)]
         void ixRemove(IFileKeySet item);
 
         /// <summary>
         /// Indexed access. The base index and the out-of-range behaviour are set by the
         /// implementing class.
         /// </summary>
-        [DispId((int)203)]
+        [DispId(203)]
         IFileKeySet ixItem(int index);
     }
 
@@ -68,19 +68,19 @@ namespace Agilent.ECMAPI
     /// </summary>
     public interface IFileStateInfo
     {
-        [DispId((int)100)]
+        [DispId(100)]
         string FileID { get; set; }
 
-        [DispId((int)101)]
+        [DispId(101)]
         int CheckedOutState { get; set; }
 
-        [DispId((int)102)]
+        [DispId(102)]
         int UndoCheckOutState { get; set; }
 
-        [DispId((int)103)]
+        [DispId(103)]
         string SaveToXML();
 
-        [DispId((int)104)]
+        [DispId(104)]
         void LoadFromXML(string sData);
     }
 
@@ -93,16 +93,16 @@ namespace Agilent.ECMAPI
         void ixAddItem(IFileStateInfo pItem);
         IFileStateInfo ixFindInfoByFileID(string pszFileID);
 
-        [DispId((int)200)]
+        [DispId(200)]
         int ixCount { get; }
 
-        [DispId((int)201)]
+        [DispId(201)]
         void ixAdd(IFileStateInfo item);
 
-        [DispId((int)202)]
+        [DispId(202)]
         void ixRemove(IFileStateInfo item);
 
-        [DispId((int)203)]
+        [DispId(203)]
         IFileStateInfo ixItem(int index);
     }
 
@@ -112,90 +112,90 @@ namespace Agilent.ECMAPI
     /// </summary>
     public interface IFolderAccessInfo
     {
-        [DispId((int)100)]
+        [DispId(100)]
         enumFolderAccessInfoType Type { get; }
 
-        [DispId((int)101)]
+        [DispId(101)]
         string ID { get; }
 
-        [DispId((int)102)]
+        [DispId(102)]
         string DomainID { get; }
 
-        [DispId((int)103)]
+        [DispId(103)]
         string UserID { get; }
 
-        [DispId((int)104)]
+        [DispId(104)]
         string GroupID { get; }
 
-        [DispId((int)105)]
+        [DispId(105)]
         string UserName { get; }
 
-        [DispId((int)106)]
+        [DispId(106)]
         string GroupName { get; }
 
-        [DispId((int)107)]
+        [DispId(107)]
         string RoleID { get; }
 
-        [DispId((int)108)]
+        [DispId(108)]
         string RoleName { get; }
 
         /// <summary>
         /// ID 109 is skipped. Leave it unused so an old binding that refers to it cannot hit a
         /// different member.
         /// </summary>
-        [DispId((int)110)]
+        [DispId(110)]
         string DomainName { get; }
 
-        [DispId((int)111)]
+        [DispId(111)]
         IECM ixECMInstance { get; set; }
 
-        [DispId((int)112)]
+        [DispId(112)]
         string SaveToXML();
 
-        [DispId((int)113)]
+        [DispId(113)]
         void LoadFromXML(string data);
 
-        [DispId((int)114)]
+        [DispId(114)]
         bool CustomSet_Type(string token, enumFolderAccessInfoType value);
 
-        [DispId((int)115)]
+        [DispId(115)]
         bool CustomSet_ID(string token, string value);
 
-        [DispId((int)116)]
+        [DispId(116)]
         bool CustomSet_DomainID(string token, string value);
 
-        [DispId((int)117)]
+        [DispId(117)]
         bool CustomSet_UserID(string token, string value);
 
-        [DispId((int)118)]
+        [DispId(118)]
         bool CustomSet_GroupID(string token, string value);
 
-        [DispId((int)119)]
+        [DispId(119)]
         bool CustomSet_UserName(string token, string value);
 
-        [DispId((int)120)]
+        [DispId(120)]
         bool CustomSet_GroupName(string token, string value);
 
-        [DispId((int)121)]
+        [DispId(121)]
         bool CustomSet_RoleID(string token, string value);
 
-        [DispId((int)122)]
+        [DispId(122)]
         bool CustomSet_RoleName(string token, string value);
 
         /// <summary>
         /// ID 123 is skipped for the same reason.
         /// </summary>
-        [DispId((int)124)]
+        [DispId(124)]
         bool CustomSet_DomainName(string token, string value);
 
         /// <summary>
         /// FolderID can be changed through this method even though its only getter, ixFolderID,
         /// comes last at 126.
         /// </summary>
-        [DispId((int)125)]
+        [DispId(125)]
         bool CustomSet_FolderID(string token, IECMObjectID value);
 
-        [DispId((int)126)]
+        [DispId(126)]
         IECMObjectID ixFolderID { get; }
     }
 
@@ -204,31 +204,31 @@ namespace Agilent.ECMAPI
     /// </summary>
     public interface IFolderAccessInfos
     {
-        [DispId((int)101)]
+        [DispId(101)]
         IECM ixECMInstance { get; set; }
 
-        [DispId((int)107)]
+        [DispId(107)]
         string SaveToXML();
 
-        [DispId((int)108)]
+        [DispId(108)]
         void LoadFromXML(string data);
 
         /// <summary>
         /// Loads the access entries for one domain, user and folder.
         /// </summary>
-        [DispId((int)109)]
+        [DispId(109)]
         void ixLoadFromECM(string domainID, string userID, IECMObjectID folderID);
 
-        [DispId((int)200)]
+        [DispId(200)]
         int ixCount { get; }
 
-        [DispId((int)201)]
+        [DispId(201)]
         void ixAdd(IFolderAccessInfo item);
 
-        [DispId((int)202)]
+        [DispId(202)]
         void ixRemove(IFolderAccessInfo item);
 
-        [DispId((int)203)]
+        [DispId(203)]
         IFolderAccessInfo ixItem(int index);
     }
 
@@ -237,97 +237,97 @@ namespace Agilent.ECMAPI
     /// </summary>
     public interface IFolderInfo
     {
-        [DispId((int)100)]
+        [DispId(100)]
         string Name { get; set; }
 
-        [DispId((int)101)]
+        [DispId(101)]
         IECMObjectID ixID { get; set; }
 
-        [DispId((int)102)]
+        [DispId(102)]
         string Path { get; }
 
-        [DispId((int)103)]
+        [DispId(103)]
         IECMObjectID ixParentID { get; }
 
-        [DispId((int)104)]
+        [DispId(104)]
         IECM ixECMInstance { get; set; }
 
-        [DispId((int)105)]
+        [DispId(105)]
         IFolderInfo ixParentFolder { get; set; }
 
         /// <summary>
         /// The overloads with dontLoadFromECM let a caller get the cached list without asking the
         /// server. The overload without the flag is left to the implementation.
         /// </summary>
-        [DispId((int)106)]
+        [DispId(106)]
         IFileInfos ixGetFileInfos();
 
         /// <summary>
         /// ClearFilesInfos and ClearFolderInfos throw away the cached child lists.
         /// </summary>
-        [DispId((int)107)]
+        [DispId(107)]
         void ClearFilesInfos();
 
-        [DispId((int)108)]
+        [DispId(108)]
         IFolderInfos ixGetFolderInfos();
 
-        [DispId((int)109)]
+        [DispId(109)]
         IFolderInfos ixGetFolderInfos(bool dontLoadFromECM);
 
-        [DispId((int)110)]
+        [DispId(110)]
         void ClearFolderInfos();
 
         /// <summary>
         /// Depth in the folder tree, which can be worked out through ParentFolder. Which level
         /// counts as the root is set by the implementation.
         /// </summary>
-        [DispId((int)111)]
+        [DispId(111)]
         int GetFolderLevel();
 
-        [DispId((int)112)]
+        [DispId(112)]
         IUserDefinedKeyDefaults ixGetUserDefinedKeyDefaults();
 
-        [DispId((int)114)]
+        [DispId(114)]
         void GetDetails();
 
-        [DispId((int)115)]
+        [DispId(115)]
         string SaveToXML();
 
-        [DispId((int)116)]
+        [DispId(116)]
         void LoadFromXML(string data);
 
-        [DispId((int)117)]
+        [DispId(117)]
         bool CustomSet_Name(string token, string value);
 
         /// <summary>
         /// Path has a getter only, so this method is the only setter in this contract.
         /// </summary>
-        [DispId((int)118)]
+        [DispId(118)]
         bool CustomSet_Path(string token, string value);
 
-        [DispId((int)119)]
+        [DispId(119)]
         bool ixCustomSet_ParentID(string token, IECMObjectID value);
 
-        [DispId((int)120)]
+        [DispId(120)]
         bool ixCustomSet_ParentFolder(string token, IFolderInfo value);
 
-        [DispId((int)121)]
+        [DispId(121)]
         IFileInfos ixGetFileInfos(bool dontLoadFromECM);
 
-        [DispId((int)122)]
+        [DispId(122)]
         bool ixCustomSet_ID(string token, IECMObjectID value);
 
         /// <summary>
         /// Sets the defaults object and saves it to the system in two steps. The overload at 125
         /// does both at once, with a given object.
         /// </summary>
-        [DispId((int)123)]
+        [DispId(123)]
         void ixSetUserDefinedKeyDefaults(IUserDefinedKeyDefaults oUserDefinedKeyDefaults);
 
-        [DispId((int)124)]
+        [DispId(124)]
         void SaveUserDefinedKeyDefaultsToECM();
 
-        [DispId((int)125)]
+        [DispId(125)]
         void ixSaveUserDefinedKeyDefaultsToECM(IUserDefinedKeyDefaults oUserDefinedKeyDefaults);
     }
 
@@ -337,59 +337,59 @@ namespace Agilent.ECMAPI
     /// </summary>
     public interface IFolderInfos
     {
-        [DispId((int)100)]
+        [DispId(100)]
         bool Loaded { get; }
 
-        [DispId((int)101)]
+        [DispId(101)]
         IECM ixECMInstance { get; set; }
 
-        [DispId((int)102)]
+        [DispId(102)]
         IECMObjectID ixFolderID { get; set; }
 
-        [DispId((int)103)]
+        [DispId(103)]
         int ChunkSize { get; set; }
 
-        [DispId((int)104)]
+        [DispId(104)]
         enumChunkFetchOrder ChunkFetchOrder { get; set; }
 
-        [DispId((int)105)]
+        [DispId(105)]
         void ixLoadFromECM(IECMObjectID parentID, IFolderInfo parentFolder);
 
-        [DispId((int)106)]
+        [DispId(106)]
         void LoadNextChunk();
 
-        [DispId((int)107)]
+        [DispId(107)]
         string SaveToXML();
 
-        [DispId((int)108)]
+        [DispId(108)]
         void LoadFromXML(string data);
 
         /// <summary>
         /// Unlike LoadFromXML, this links the loaded folders to a given parent.
         /// </summary>
-        [DispId((int)109)]
+        [DispId(109)]
         void ixLoadFromXML(string data, IFolderInfo parentFolder);
 
-        [DispId((int)110)]
+        [DispId(110)]
         void GetDetails();
 
         /// <summary>
         /// Set and read back to resume or restart chunked loading. It has the last non-collection
         /// ID even though it is grouped with the chunk members.
         /// </summary>
-        [DispId((int)111)]
+        [DispId(111)]
         int NextChunkIndex { get; set; }
 
-        [DispId((int)200)]
+        [DispId(200)]
         int ixCount { get; }
 
-        [DispId((int)201)]
+        [DispId(201)]
         void ixAdd(IFolderInfo item);
 
-        [DispId((int)202)]
+        [DispId(202)]
         void ixRemove(IFolderInfo item);
 
-        [DispId((int)203)]
+        [DispId(203)]
         IFolderInfo ixItem(int index);
     }
 
@@ -399,105 +399,105 @@ namespace Agilent.ECMAPI
     /// </summary>
     public interface IGeneralConfiguration
     {
-        [DispId((int)100)]
+        [DispId(100)]
         IECM ixECMInstance { get; set; }
 
-        [DispId((int)101)]
+        [DispId(101)]
         string DomainID { get; set; }
 
-        [DispId((int)102)]
+        [DispId(102)]
         string UserID { get; set; }
 
         /// <summary>
         /// A plain int. Limits, and how zero or negative values are treated, are decided by the
         /// implementing class.
         /// </summary>
-        [DispId((int)103)]
+        [DispId(103)]
         int AutoLogoutMinutes { get; set; }
 
-        [DispId((int)104)]
+        [DispId(104)]
         bool RequireReason { get; set; }
 
-        [DispId((int)105)]
+        [DispId(105)]
         string SysAdminEmail { get; set; }
 
-        [DispId((int)106)]
+        [DispId(106)]
         string ArchiveAdminEmail { get; set; }
 
-        [DispId((int)107)]
+        [DispId(107)]
         int MinPasswordLength { get; set; }
 
-        [DispId((int)108)]
+        [DispId(108)]
         int MaxLoginAttempts { get; set; }
 
-        [DispId((int)109)]
+        [DispId(109)]
         bool IsActivityLogEnabled { get; }
 
-        [DispId((int)110)]
+        [DispId(110)]
         string ServerName { get; set; }
 
-        [DispId((int)111)]
+        [DispId(111)]
         string ApplicationName { get; set; }
 
-        [DispId((int)112)]
+        [DispId(112)]
         string FTClusterName { get; set; }
 
-        [DispId((int)113)]
+        [DispId(113)]
         string FTProtocol { get; set; }
 
-        [DispId((int)114)]
+        [DispId(114)]
         string SaveToXML();
 
-        [DispId((int)115)]
+        [DispId(115)]
         void LoadFromXML(string data);
 
-        [DispId((int)116)]
+        [DispId(116)]
         bool CustomSet_DomainID(string token, string value);
 
-        [DispId((int)117)]
+        [DispId(117)]
         bool CustomSet_UserID(string token, string value);
 
-        [DispId((int)118)]
+        [DispId(118)]
         bool CustomSet_AutoLogoutMinutes(string token, int value);
 
-        [DispId((int)119)]
+        [DispId(119)]
         bool CustomSet_RequireReason(string token, bool value);
 
-        [DispId((int)120)]
+        [DispId(120)]
         bool CustomSet_SysAdminEmail(string token, string value);
 
-        [DispId((int)121)]
+        [DispId(121)]
         bool CustomSet_ArchiveAdminEmail(string token, string value);
 
-        [DispId((int)122)]
+        [DispId(122)]
         bool CustomSet_MinPasswordLength(string token, int value);
 
-        [DispId((int)123)]
+        [DispId(123)]
         bool CustomSet_MaxLoginAttempts(string token, int value);
 
-        [DispId((int)124)]
+        [DispId(124)]
         bool CustomSet_IsActivityLogEnabled(string token, bool value);
 
-        [DispId((int)125)]
+        [DispId(125)]
         bool CustomSet_ServerName(string token, string value);
 
-        [DispId((int)126)]
+        [DispId(126)]
         bool CustomSet_ApplicationName(string token, string value);
 
-        [DispId((int)127)]
+        [DispId(127)]
         bool CustomSet_FTClusterName(string token, string value);
 
-        [DispId((int)128)]
+        [DispId(128)]
         bool CustomSet_FTProtocol(string token, string value);
 
         /// <summary>
         /// ixCopy returns a new object and ixCopyFrom overwrites this one. Which fields and
         /// references are copied is up to the implementation.
         /// </summary>
-        [DispId((int)129)]
+        [DispId(129)]
         IGeneralConfiguration ixCopy();
 
-        [DispId((int)130)]
+        [DispId(130)]
         void ixCopyFrom(IGeneralConfiguration oGeneralConfiguration);
     }
 
@@ -507,37 +507,37 @@ namespace Agilent.ECMAPI
     /// </summary>
     public interface IGlobalConfiguration
     {
-        [DispId((int)100)]
+        [DispId(100)]
         IECM ixECMInstance { get; set; }
 
-        [DispId((int)101)]
+        [DispId(101)]
         string Name { get; set; }
 
-        [DispId((int)102)]
+        [DispId(102)]
         string Value { get; set; }
 
-        [DispId((int)103)]
+        [DispId(103)]
         enumGlobalConfigurationType SourceType { get; set; }
 
-        [DispId((int)104)]
+        [DispId(104)]
         string SaveToXML();
 
-        [DispId((int)105)]
+        [DispId(105)]
         void LoadFromXML(string data);
 
-        [DispId((int)106)]
+        [DispId(106)]
         bool CustomSet_Name(string token, string value);
 
-        [DispId((int)107)]
+        [DispId(107)]
         bool CustomSet_Value(string token, string value);
 
-        [DispId((int)108)]
+        [DispId(108)]
         bool CustomSet_SourceType(string token, enumGlobalConfigurationType value);
 
-        [DispId((int)109)]
+        [DispId(109)]
         IGlobalConfiguration ixCopy();
 
-        [DispId((int)110)]
+        [DispId(110)]
         void ixCopyFrom(IGlobalConfiguration oGlobalConfiguration);
     }
 
@@ -547,58 +547,58 @@ namespace Agilent.ECMAPI
     /// </summary>
     public interface IGlobalConfigurations
     {
-        [DispId((int)100)]
+        [DispId(100)]
         string SaveToXML();
 
-        [DispId((int)101)]
+        [DispId(101)]
         void LoadFromXML(string data);
 
-        [DispId((int)102)]
+        [DispId(102)]
         void LoadFromECM();
 
-        [DispId((int)103)]
+        [DispId(103)]
         IECM ixECMInstance { get; set; }
 
-        [DispId((int)200)]
+        [DispId(200)]
         int ixCount { get; }
 
-        [DispId((int)201)]
+        [DispId(201)]
         void ixAdd(IGlobalConfiguration item);
 
-        [DispId((int)202)]
+        [DispId(202)]
         void ixRemove(IGlobalConfiguration item);
 
-        [DispId((int)203)]
+        [DispId(203)]
         IGlobalConfiguration ixItem(int index);
     }
 
     public interface IGroupInfo
     {
-        [DispId((int)100)]
+        [DispId(100)]
         string ID { get; set; }
 
-        [DispId((int)101)]
+        [DispId(101)]
         string Name { get; set; }
 
-        [DispId((int)102)]
+        [DispId(102)]
         string Description { get; set; }
 
-        [DispId((int)103)]
+        [DispId(103)]
         bool CustomSet_ID(string token, string value);
 
-        [DispId((int)104)]
+        [DispId(104)]
         bool CustomSet_Name(string token, string value);
 
-        [DispId((int)105)]
+        [DispId(105)]
         bool CustomSet_Description(string token, string value);
 
-        [DispId((int)106)]
+        [DispId(106)]
         string SaveToXML();
 
-        [DispId((int)107)]
+        [DispId(107)]
         void LoadFromXML(string data);
 
-        [DispId((int)108)]
+        [DispId(108)]
         IECM ixECMInstance { get; set; }
     }
 
@@ -607,106 +607,106 @@ namespace Agilent.ECMAPI
     /// </summary>
     public interface IGroupInfos
     {
-        [DispId((int)100)]
+        [DispId(100)]
         void LoadFromECM(string domainName);
 
-        [DispId((int)101)]
+        [DispId(101)]
         IGroupInfo ixFindByID(string id);
 
-        [DispId((int)102)]
+        [DispId(102)]
         string SaveToXML();
 
-        [DispId((int)103)]
+        [DispId(103)]
         void LoadFromXML(string data);
 
-        [DispId((int)104)]
+        [DispId(104)]
         bool Loaded { get; }
 
-        [DispId((int)200)]
+        [DispId(200)]
         int ixCount { get; }
 
-        [DispId((int)201)]
+        [DispId(201)]
         void ixAdd(IGroupInfo item);
 
-        [DispId((int)202)]
+        [DispId(202)]
         void ixRemove(IGroupInfo item);
 
-        [DispId((int)203)]
+        [DispId(203)]
         IGroupInfo ixItem(int index);
 
         /// <summary>
         /// The instance uses 204 here, which is inside the 200 block that the other contracts keep
         /// for collection members.
         /// </summary>
-        [DispId((int)204)]
+        [DispId(204)]
         IECM ixECMInstance { get; set; }
     }
 
     public interface ILitigationHold
     {
-        [DispId((int)100)]
+        [DispId(100)]
         int ID { get; set; }
 
-        [DispId((int)101)]
+        [DispId(101)]
         string Name { get; set; }
 
-        [DispId((int)102)]
+        [DispId(102)]
         string Reason { get; set; }
 
-        [DispId((int)103)]
+        [DispId(103)]
         string Initiator { get; set; }
 
         /// <summary>
         /// CreationTime is passed as a string. Its format is set by the server side and is not
         /// checked here.
         /// </summary>
-        [DispId((int)104)]
+        [DispId(104)]
         string CreationTime { get; set; }
 
-        [DispId((int)105)]
+        [DispId(105)]
         IECM ixECMInstance { get; set; }
 
-        [DispId((int)106)]
+        [DispId(106)]
         string SaveToXML();
 
-        [DispId((int)107)]
+        [DispId(107)]
         void LoadFromXML(string data);
     }
 
     public interface ILitigationHolds
     {
-        [DispId((int)100)]
+        [DispId(100)]
         bool Loaded { get; }
 
-        [DispId((int)101)]
+        [DispId(101)]
         IECM ixECMInstance { get; set; }
 
         /// <summary>
         /// Two loaders. The one without arguments loads holds from the system at large, and
         /// ixLoadFromECM loads those for a single file.
         /// </summary>
-        [DispId((int)102)]
+        [DispId(102)]
         void LoadFromECM();
 
-        [DispId((int)103)]
+        [DispId(103)]
         void ixLoadFromECM(IECMObjectID fileID);
 
-        [DispId((int)104)]
+        [DispId(104)]
         string SaveToXML();
 
-        [DispId((int)105)]
+        [DispId(105)]
         void LoadFromXML(string data);
 
-        [DispId((int)200)]
+        [DispId(200)]
         int ixCount { get; }
 
-        [DispId((int)201)]
+        [DispId(201)]
         void ixAdd(ILitigationHold item);
 
-        [DispId((int)202)]
+        [DispId(202)]
         void ixRemove(ILitigationHold item);
 
-        [DispId((int)203)]
+        [DispId(203)]
         ILitigationHold ixItem(int index);
     }
 
@@ -715,37 +715,37 @@ namespace Agilent.ECMAPI
     /// </summary>
     public interface ILocalConfiguration
     {
-        [DispId((int)100)]
+        [DispId(100)]
         IECM ixECMInstance { get; set; }
 
-        [DispId((int)101)]
+        [DispId(101)]
         string Name { get; set; }
 
-        [DispId((int)102)]
+        [DispId(102)]
         string Value { get; set; }
 
-        [DispId((int)103)]
+        [DispId(103)]
         enumLocalConfigurationType SourceType { get; set; }
 
-        [DispId((int)104)]
+        [DispId(104)]
         string SaveToXML();
 
-        [DispId((int)105)]
+        [DispId(105)]
         void LoadFromXML(string data);
 
-        [DispId((int)106)]
+        [DispId(106)]
         bool CustomSet_Name(string token, string value);
 
-        [DispId((int)107)]
+        [DispId(107)]
         bool CustomSet_Value(string token, string value);
 
-        [DispId((int)108)]
+        [DispId(108)]
         bool CustomSet_SourceType(string token, enumLocalConfigurationType value);
 
-        [DispId((int)109)]
+        [DispId(109)]
         ILocalConfiguration ixCopy();
 
-        [DispId((int)110)]
+        [DispId(110)]
         void ixCopyFrom(ILocalConfiguration oLocalConfiguration);
     }
 }

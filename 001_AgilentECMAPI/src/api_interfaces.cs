@@ -29,13 +29,13 @@ namespace Agilent.ECMAPI
         /// Explicit IDs start at 1000 so they cannot clash with the IDs assigned to the list
         /// members above.
         /// </summary>
-        [DispId((int)1000)]
+        [DispId(1000)]
         ECM ECMInstance { get; set; }
-        [DispId((int)1001)]
+        [DispId(1001)]
         void LoadFromECM(ECMObjectID fileID);
-        [DispId((int)1002)]
+        [DispId(1002)]
         FileKeySet GetFileKeySetByFilter(string filter);
-        [DispId((int)1003)]
+        [DispId(1003)]
         FileKeySet GetFileKeySetByKeyType(string keytype);
     }
 
@@ -53,9 +53,9 @@ namespace Agilent.ECMAPI
         void RemoveAt(int iIndex);
         Type GetType();
         string ToString();
-        [DispId((int)1000)]
+        [DispId(1000)]
         void AddItem(FileStateInfo pItem);
-        [DispId((int)1001)]
+        [DispId(1001)]
         FileStateInfo FindInfoByFileID(string pszFileID);
     }
 
@@ -65,9 +65,9 @@ namespace Agilent.ECMAPI
     /// </summary>
     public interface IFolderAccessInfo_api
     {
-        [DispId((int)1000)]
+        [DispId(1000)]
         ECM ECMInstance { get; set; }
-        [DispId((int)1001)]
+        [DispId(1001)]
         ECMObjectID FolderID { get; }
     }
 
@@ -81,9 +81,9 @@ namespace Agilent.ECMAPI
         void RemoveAt(int iIndex);
         Type GetType();
         string ToString();
-        [DispId((int)1000)]
+        [DispId(1000)]
         ECM ECMInstance { get; set; }
-        [DispId((int)1001)]
+        [DispId(1001)]
         void LoadFromECM(string domainID, string userID, ECMObjectID folderID);
     }
 
@@ -94,33 +94,33 @@ namespace Agilent.ECMAPI
     /// </summary>
     public interface IFolderInfo_api
     {
-        [DispId((int)1000)]
+        [DispId(1000)]
         ECMObjectID ID { get; set; }
-        [DispId((int)1001)]
+        [DispId(1001)]
         ECMObjectID ParentID { get; }
-        [DispId((int)1002)]
+        [DispId(1002)]
         ECM ECMInstance { get; set; }
-        [DispId((int)1003)]
+        [DispId(1003)]
         FolderInfo ParentFolder { get; set; }
-        [DispId((int)1004)]
+        [DispId(1004)]
         FileInfos GetFileInfos();
-        [DispId((int)1005)]
+        [DispId(1005)]
         FolderInfos GetFolderInfos();
-        [DispId((int)1006)]
+        [DispId(1006)]
         FolderInfos GetFolderInfos(bool dontLoadFromECM);
-        [DispId((int)1007)]
+        [DispId(1007)]
         UserDefinedKeyDefaults GetUserDefinedKeyDefaults();
         /// <summary>
         /// The CustomSet_ methods return bool and take a token. What the token and the result mean
         /// is decided by the implementing class.
         /// </summary>
-        [DispId((int)1008)]
+        [DispId(1008)]
         bool CustomSet_ParentID(string token, ECMObjectID value);
-        [DispId((int)1009)]
+        [DispId(1009)]
         bool CustomSet_ParentFolder(string token, FolderInfo value);
-        [DispId((int)1010)]
+        [DispId(1010)]
         FileInfos GetFileInfos(bool dontLoadFromECM);
-        [DispId((int)1011)]
+        [DispId(1011)]
         bool CustomSet_ID(string token, ECMObjectID value);
     }
 
@@ -134,11 +134,11 @@ namespace Agilent.ECMAPI
         void RemoveAt(int iIndex);
         Type GetType();
         string ToString();
-        [DispId((int)1000)]
+        [DispId(1000)]
         ECM ECMInstance { get; set; }
-        [DispId((int)1001)]
+        [DispId(1001)]
         ECMObjectID FolderID { get; set; }
-        [DispId((int)1002)]
+        [DispId(1002)]
         void LoadFromECM(ECMObjectID parentID, FolderInfo parentFolder);
     }
 
@@ -148,21 +148,21 @@ namespace Agilent.ECMAPI
     /// </summary>
     public interface IGeneralConfiguration_api
     {
-        [DispId((int)1000)]
+        [DispId(1000)]
         ECM ECMInstance { get; set; }
-        [DispId((int)1001)]
+        [DispId(1001)]
         GeneralConfiguration Copy();
-        [DispId((int)1002)]
+        [DispId(1002)]
         void CopyFrom(GeneralConfiguration oGeneralConfiguration);
     }
 
     public interface IGlobalConfiguration_api
     {
-        [DispId((int)1000)]
+        [DispId(1000)]
         ECM ECMInstance { get; set; }
-        [DispId((int)1001)]
+        [DispId(1001)]
         GlobalConfiguration Copy();
-        [DispId((int)1002)]
+        [DispId(1002)]
         void CopyFrom(GlobalConfiguration oGlobalConfiguration);
     }
 
@@ -176,13 +176,13 @@ namespace Agilent.ECMAPI
         void RemoveAt(int iIndex);
         Type GetType();
         string ToString();
-        [DispId((int)1000)]
+        [DispId(1000)]
         ECM ECMInstance { get; set; }
     }
 
     public interface IGroupInfo_api
     {
-        [DispId((int)1000)]
+        [DispId(1000)]
         ECM ECMInstance { get; set; }
     }
 
@@ -196,15 +196,15 @@ namespace Agilent.ECMAPI
         void RemoveAt(int iIndex);
         Type GetType();
         string ToString();
-        [DispId((int)1000)]
+        [DispId(1000)]
         ECM ECMInstance { get; set; }
-        [DispId((int)1001)]
+        [DispId(1001)]
         GroupInfo FindByID(string id);
     }
 
     public interface ILitigationHold_api
     {
-        [DispId((int)1000)]
+        [DispId(1000)]
         ECM ECMInstance { get; set; }
     }
 
@@ -218,9 +218,9 @@ namespace Agilent.ECMAPI
         void RemoveAt(int iIndex);
         Type GetType();
         string ToString();
-        [DispId((int)1000)]
+        [DispId(1000)]
         ECM ECMInstance { get; set; }
-        [DispId((int)1001)]
+        [DispId(1001)]
         void LoadFromECM(ECMObjectID fileID);
     }
 
@@ -234,7 +234,7 @@ namespace Agilent.ECMAPI
 
     public interface IECMException_api
     {
-        [DispId((int)1000)]
+        [DispId(1000)]
         void DoThrowExt(ECMException oECMException);
     }
 
