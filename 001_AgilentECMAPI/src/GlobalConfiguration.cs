@@ -226,10 +226,10 @@ namespace Agilent.ECMAPI
             string tmp;
             // The version element is required. An absent element throws rather than loading with
             // defaults.
-            XmlNode temp = node.SelectSingleNode("CLASSVERSION");
-            if (temp == null)
+            XmlNode versionNode = node.SelectSingleNode("CLASSVERSION");
+            if (versionNode == null)
                 throw new Exception("Expected CLASSVERSION missing");
-            tmp = temp.InnerText;
+            tmp = versionNode.InnerText;
             // Convert.ToUInt32 throws FormatException on non-numeric text and OverflowException on
             // negative text. Both errors reach the caller.
             version = Convert.ToUInt32(tmp);

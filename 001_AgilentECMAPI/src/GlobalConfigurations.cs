@@ -213,10 +213,10 @@ namespace Agilent.ECMAPI
             string tmp;
             // SelectSingleNode looks only at direct children here, so the CLASSVERSION of a nested
             // item is not picked up.
-            XmlNode temp = node.SelectSingleNode("CLASSVERSION");
-            if (temp == null)
+            XmlNode versionNode = node.SelectSingleNode("CLASSVERSION");
+            if (versionNode == null)
                 throw new Exception("Expected CLASSVERSION missing");
-            tmp = temp.InnerText;
+            tmp = versionNode.InnerText;
             // Non-numeric or negative version text throws before anything is loaded.
             version = Convert.ToUInt32(tmp);
             if (version > CLASSVERSION)
@@ -238,11 +238,11 @@ namespace Agilent.ECMAPI
                         case "GlobalConfiguration":
                             // Items loaded from XML get no ECM instance. ECMInstance must be
                             // assigned on each item before any server operation that relies on it.
-                            GlobalConfiguration GlobalConfiguration = new GlobalConfiguration();
+                            GlobalConfiguration item = new GlobalConfiguration();
                             // If an item has a missing or newer CLASSVERSION, this throws part way
                             // through. Items already added stay in the collection.
-                            GlobalConfiguration.LoadFromDOM(n);
-                            this.Add(GlobalConfiguration);
+                            item.LoadFromDOM(n);
+                            this.Add(item);
                             break;
                     }
                 }

@@ -187,10 +187,10 @@ namespace Agilent.ECMAPI
             uint version = 0;
             string tmp;
             // A missing CLASSVERSION throws instead of loading defaults.
-            XmlNode temp = node.SelectSingleNode("CLASSVERSION");
-            if (temp == null)
+            XmlNode versionNode = node.SelectSingleNode("CLASSVERSION");
+            if (versionNode == null)
                 throw new Exception("Expected CLASSVERSION missing");
-            tmp = temp.InnerText;
+            tmp = versionNode.InnerText;
             // Non-numeric or negative version text throws FormatException or OverflowException.
             version = Convert.ToUInt32(tmp);
             if (version > CLASSVERSION)

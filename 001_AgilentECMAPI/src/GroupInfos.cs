@@ -225,10 +225,10 @@ namespace Agilent.ECMAPI
             ECMAPILog.LogEntry();
             uint version = 0;
             string tmp;
-            XmlNode temp = node.SelectSingleNode("CLASSVERSION");
-            if (temp == null)
+            XmlNode versionNode = node.SelectSingleNode("CLASSVERSION");
+            if (versionNode == null)
                 throw new Exception("Expected CLASSVERSION missing");
-            tmp = temp.InnerText;
+            tmp = versionNode.InnerText;
             // Non-numeric or negative version text throws before any group is read.
             version = Convert.ToUInt32(tmp);
             if (version > CLASSVERSION)
@@ -249,11 +249,11 @@ namespace Agilent.ECMAPI
                         case "GroupInfo":
                             // Unlike GlobalConfigurations, each loaded group inherits this
                             // collection's ECM instance, which may be null.
-                            GroupInfo GroupInfo = new GroupInfo(this.m_ecm);
+                            GroupInfo groupInfo = new GroupInfo(this.m_ecm);
                             // A bad CLASSVERSION in one group throws here. Groups already added
                             // stay in the collection.
-                            GroupInfo.LoadFromDOM(n);
-                            this.Add(GroupInfo);
+                            groupInfo.LoadFromDOM(n);
+                            this.Add(groupInfo);
                             break;
                     }
                 }

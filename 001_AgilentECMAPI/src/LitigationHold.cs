@@ -169,10 +169,10 @@ namespace Agilent.ECMAPI
             ECMAPILog.LogEntry();
             uint version = 0;
             string tmp;
-            XmlNode temp = node.SelectSingleNode("CLASSVERSION");
-            if (temp == null)
+            XmlNode versionNode = node.SelectSingleNode("CLASSVERSION");
+            if (versionNode == null)
                 throw new Exception("Expected CLASSVERSION missing");
-            tmp = temp.InnerText;
+            tmp = versionNode.InnerText;
             // Non-numeric or negative version text throws before any field is read.
             version = Convert.ToUInt32(tmp);
             if (version > CLASSVERSION)

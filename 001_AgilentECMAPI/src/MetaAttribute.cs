@@ -203,7 +203,7 @@ namespace Agilent.ECMAPI
         internal    bool LoadFromDOM(XmlNode node)
         {
             ECMAPILog.LogEntry();
-            UInt32  UI32 = 0;
+            UInt32  version = 0;
             string s;
 
             XmlNode subNode = node.SelectSingleNode( "CLASSVERSION" );
@@ -213,9 +213,9 @@ namespace Agilent.ECMAPI
             }
             s   = subNode.InnerText;
             // A missing or non-numeric stamp throws. A stamp above 1 is rejected just below.
-            UI32 = System.Convert.ToUInt32( s );
+            version = System.Convert.ToUInt32( s );
         
-            if(UI32 > CLASSVERSION)
+            if(version > CLASSVERSION)
             {
                 throw new Exception("Attempted to load unsupported version");
             }

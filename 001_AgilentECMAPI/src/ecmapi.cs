@@ -1330,21 +1330,21 @@ namespace Agilent.ECMAPI
 
             // The server takes the dialog kind as a number. Save maps to 2, and every other value
             // of dialogType, including any added to the enum later, maps to 1.
-            int xmlFormatIOD;
+            int dialogTypeCode;
             switch (dialogType)
             {
                 case enumSelectFilesDialogType.Save:
-                    xmlFormatIOD = 2;
+                    dialogTypeCode = 2;
                     break;
                 default:
-                    xmlFormatIOD = 1;
+                    dialogTypeCode = 1;
                     break;
             }
 
             // This is the only call in this part that passes the connection's server name as well
             // as the domain and user. resultsXML is passed by reference, so whatever the caller
             // put in it may be replaced by the server's reply.
-            bool lSuccess = lInterface.OpenDialogXML(m_magic, m_connection.ServerName, m_connection.DomainID, m_connection.UserID, xmlFormatIOD, initXML, configXML, ref resultsXML, ref lErrorCode, ref lErrorMessage);
+            bool lSuccess = lInterface.OpenDialogXML(m_magic, m_connection.ServerName, m_connection.DomainID, m_connection.UserID, dialogTypeCode, initXML, configXML, ref resultsXML, ref lErrorCode, ref lErrorMessage);
 
             if (!lSuccess)
             {

@@ -623,12 +623,12 @@ namespace Agilent.ECMAPI
         public void LoadFromECM(ECMObjectID folderID)
         {
             ECMAPILog.LogEntry();
-            string key = folderID.StringValue;
+            string folderIDValue = folderID.StringValue;
             this.ValidateECM();
             this.m_folderID = folderID;
             // Items are added to the existing contents, so call Clear first to avoid keeping
             // entries from an earlier load.
-            this.m_ecm.internalGetUDKDefaultsForFolder(key, this);
+            this.m_ecm.internalGetUDKDefaultsForFolder(folderIDValue, this);
             this._Loaded = true;
             ECMAPILog.LogExit();
         }
@@ -916,7 +916,7 @@ namespace Agilent.ECMAPI
         {
             ECMAPILog.LogEntry();
 
-            string key = fileID.StringValue;
+            string fileIDValue = fileID.StringValue;
 
             this.ValidateECM();
 
