@@ -83,7 +83,7 @@ namespace Agilent.ECMAPI
     }
 
     /// <summary>
-    /// An int, so the value can be negative or zero; the shown code sets no range.
+    /// An int; no range is enforced here, so it can be negative or zero.
     /// </summary>
     [DispId(111)]
     int DaysToExpire 
