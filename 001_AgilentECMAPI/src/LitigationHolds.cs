@@ -105,8 +105,7 @@ namespace Agilent.ECMAPI
         {
             // The index goes to the typed indexer, so an out-of-range index throws
             // ArgumentOutOfRangeException from the underlying list.
-            ILitigationHold oILitigationHold = this[index];
-            return(oILitigationHold);
+            return this[index];
         }
         
         //
@@ -272,7 +271,7 @@ namespace Agilent.ECMAPI
         internal    bool LoadFromDOM(XmlNode node)
         {
             ECMAPILog.LogEntry();
-            UInt32  UI32 = 0;
+            UInt32  version = 0;
             string s;
 
             // This looks for a direct child only. Its absence is fatal, so XML saved without a
@@ -285,11 +284,11 @@ namespace Agilent.ECMAPI
             s   = subNode.InnerText;
             // Convert.ToUInt32 throws FormatException or OverflowException on text that is not a
             // non-negative 32-bit number, for example "-1".
-            UI32 = System.Convert.ToUInt32( s );
+            version = System.Convert.ToUInt32( s );
         
             // Older or equal versions are accepted and newer ones are rejected. With CLASSVERSION
             // 1, a stamp of "2" throws here.
-            if(UI32 > CLASSVERSION)
+            if(version > CLASSVERSION)
             {
                 throw new Exception("Attempted to load unsupported version");
             }

@@ -154,10 +154,7 @@ namespace Agilent.ECMAPI
         // implements ILocalConfiguration  Copy()
         public ILocalConfiguration ixCopy()
         {
-            ILocalConfiguration ixReturnValue;
-            LocalConfiguration oReturnClass  = Copy();
-            ixReturnValue = (ILocalConfiguration)oReturnClass;
-            return ixReturnValue;
+            return Copy();
         }
         
         //
@@ -273,7 +270,7 @@ namespace Agilent.ECMAPI
         {
             ECMAPILog.LogEntry();
 
-            UInt32  UI32 = 0;
+            UInt32  version = 0;
             string s;
 
             // A missing or non-numeric version stamp makes the whole load fail before any field is
@@ -284,11 +281,11 @@ namespace Agilent.ECMAPI
                 throw new Exception("Expected CLASSVERSION missing");
             }
             s   = subNode.InnerText;
-            UI32 = System.Convert.ToUInt32( s );
+            version = System.Convert.ToUInt32( s );
 
             // Versions at or below CLASSVERSION are accepted. With CLASSVERSION 1, a stamp of "2"
             // throws.
-            if(UI32 > CLASSVERSION)
+            if(version > CLASSVERSION)
             {
                 throw new Exception("Attempted to load unsupported version");
             }

@@ -93,8 +93,7 @@ namespace Agilent.ECMAPI
         // implements LocalConfiguration  this[int index]
         public    ILocalConfiguration ixItem(int index)
         {
-            ILocalConfiguration oILocalConfiguration = this[index];
-            return(oILocalConfiguration);
+            return this[index];
         }
         
         //
@@ -226,7 +225,7 @@ namespace Agilent.ECMAPI
         internal    bool LoadFromDOM(XmlNode node)
         {
             ECMAPILog.LogEntry();
-            UInt32  UI32 = 0;
+            UInt32  version = 0;
             string s;
 
             // The version stamp is required, and its absence throws before any item is added.
@@ -238,9 +237,9 @@ namespace Agilent.ECMAPI
             s   = subNode.InnerText;
             // Text that is not a non-negative 32-bit number throws here, for example "abc" or
             // "-1".
-            UI32 = System.Convert.ToUInt32( s );
+            version = System.Convert.ToUInt32( s );
         
-            if(UI32 > CLASSVERSION)
+            if(version > CLASSVERSION)
             {
                 throw new Exception("Attempted to load unsupported version");
             }

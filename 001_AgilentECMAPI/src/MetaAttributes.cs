@@ -128,8 +128,7 @@ namespace Agilent.ECMAPI
         // implements MetaAttribute  this[int index]
         public    IMetaAttribute ixItem(int index)
         {
-            IMetaAttribute oIMetaAttribute = this[index];
-            return(oIMetaAttribute);
+            return this[index];
         }
         
         //
@@ -265,7 +264,7 @@ namespace Agilent.ECMAPI
         internal    bool LoadFromDOM(XmlNode node)
         {
             ECMAPILog.LogEntry();
-            UInt32  UI32 = 0;
+            UInt32  version = 0;
             string s;
 
             XmlNode subNode = node.SelectSingleNode( "CLASSVERSION" );
@@ -276,9 +275,9 @@ namespace Agilent.ECMAPI
             s   = subNode.InnerText;
             // Non-numeric or negative stamp text throws. Stamps above CLASSVERSION are rejected
             // below.
-            UI32 = System.Convert.ToUInt32( s );
+            version = System.Convert.ToUInt32( s );
 
-            if(UI32 > CLASSVERSION)
+            if(version > CLASSVERSION)
             {
                 throw new Exception("Attempted to load unsupported version");
             }

@@ -62,7 +62,7 @@ namespace Agilent.ECMAPI
 
             // The result is always true, so it is not checked. With a null parent the Privilege
             // element becomes the document root.
-            bool ret = SaveToDOM(doc, null);   
+            SaveToDOM(doc, null);
 
             ECMAPILog.LogExit();
 

@@ -51,8 +51,7 @@ namespace Agilent.ECMAPI
 
         public PrivilegeID Copy()
         {
-			PrivilegeID newv = new PrivilegeID(StringValue);
-            return newv;
+			return new PrivilegeID(StringValue);
         }
 
         public void CopyFrom(PrivilegeID from)

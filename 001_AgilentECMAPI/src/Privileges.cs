@@ -140,7 +140,7 @@ namespace Agilent.ECMAPI
 		public Privilege this[int index]
         {
 			get { return (Privilege)this.List[index]; }
-			set { this.List[index] = (Privilege)value; }
+			set { this.List[index] = value; }
         }
 
         #endregion
@@ -206,7 +206,7 @@ namespace Agilent.ECMAPI
             ECMAPILog.LogEntry();
             XmlDocument doc = new XmlDocument();
 
-            bool ret = SaveToDOM(doc, null);    // document becomes root node
+            SaveToDOM(doc, null);    // document becomes root node
 
             ECMAPILog.LogExit();
 

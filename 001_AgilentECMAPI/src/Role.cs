@@ -63,7 +63,7 @@ namespace Agilent.ECMAPI
 
             XmlDocument doc = new XmlDocument();
 
-            bool ret = SaveToDOM(doc, null);    // document becomes root node
+            SaveToDOM(doc, null);    // document becomes root node
 
             ECMAPILog.LogExit();
 
