@@ -104,13 +104,13 @@ namespace Agilent.ECMAPI
         return null;
       }
 
-      int ifoo = 0;
+      int iFound = 0;
       int iCount = 0;
       int iCurr = 0;
       do
       {
-        ifoo = sInput.IndexOf( sLookFor, iCurr );
-        if ( ifoo <= 0 )
+        iFound = sInput.IndexOf( sLookFor, iCurr );
+        if ( iFound <= 0 )
         {
           iCount++;
           break;
@@ -118,36 +118,36 @@ namespace Agilent.ECMAPI
         else
         {
           iCount++;
-          iCurr = ifoo + sLookFor.Length;
+          iCurr = iFound + sLookFor.Length;
         }
       }
       while ( iCurr < sInput.Length );
 
-      string[] oFilesFromIIS = new string[iCount];
+      string[] arrParts = new string[iCount];
   
       int iOut = 0;
       iCurr = 0;
-      ifoo = 0;
+      iFound = 0;
       do
       {
-        ifoo = sInput.IndexOf( sLookFor, iCurr );
-        if ( ifoo <= 0 )
+        iFound = sInput.IndexOf( sLookFor, iCurr );
+        if ( iFound <= 0 )
         {
           string sLeft = sInput.Substring( iCurr );
-          oFilesFromIIS[ iOut ] = sLeft;
+          arrParts[ iOut ] = sLeft;
           break;
         }
         else
         {
-          string sNew = sInput.Substring( iCurr, ifoo - iCurr );
-          oFilesFromIIS[ iOut ] = sNew;
+          string sNew = sInput.Substring( iCurr, iFound - iCurr );
+          arrParts[ iOut ] = sNew;
           iOut++;
-          iCurr = ifoo + sLookFor.Length;
+          iCurr = iFound + sLookFor.Length;
         }
       }
       while ( iCurr < sInput.Length );
   
-      return oFilesFromIIS;
+      return arrParts;
     }
 
     /// <summary>

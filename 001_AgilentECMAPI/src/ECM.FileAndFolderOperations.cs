@@ -75,20 +75,20 @@ namespace Agilent.ECMAPI
             int retCode = 0;
             string retMessage = "";
             string retObjectID = "";
-            string retObjectIDCab = "";
-            string retObjectIDDr = "";
-            string retObjectIDFld = "";
-            string retObjectIDFile = "";
-            string retObjectIDDoc = "";
+            string retLocationID = "";
+            string retCabinetID = "";
+            string retDrawerID = "";
+            string retFolderID = "";
+            string retFileID = "";
             bool retVal = server.GetObjectIDFromPath(ECM.m_magic,
                                                      m_connection.DomainID,
                                                      m_connection.UserID,
                                                      objectPath,
-                                                     ref retObjectIDCab,
-                                                     ref retObjectIDDr,
-                                                     ref retObjectIDFld,
-                                                     ref retObjectIDFile,
-                                                     ref retObjectIDDoc,
+                                                     ref retLocationID,
+                                                     ref retCabinetID,
+                                                     ref retDrawerID,
+                                                     ref retFolderID,
+                                                     ref retFileID,
                                                      ref retCode,
                                                      ref retMessage);
             // On success the out strings are trusted as set. On failure the code and message are
@@ -99,11 +99,11 @@ namespace Agilent.ECMAPI
                 ECMException.DoThrow(new ECMException(retCode, retMessage));
             }
             // The server will return the most precise ID
-            if (retObjectIDDoc.Length > 0) retObjectID = retObjectIDDoc;
-            else if (retObjectIDFile.Length > 0) retObjectID = retObjectIDFile;
-            else if (retObjectIDFld.Length > 0) retObjectID = retObjectIDFld;
-            else if (retObjectIDDr.Length > 0) retObjectID = retObjectIDDr;
-            else if (retObjectIDCab.Length > 0) retObjectID = retObjectIDCab;
+            if (retFileID.Length > 0) retObjectID = retFileID;
+            else if (retFolderID.Length > 0) retObjectID = retFolderID;
+            else if (retDrawerID.Length > 0) retObjectID = retDrawerID;
+            else if (retCabinetID.Length > 0) retObjectID = retCabinetID;
+            else if (retLocationID.Length > 0) retObjectID = retLocationID;
             ECMAPILog.LogExit();
             return new ECMObjectID(retObjectID);
         }
@@ -164,11 +164,11 @@ namespace Agilent.ECMAPI
                             GetValidatedECMInterfaceForMethod("GetObjectIDFromPathWithVersion");
             int retCode = 0;
             string retMessage = "";
-            string retObjectID = "";
-            string retFolderID = "";
             string retFileID = "";
-            string retTransID = "";
-            string retDocInstID = "";
+            string retLocationID = "";
+            string retCabinetID = "";
+            string retDrawerID = "";
+            string retFolderID = "";
 
             // Need to convert verNeeded into a string
             string verNeeded = revision.ToString();
@@ -178,11 +178,11 @@ namespace Agilent.ECMAPI
                                                           m_connection.UserID,
                                                           filePath,
                                                           verNeeded,
+                                                          ref retLocationID,
+                                                          ref retCabinetID,
+                                                          ref retDrawerID,
                                                           ref retFolderID,
                                                           ref retFileID,
-                                                          ref retTransID,
-                                                          ref retDocInstID,
-                                                          ref retObjectID,
                                                           ref retCode,
                                                           ref retMessage);
             if (retVal != true)
@@ -192,7 +192,7 @@ namespace Agilent.ECMAPI
             }
 
             ECMAPILog.LogExit();
-            return new ECMObjectID(retObjectID);
+            return new ECMObjectID(retFileID);
         }
 
         /** 

@@ -147,13 +147,13 @@ namespace Agilent.ECMAPI
 		/// </summary>
 		public void ixMoveFolderDialog(IECMObjectID sourceFolderID, ref IECMObjectID targetFolderID)
 		{
-			ECMObjectID strTargetFolderID = new ECMObjectID();
-			strTargetFolderID.CopyFrom((ECMObjectID)targetFolderID);
-			MoveFolderDialog((ECMObjectID)sourceFolderID, ref strTargetFolderID);
+			ECMObjectID targetID = new ECMObjectID();
+			targetID.CopyFrom((ECMObjectID)targetFolderID);
+			MoveFolderDialog((ECMObjectID)sourceFolderID, ref targetID);
 			// The result is written back into the caller's own object rather than by replacing the
 			// reference. This lets COM clients see the chosen folder through the object they
 			// passed in.
-			targetFolderID.ixCopyFrom(strTargetFolderID);
+			targetFolderID.ixCopyFrom(targetID);
 		}
 				
 		public void ixMoveFolder(IECMObjectID sourceFolderID, IECMObjectID targetFolderID,string reason)
@@ -167,10 +167,10 @@ namespace Agilent.ECMAPI
 		/// </summary>
 		public void ixMoveFileDialog(IECMObjectID fileID, ref IECMObjectID targetFolderID)
 		{
-			ECMObjectID strTargetFolderID = new ECMObjectID();
-			strTargetFolderID.CopyFrom((ECMObjectID)targetFolderID);
-			MoveFileDialog((ECMObjectID)fileID, ref strTargetFolderID);
-			targetFolderID.ixCopyFrom(strTargetFolderID);
+			ECMObjectID targetID = new ECMObjectID();
+			targetID.CopyFrom((ECMObjectID)targetFolderID);
+			MoveFileDialog((ECMObjectID)fileID, ref targetID);
+			targetFolderID.ixCopyFrom(targetID);
 		}
 
 		/// <summary>
@@ -179,10 +179,10 @@ namespace Agilent.ECMAPI
 		/// </summary>
 		public void ixMoveFilesDialog(IECMObjectID[] fileIDs, ref IECMObjectID targetFolderID)
 		{
-			ECMObjectID strTargetFolderID = new ECMObjectID();
-			strTargetFolderID.CopyFrom((ECMObjectID)targetFolderID);
-			MoveFilesDialog((ECMObjectID[])fileIDs, ref strTargetFolderID);
-			targetFolderID.ixCopyFrom(strTargetFolderID);
+			ECMObjectID targetID = new ECMObjectID();
+			targetID.CopyFrom((ECMObjectID)targetFolderID);
+			MoveFilesDialog((ECMObjectID[])fileIDs, ref targetID);
+			targetFolderID.ixCopyFrom(targetID);
 		}
 
 		public void ixMoveFile(IECMObjectID fileID, IECMObjectID targetFolderID, bool moveAllRevs,string reason)

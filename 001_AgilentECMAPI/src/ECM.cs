@@ -307,15 +307,15 @@ namespace Agilent.ECMAPI
             }
 
             IECMInterface ecm = GetValidatedECMInterfaceForMethod("AddRole");
-            // An empty group ID is sent on all role calls in this class.
-            string groupID = "";
+            // An empty folder ID is sent on all role calls in this class.
+            string folderID = "";
             string roleName = role.Name;
             string roleDesc = role.Description;
             bool availableInFolder = role.AvailableInFolder;
             bool isInstrumentRole = role.IsInstrumentRole;
             bool isProjectRole = role.IsProjectRole;
             string newRoleID = "";
-            bool ok = ecm.AddRole(m_magic, m_connection.DomainID, m_connection.UserID, groupID, roleName, roleDesc, availableInFolder, isInstrumentRole, isProjectRole, out newRoleID, ref errorID, ref errorText);
+            bool ok = ecm.AddRole(m_magic, m_connection.DomainID, m_connection.UserID, folderID, roleName, roleDesc, availableInFolder, isInstrumentRole, isProjectRole, out newRoleID, ref errorID, ref errorText);
             // From here on a call fails if either the flag is false or an error ID is set, since
             // the server can report an error while returning true.
             if (!ok || errorID != 0)
@@ -340,10 +340,10 @@ namespace Agilent.ECMAPI
             int errorID = 0;
             string errorText = "";
             IECMInterface ecm = GetValidatedECMInterfaceForMethod("DeleteRole");
-            string groupID = "";
+            string folderID = "";
             string sRoleID = roleID.StringValue;
-            string mySQLLast = "";
-            bool ok = ecm.DeleteRole(m_magic, m_connection.DomainID, m_connection.UserID, groupID, sRoleID, mySQLLast, ref errorID, ref errorText);
+            string roleName = "";
+            bool ok = ecm.DeleteRole(m_magic, m_connection.DomainID, m_connection.UserID, folderID, sRoleID, roleName, ref errorID, ref errorText);
             if (!ok || errorID != 0)
             {
                 ECMException.SetErrorDefaults(ref errorID, ref errorText);
@@ -362,7 +362,7 @@ namespace Agilent.ECMAPI
             int errorID = 0;
             string errorText = "";
             IECMInterface ecm = GetValidatedECMInterfaceForMethod("UpdateRole");
-            string groupID = "";
+            string folderID = "";
             // The role is identified by its ID; a Role that was never added has no server ID to
             // match.
             string roleID = role.ID.StringValue;
@@ -371,7 +371,7 @@ namespace Agilent.ECMAPI
             bool avail = role.AvailableInFolder;
             bool instr = role.IsInstrumentRole;
             bool proj = role.IsProjectRole;
-            bool ok = ecm.UpdateRole(m_magic, m_connection.DomainID, m_connection.UserID, groupID, roleID,
+            bool ok = ecm.UpdateRole(m_magic, m_connection.DomainID, m_connection.UserID, folderID, roleID,
                                      roleName, desc, avail, instr, proj, ref errorID, ref errorText);
             if (!ok || errorID != 0)
             {
@@ -391,8 +391,8 @@ namespace Agilent.ECMAPI
             int errorID = 0;
             string errorText = "";
             IECMInterface ecm = GetValidatedECMInterfaceForMethod("AddPrivilege");
-            string mySQLLast = "";
-            bool ok = ecm.AddPrivilege(m_magic, m_connection.DomainID, m_connection.UserID, mySQLLast, privilege, ref errorID, ref errorText);
+            string folderID = "";
+            bool ok = ecm.AddPrivilege(m_magic, m_connection.DomainID, m_connection.UserID, folderID, privilege, ref errorID, ref errorText);
             if (!ok || errorID != 0)
             {
                 ECMException.SetErrorDefaults(ref errorID, ref errorText);
@@ -483,7 +483,7 @@ namespace Agilent.ECMAPI
             }
 
             IECMInterface ecm = GetValidatedECMInterfaceForMethod("AddPrivilege");
-            string mySQLLast = "";
+            string folderID = "";
             bool atFirst = true;
             bool ok;
             // Privileges are sent one at a time; if a later call fails, the ones already added
@@ -493,7 +493,7 @@ namespace Agilent.ECMAPI
                 // Every privilege is stamped with the caller's group ID before it is sent; the
                 // value read back after the first call is then stamped onto the rest.
                 privilege.GroupID = groupID;
-                ok = ecm.AddPrivilege(m_magic, m_connection.DomainID, m_connection.UserID, mySQLLast, privilege, ref errorID, ref errorText);
+                ok = ecm.AddPrivilege(m_magic, m_connection.DomainID, m_connection.UserID, folderID, privilege, ref errorID, ref errorText);
                 if (!ok || errorID != 0)
                 {
                     ECMException.SetErrorDefaults(ref errorID, ref errorText);
@@ -523,8 +523,8 @@ namespace Agilent.ECMAPI
             int errorID = 0;
             string errorText = "";
             IECMInterface ecm = GetValidatedECMInterfaceForMethod("DeletePrivilege");
-            string mySQLLast = "";
-            bool ok = ecm.DeletePrivilege(m_magic, m_connection.DomainID, m_connection.UserID, mySQLLast, privilegeID, ref errorID, ref errorText);
+            string folderID = "";
+            bool ok = ecm.DeletePrivilege(m_magic, m_connection.DomainID, m_connection.UserID, folderID, privilegeID, ref errorID, ref errorText);
             if (!ok || errorID != 0)
             {
                 ECMException.SetErrorDefaults(ref errorID, ref errorText);
@@ -544,8 +544,8 @@ namespace Agilent.ECMAPI
             int errorID = 0;
             string errorText = "";
             IECMInterface ecm = GetValidatedECMInterfaceForMethod("DeletePrivilegeGroup");
-            string mySQLLast = "";
-            bool ok = ecm.DeletePrivilegeGroup(m_magic, m_connection.DomainID, m_connection.UserID, mySQLLast, groupID, ref errorID, ref errorText);
+            string folderID = "";
+            bool ok = ecm.DeletePrivilegeGroup(m_magic, m_connection.DomainID, m_connection.UserID, folderID, groupID, ref errorID, ref errorText);
             if (!ok || errorID != 0)
             {
                 ECMException.SetErrorDefaults(ref errorID, ref errorText);
@@ -566,8 +566,8 @@ namespace Agilent.ECMAPI
             string errorText = "";
 
             IECMInterface ecm = GetValidatedECMInterfaceForMethod("UpdatePrivilege");
-            string mySQLLast = "";
-            bool ok = ecm.UpdatePrivilege(m_magic, m_connection.DomainID, m_connection.UserID, mySQLLast, privilege, ref errorID, ref errorText);
+            string folderID = "";
+            bool ok = ecm.UpdatePrivilege(m_magic, m_connection.DomainID, m_connection.UserID, folderID, privilege, ref errorID, ref errorText);
             if (!ok || errorID != 0)
             {
                 ECMException.SetErrorDefaults(ref errorID, ref errorText);
@@ -587,9 +587,9 @@ namespace Agilent.ECMAPI
             int errorID = 0;
             string errorText = "";
             IECMInterface ecm = GetValidatedECMInterfaceForMethod("AddPrivilegeToRole");
-            string mySQLLast = "";
+            string folderID = "";
             string sRoleID = roleID.StringValue;
-            bool ok = ecm.AddPrivilegeToRole(m_magic, m_connection.DomainID, m_connection.UserID, mySQLLast, sRoleID, privilegeID, ref errorID, ref errorText);
+            bool ok = ecm.AddPrivilegeToRole(m_magic, m_connection.DomainID, m_connection.UserID, folderID, sRoleID, privilegeID, ref errorID, ref errorText);
             if (!ok || errorID != 0)
             {
                 ECMException.SetErrorDefaults(ref errorID, ref errorText);
@@ -610,9 +610,9 @@ namespace Agilent.ECMAPI
             int errorID = 0;
             string errorText = "";
             IECMInterface ecm = GetValidatedECMInterfaceForMethod("RemovePrivilegeFromRole");
-            string mySQLLast = "";
+            string folderID = "";
             string sRoleID = roleID.StringValue;
-            bool ok = ecm.RemovePrivilegeFromRole(m_magic, m_connection.DomainID, m_connection.UserID, mySQLLast, sRoleID, privilegeID, ref errorID, ref errorText);
+            bool ok = ecm.RemovePrivilegeFromRole(m_magic, m_connection.DomainID, m_connection.UserID, folderID, sRoleID, privilegeID, ref errorID, ref errorText);
             if (!ok || errorID != 0)
             {
                 ECMException.SetErrorDefaults(ref errorID, ref errorText);
@@ -637,11 +637,11 @@ namespace Agilent.ECMAPI
             int errorID = 0;
             string errorText = "";
             IECMInterface ecm = GetValidatedECMInterfaceForMethod("AddUserGroupToRole");
-            string mySQLLast = "";
+            string folderID = "";
             string sRoleID = roleID.StringValue;
             // The same server call adds users and groups; the user ID goes in the user slot and
             // the group slot is left empty.
-            bool ok = ecm.AddUserGroupToRole(m_magic, m_connection.DomainID, m_connection.UserID, mySQLLast, sRoleID, userID, "", domainName, "", ref errorID, ref errorText);
+            bool ok = ecm.AddUserGroupToRole(m_magic, m_connection.DomainID, m_connection.UserID, folderID, sRoleID, userID, "", domainName, "", ref errorID, ref errorText);
             if (!ok || errorID != 0)
             {
                 ECMException.SetErrorDefaults(ref errorID, ref errorText);
@@ -673,11 +673,11 @@ namespace Agilent.ECMAPI
             CMiscUtil.UpperCaseDomainNameAsNeeded(ref domainName);
 
             IECMInterface ecm = GetValidatedECMInterfaceForMethod("AddUserGroupToRole");
-            string mySQLLast = "";
+            string folderID = "";
             string sRoleID = roleID.StringValue;
             // The group form of the shared call: the user slot is empty and the group ID is
             // filled.
-            bool ok = ecm.AddUserGroupToRole(m_magic, m_connection.DomainID, m_connection.UserID, mySQLLast, sRoleID, "", groupID, domainName, "", ref errorID, ref errorText);
+            bool ok = ecm.AddUserGroupToRole(m_magic, m_connection.DomainID, m_connection.UserID, folderID, sRoleID, "", groupID, domainName, "", ref errorID, ref errorText);
             if (!ok || errorID != 0)
             {
                 ECMException.SetErrorDefaults(ref errorID, ref errorText);
@@ -700,9 +700,9 @@ namespace Agilent.ECMAPI
             int errorID = 0;
             string errorText = "";
             IECMInterface ecm = GetValidatedECMInterfaceForMethod("RemoveUserFromRole");
-            string mySQLLast = "";
+            string folderID = "";
             string sRoleID = roleID.StringValue;
-            bool ok = ecm.RemoveUserFromRole(m_magic, m_connection.DomainID, m_connection.UserID, mySQLLast, sRoleID, userID, domainName, ref errorID, ref errorText);
+            bool ok = ecm.RemoveUserFromRole(m_magic, m_connection.DomainID, m_connection.UserID, folderID, sRoleID, userID, domainName, ref errorID, ref errorText);
             if (!ok || errorID != 0)
             {
                 ECMException.SetErrorDefaults(ref errorID, ref errorText);
@@ -725,9 +725,9 @@ namespace Agilent.ECMAPI
             int errorID = 0;
             string errorText = "";
             IECMInterface ecm = GetValidatedECMInterfaceForMethod("RemoveGroupFromRole");
-            string mySQLLast = "";
+            string folderID = "";
             string sRoleID = roleID.StringValue;
-            bool ok = ecm.RemoveGroupFromRole(m_magic, m_connection.DomainID, m_connection.UserID, mySQLLast, sRoleID, groupID, domainName, ref errorID, ref errorText);
+            bool ok = ecm.RemoveGroupFromRole(m_magic, m_connection.DomainID, m_connection.UserID, folderID, sRoleID, groupID, domainName, ref errorID, ref errorText);
             if (!ok || errorID != 0)
             {
                 ECMException.SetErrorDefaults(ref errorID, ref errorText);

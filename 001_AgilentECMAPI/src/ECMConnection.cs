@@ -595,7 +595,7 @@ namespace Agilent.ECMAPI
             // Required fields for logging in
             string domainName = tempInfo.GetDomainName();
             string servername = tempInfo.GetServerName();
-            string userTag = tempInfo.GetUserName();
+            string userName = tempInfo.GetUserName();
             string password = tempInfo.GetPassword();
             string accountName = tempInfo.GetAccountName();
             string isSsl = tempInfo.GetIsSSL();
@@ -611,7 +611,7 @@ namespace Agilent.ECMAPI
             // we aren't *supposed* to but then change these if a given login
             // mechanism (via its switch) says otherwise
             if (domainName.Length == 0 || servername.Length == 0 ||
-                userTag.Length == 0 || password.Length == 0 || accountName.Length == 0)
+                userName.Length == 0 || password.Length == 0 || accountName.Length == 0)
             {
                 ECMResource.GetInfo(ECMErrorCode.RequiredXMLMissing, ref errco, ref errms);
                 ECMException.DoThrow(new ECMException(errco, errms));
@@ -663,7 +663,7 @@ namespace Agilent.ECMAPI
                     string output_xml="";
                     bool success = m_ECMInterface.Login(m_magic, 
                         servername, accountName, 
-                        domainName, userTag, password, 
+                        domainName, userName, password, 
                         logintype,
                         ref output_xml, ref errco, ref errms);
 
@@ -790,7 +790,7 @@ namespace Agilent.ECMAPI
                         tempInfo.SetServerName(servername);
                         tempInfo.SetAccountName(accountName);  // in case it wasn't in XML (e.g. Login method: U)
                         tempInfo.SetDomainName(domainName);
-                        tempInfo.SetUserName(userTag);
+                        tempInfo.SetUserName(userName);
                         tempInfo.SetPassword(password);
 
                         // We don't get these from the server, must copy them ourselves from the
@@ -803,14 +803,14 @@ namespace Agilent.ECMAPI
 
                         // AUDIT TRAIL
                         ActivityLog log = new ActivityLog(m_ecm, enumActivityLogType.AuditTrail);
-                        string message = "User has logged in.";
-                        string description = "System generated entry.";
+                        string description = "User has logged in.";
+                        string reason = "System generated entry.";
                         enumLogActivityType logactivitytype = enumLogActivityType.System; 
                         string logclientmachinename = System.Environment.MachineName;
-                        string logobjectname = "";
-                        string logobjectguid = "";
+                        string application = "";
+                        string objectID = "";
                         enumLogObjectType logobjecttype = enumLogObjectType.None;
-                        log.AddEntry(message, description, logactivitytype, logclientmachinename, logobjectname, logobjectguid, logobjecttype);
+                        log.AddEntry(description, reason, logactivitytype, logclientmachinename, application, objectID, logobjecttype);
 
                         throwErr = false;
                     }
@@ -1220,14 +1220,14 @@ namespace Agilent.ECMAPI
                             if (m_ecm != null)
                             {
                                 ActivityLog logger = new ActivityLog(m_ecm, enumActivityLogType.AuditTrail);
-                                string message = "User has logged out.";
-                                string description = "System generated entry.";
+                                string description = "User has logged out.";
+                                string reason = "System generated entry.";
                                 enumLogActivityType logactivitytype = enumLogActivityType.System;
                                 string logclientmachinename = System.Environment.MachineName;
-                                string logobjectname = "";
-                                string logobjectguid = "";
+                                string application = "";
+                                string objectID = "";
                                 enumLogObjectType logobjecttype = enumLogObjectType.None;
-                                logger.AddEntry(message, description, logactivitytype, logclientmachinename, logobjectname, logobjectguid, logobjecttype);
+                                logger.AddEntry(description, reason, logactivitytype, logclientmachinename, application, objectID, logobjecttype);
                             }
 
                             m_connected = false;
@@ -1261,14 +1261,14 @@ namespace Agilent.ECMAPI
                         if (m_ecm != null)
                         {
                             ActivityLog logger = new ActivityLog(m_ecm, enumActivityLogType.AuditTrail);
-                            string message = "User has logged out.";
-                            string description = "System generated entry.";
+                            string description = "User has logged out.";
+                            string reason = "System generated entry.";
                             enumLogActivityType logactivitytype = enumLogActivityType.System;
                             string logclientmachinename = System.Environment.MachineName;
-                            string logobjectname = "";
-                            string logobjectguid = "";
+                            string application = "";
+                            string objectID = "";
                             enumLogObjectType logobjecttype = enumLogObjectType.None;
-                            logger.AddEntry(message, description, logactivitytype, logclientmachinename, logobjectname, logobjectguid, logobjecttype);
+                            logger.AddEntry(description, reason, logactivitytype, logclientmachinename, application, objectID, logobjecttype);
                         }
 
                         m_connected = false;
@@ -1433,12 +1433,12 @@ namespace Agilent.ECMAPI
                     // The Login Server uses BH_UpdateLoginActivity to assign a new sessionGUID
                     // for the ECM session that was just created/logged in.
 
-                    string logxml_notused = "";
+                    string serverXML = "";
                     // A false return or a non-zero code counts as failure, so a success flag with
                     // a non-zero code still throws.
                     if (ecm.UpdateActivity(m_magic,
                         DomainID, UserID, LoginID,
-                        out logxml_notused,
+                        out serverXML,
                         ref errco, ref errms) == false || errco != 0)
                     {
                         ECMException.SetErrorDefaults(ref errco, ref errms);
@@ -1454,7 +1454,7 @@ namespace Agilent.ECMAPI
                     }
                     // Merges the server reply into the local login XML; only on success is the
                     // stored login info replaced.
-                    bool good = loginObj.SetActivityTime(ref logxml, logxml_notused, ref errco, ref errms);
+                    bool good = loginObj.SetActivityTime(ref logxml, serverXML, ref errco, ref errms);
                     if (good == false)
                     {
                         ECMException.SetErrorDefaults(ref errco, ref errms);

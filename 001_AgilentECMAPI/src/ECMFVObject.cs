@@ -78,9 +78,9 @@ namespace Agilent.ECMAPI {
 
             for (int i = 0; i < pFrom.m_fileObjects.Count; i++)
             {
-                CAssFileObject to = (CAssFileObject)pFrom.m_fileObjects[i];
+                CAssFileObject source = (CAssFileObject)pFrom.m_fileObjects[i];
                 CAssFileObject pNewFile = new CAssFileObject();
-                pNewFile.CopyFrom(to);
+                pNewFile.CopyFrom(source);
                 m_fileObjects.Add(pNewFile);
             }
         }
@@ -117,19 +117,19 @@ namespace Agilent.ECMAPI {
                         for (int j = 0; j < fileChildNodes.Count; j++)
                         {
                             XmlNode nodeChild = fileChildNodes[j];
-                            string data2 = nodeChild.Name;
+                            string name = nodeChild.Name;
                             string data = nodeChild.InnerText;
-                            if (data2 == "GroupID")
+                            if (name == "GroupID")
                             {
                                 newItem.SetGroupID(data);
                                 continue;
                             }
-                            if (data2 == "GroupName")
+                            if (name == "GroupName")
                             {
                                 newItem.SetGroupName(data);
                                 continue;
                             }
-                            if (data2 == "FileInfo")
+                            if (name == "FileInfo")
                             {
                                 CAssFileObject pNewFile = new CAssFileObject();
                                 // The file is added even if FileID or FileName is missing, in

@@ -276,16 +276,16 @@ namespace Agilent.ECMAPI
             Clear();
 
             int total = 0;
-            int lastIndexWasAtRelease = 0;
+            int nextChunkIndex = 0;
             m_ecm.internalGetFileInfosChunk(m_folderID.StringValue, this,
                                     m_nextChunkIndex,
                                     m_chunkSize,
                                     (int)m_chunkFetchOrder,
-                                    ref lastIndexWasAtRelease,
+                                    ref nextChunkIndex,
                                     ref total);
             // The next call continues from whatever index the server reported for this page. For
             // example, if the fetch starts at 1 and reports 1001, the next call starts at 1001.
-            m_nextChunkIndex = lastIndexWasAtRelease;
+            m_nextChunkIndex = nextChunkIndex;
 
             _Loaded = true;
 
@@ -344,20 +344,20 @@ namespace Agilent.ECMAPI
         internal bool SaveToDOM(System.Xml.XmlDocument doc, System.Xml.XmlNode parentNode)
         {
             ECMAPILog.LogEntry();
-            XmlNode aclListNode = doc.CreateNode(XmlNodeType.Element, "FileInfos", "");
+            XmlNode fileInfosNode = doc.CreateNode(XmlNodeType.Element, "FileInfos", "");
             if (parentNode == null)
-                doc.AppendChild(aclListNode);
+                doc.AppendChild(fileInfosNode);
             else
-                parentNode.AppendChild(aclListNode);
+                parentNode.AppendChild(fileInfosNode);
 
 
-            CMiscUtil.AddChildElement(doc, aclListNode, "CLASSVERSION", CLASSVERSION.ToString());
-            CMiscUtil.AddChildElement(doc, aclListNode, "Loaded", this.Loaded.ToString());
-            CMiscUtil.AddChildElement(doc, aclListNode, "FolderID", this.FolderID.StringValue);
+            CMiscUtil.AddChildElement(doc, fileInfosNode, "CLASSVERSION", CLASSVERSION.ToString());
+            CMiscUtil.AddChildElement(doc, fileInfosNode, "Loaded", this.Loaded.ToString());
+            CMiscUtil.AddChildElement(doc, fileInfosNode, "FolderID", this.FolderID.StringValue);
 
             foreach (FileInfo fi in this)
             {
-                fi.SaveToDOM(doc, aclListNode);
+                fi.SaveToDOM(doc, fileInfosNode);
             }
             ECMAPILog.LogExit();
             return true;

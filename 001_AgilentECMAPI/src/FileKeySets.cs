@@ -198,7 +198,7 @@ namespace Agilent.ECMAPI
 		{ 
 			ECMAPILog.LogEntry();
 			
-			string m_fileoid = fileID.StringValue;
+			string sFileID = fileID.StringValue;
 			
 			ValidateECM();
 			
@@ -208,9 +208,9 @@ namespace Agilent.ECMAPI
 				return;
 			}
 			
-			m_fileID = m_fileoid;
+			m_fileID = sFileID;
 			
-			m_ecm.internalGetFileKeySets(m_fileoid, this);
+			m_ecm.internalGetFileKeySets(sFileID, this);
 			
 			_Loaded = true;
 			
