@@ -49,7 +49,7 @@ namespace Agilent.ECMAPI
         public int NextChunkIndex { get { return m_nextChunkIndex; } set { m_nextChunkIndex = value; } }
         #region IActivityLog_api Members
         // Any associated ECM subclass
-        public IECM ixECMInstance { get { return (IECM)ECMInstance; } set { ECMInstance = (ECM)value; } }
+        public IECM ixECMInstance { get { return ECMInstance; } set { ECMInstance = (ECM)value; } }
 
         /// <summary>
         /// COM entry point. It forwards to Search, so each call also moves the chunk cursor

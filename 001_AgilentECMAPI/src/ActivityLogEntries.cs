@@ -24,7 +24,7 @@ namespace Agilent.ECMAPI
         
         #region IActivityLogEntries_api Members
         // Any associated ECM subclass
-        public IECM ixECMInstance { get { return (IECM)ECMInstance; } set { ECMInstance = (ECM)value; } }
+        public IECM ixECMInstance { get { return ECMInstance; } set { ECMInstance = (ECM)value; } }
         
         public int ixCount { get { return Count; } }
         /// <summary>

@@ -69,7 +69,7 @@ namespace Agilent.ECMAPI
 
         #region IActivityLogEntry_api Members
         // Any associated ECM subclass
-        public IECM ixECMInstance { get { return (IECM)ECMInstance; } set { ECMInstance = (ECM)value; } }
+        public IECM ixECMInstance { get { return ECMInstance; } set { ECMInstance = (ECM)value; } }
 
        
         #endregion

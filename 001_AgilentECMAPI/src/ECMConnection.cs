@@ -1786,33 +1786,33 @@ namespace Agilent.ECMAPI
         {
             ECMAPILog.LogEntry();
 
-            XmlNode s1 = (XmlNode)(doc.CreateNode(XmlNodeType.Element, "ECMConnection", ""));
+            XmlNode connectionNode = doc.CreateNode(XmlNodeType.Element, "ECMConnection", "");
 
             if (parentNode == null)
             {
                 // With no parent node, the element becomes the document root; the document must
                 // not already have one.
-                doc.AppendChild(s1);
+                doc.AppendChild(connectionNode);
             }
             else
             {
-                parentNode.AppendChild(s1);
+                parentNode.AppendChild(connectionNode);
             }
 
             // Version of this XML format
-            CMiscUtil.AddChildElement(doc, s1, "CLASSVERSION", CLASSVERSION.ToString());
+            CMiscUtil.AddChildElement(doc, connectionNode, "CLASSVERSION", CLASSVERSION.ToString());
 
             // Whether connection was active or not
-            CMiscUtil.AddChildElement(doc, s1, "Connected", m_connected.ToString());
+            CMiscUtil.AddChildElement(doc, connectionNode, "Connected", m_connected.ToString());
 
-            CMiscUtil.AddChildElement(doc, s1, "ConfigFileUsed", m_configFileUsed);
+            CMiscUtil.AddChildElement(doc, connectionNode, "ConfigFileUsed", m_configFileUsed);
 
             // Save the login data as well.  This is a big hunk of stuff.
             if (m_loginInfo != null)
             {
                 // The child element name must match the "CLoginInfo" case in LoadFromDOM, or the
                 // login data is skipped on load.
-                m_loginInfo.SaveToDOM(doc, s1);
+                m_loginInfo.SaveToDOM(doc, connectionNode);
             }
 
             ECMAPILog.LogExit();

@@ -359,7 +359,7 @@ namespace Agilent.ECMAPI
         public ElectronicSignatures(ECM ecm) 
         {
             ECMAPILog.LogEntry();
-            this.m_ecm = (ECM) ecm;
+            this.m_ecm = ecm;
             this.m_loadedFromECM = false;
             ECMAPILog.LogExit();
         }

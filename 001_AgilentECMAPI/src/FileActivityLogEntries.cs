@@ -434,7 +434,7 @@ namespace Agilent.ECMAPI
         public FileActivityLogEntries(ECM ecm) 
         {
             ECMAPILog.LogEntry();
-            this.m_ecm = (ECM) ecm;
+            this.m_ecm = ecm;
             this.m_loadedFromECM = false;
             // Chunking switched off in ECM gives -1, which makes LoadNextChunk throw until
             // ChunkSize is set. Passing a null ecm throws here.

@@ -301,7 +301,7 @@ namespace Agilent.ECMAPI
 				inputVersion = Convert.ToUInt32(sVersion);
 				// Versions equal to or older than CLASSVERSION are accepted, only newer ones are
 				// refused. Convert.ToUInt32 throws on non-numeric or negative text.
-				if (inputVersion > (uint)CLASSVERSION)
+				if (inputVersion > CLASSVERSION)
 				{
 					throw new Exception("Attempted to load unsupported version");
 				}

@@ -1137,8 +1137,7 @@ namespace Agilent.ECMAPI
 				int nErrorCode = 0;
 				string strMessageText = ""; 
 				ECMResource.GetInfo(ECMErrorCode.IDIsMissing, ref nErrorCode, ref strMessageText);
-				ECMException ee = new ECMException(nErrorCode, strMessageText);
-				ECMException.DoThrow(ee); 
+				ECMException.DoThrow(new ECMException(nErrorCode, strMessageText));
 			}
 
 			// The server result is written back into this same object through its internal
@@ -1782,8 +1781,7 @@ namespace Agilent.ECMAPI
 				string strMessageText = ""; 
 				ECMResource.GetInfo(ECMErrorCode.ECMNotSet, ref nErrorCode,
 					                ref strMessageText);
-				ECMException ee = new ECMException(nErrorCode, strMessageText);
-				ECMException.DoThrow(ee);
+				ECMException.DoThrow(new ECMException(nErrorCode, strMessageText));
 			}
 			ECMAPILog.LogExit();
 		}// end of FileInfo.ValidateECM

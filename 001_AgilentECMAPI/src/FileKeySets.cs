@@ -105,7 +105,7 @@ namespace Agilent.ECMAPI
 		// Implement interface properties
 		public IECM ixECMInstance 
 		{
-			get { return (IECM)ECMInstance; }
+			get { return ECMInstance; }
 			set { ECMInstance = (ECM)value; }
 		}
 
@@ -127,7 +127,7 @@ namespace Agilent.ECMAPI
 		public int ixCount { get { return base.Count; } }
 		public void ixAdd(IFileKeySet item) { base.List.Add((FileKeySet)item); }
 		public void ixRemove(IFileKeySet item) { base.List.Remove((FileKeySet)item); }
-		public IFileKeySet ixItem(int index) { return (IFileKeySet)this[index]; }
+		public IFileKeySet ixItem(int index) { return this[index]; }
 		/*
 		 * Constructors
 		 * 

@@ -43,7 +43,7 @@ namespace Agilent.ECMAPI
 		public int ixCount { get { return base.Count; } }
 		public void ixAdd(IFileStateInfo item) { base.List.Add((FileStateInfo)item); }
 		public void ixRemove(IFileStateInfo item) { base.List.Remove((FileStateInfo)item); }
-		public IFileStateInfo ixItem(int index) { return (IFileStateInfo)this[index]; }
+		public IFileStateInfo ixItem(int index) { return this[index]; }
 		/*
 		 *
 		 * Constructors

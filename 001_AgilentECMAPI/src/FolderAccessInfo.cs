@@ -418,13 +418,13 @@ namespace Agilent.ECMAPI
 		// Implement interface properties
 		public IECM ixECMInstance
 		{
-			get { return (IECM)ECMInstance; }
+			get { return ECMInstance; }
 			set { ECMInstance = (ECM)value; }
 		}
 		
 		public IECMObjectID ixFolderID
 		{
-			get { return (IECMObjectID)FolderID; }
+			get { return FolderID; }
 		}
 		
 		/*

@@ -86,7 +86,7 @@ namespace Agilent.ECMAPI
         {
             // An index outside 0..Count-1 throws ArgumentOutOfRangeException from the underlying
             // list.
-            return (IFolderAccessInfo)this[index];
+            return this[index];
         }
 
         /// <summary>
