@@ -152,7 +152,7 @@ namespace Agilent.ECMAPI
 			bool bOK = ObjectReturnValueToBool(oRetVal);
 			if (bOK == false && iErrorCode == 0)
 			{
-				iErrorCode = -1; // unknown
+				iErrorCode = (int)ECMErrorCode.UnknownError;
 				sErrorMessage = "LogoutConfig failed in BelvaRexLogin.";
 			}
 			ECMAPILog.LogExit();
@@ -205,7 +205,7 @@ namespace Agilent.ECMAPI
 			bool bOK = ObjectReturnValueToBool(oRetVal);
 			if (bOK == false && iErrorCode == 0)
 			{
-				iErrorCode = -1; // unknown
+				iErrorCode = (int)ECMErrorCode.UnknownError;
 				sErrorMessage = "SetActivityTime failed in BelvaRexLogin.";
 			}
 			ECMAPILog.LogExit();

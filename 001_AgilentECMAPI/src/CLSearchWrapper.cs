@@ -60,7 +60,7 @@ namespace Agilent.ECMAPI
 			bool bOK = ObjectReturnValueToBool(oRetVal);
 			if (bOK == false)
 			{
-				iErrorCode = -1; // unknown
+				iErrorCode = (int)ECMErrorCode.UnknownError;
 				// this is a somewhat unhelpful message since the likely cause is an older version of the component
 				sErrorMessage = "SetOptionsTabHidden failed in CLSearch. You probably have an older version.";
 			}
@@ -99,7 +99,7 @@ namespace Agilent.ECMAPI
 			bool bOK = ObjectReturnValueToBool(oRetVal);
 			if (bOK == false && iErrorCode == 0)
 			{
-				iErrorCode = -1; // unknown
+				iErrorCode = (int)ECMErrorCode.UnknownError;
 				sErrorMessage = "ShowSearchDialog failed in CLSearch.";
 			}
 			ECMAPILog.LogExit();

@@ -430,7 +430,7 @@ namespace Agilent.ECMAPI
             }
             catch (Exception ex)
             {
-                iErrCode = -8;
+                iErrCode = (int)ECMErrorCode.GeneralException;
                 sErrMsg = ex.Message;
             }
 

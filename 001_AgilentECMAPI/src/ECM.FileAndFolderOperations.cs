@@ -782,9 +782,9 @@ namespace Agilent.ECMAPI
             int objType = 0;
             internalDetermineObjectTypeFromID(stringSrcID, ref objType);
             // Any type code other than 1, 2 or 3 is refused as not a folder.
-            if ((objType != 1) &&
-                (objType != 2) &&
-                (objType != 3))
+            if ((objType != (int)ECMObjectType.Cabinet) &&
+                (objType != (int)ECMObjectType.Drawer) &&
+                (objType != (int)ECMObjectType.Folder))
             {
                 ECMResource.GetInfo(ECMErrorCode.MoveObjectNotFolder,
                                     ref retCode,
@@ -1003,7 +1003,7 @@ namespace Agilent.ECMAPI
                             stringTargetID,
                             moveAllRevs,
                             fileLevel,
-                            reason, /** CSBR-151580/CSBR-151631 Changed from true to reason */
+                            reason,
                             ref retCode,
                             ref retMessage);
 
@@ -1066,7 +1066,7 @@ namespace Agilent.ECMAPI
             {
                 // Any failure while resolving the paths is reported as code -8 carrying the
                 // original exception message. The specific ECMException code is not preserved.
-                retCode = -8;
+                retCode = (int)ECMErrorCode.GeneralException;
                 retMessage = e.Message;
                 ECMException.DoThrow(new ECMException(retCode, retMessage));
             }
@@ -1264,7 +1264,7 @@ namespace Agilent.ECMAPI
             }
             catch (Exception e)
             {
-                retCode = -8;
+                retCode = (int)ECMErrorCode.GeneralException;
                 retMessage = e.Message;
                 throwError = true;
             }
@@ -1589,7 +1589,7 @@ namespace Agilent.ECMAPI
             ECMAPILog.LogExit();
         }
 
-        /** CSBR-66002 API to get metadata attributes. */
+        /** Returns the metadata attributes as XML. */
         public string GetAllMetaAttributesAsXML(bool includeSynonyms)
         {
             ECMAPILog.LogEntry();

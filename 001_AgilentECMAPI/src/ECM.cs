@@ -126,7 +126,7 @@ namespace Agilent.ECMAPI
                 {
                     errorOccurred = true;
                     if (errorID == 0)
-                        errorID = -22;
+                        errorID = (int)ECMErrorCode.FailedToInitAPIWithServerURL;
                     if (errorText.Length == 0)
                         errorText = ECMResource.GetString(ECMErrorCode.FailedToInitAPIWithServerURL);
                 }
@@ -144,7 +144,7 @@ namespace Agilent.ECMAPI
             {
                 // Any exception from creating or calling the interface is reported as -8 with its
                 // message.
-                errorID = -8;
+                errorID = (int)ECMErrorCode.GeneralException;
                 errorText = excpt.Message;
                 errorOccurred = true;
             }

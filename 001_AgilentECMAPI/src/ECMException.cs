@@ -125,7 +125,7 @@ namespace Agilent.ECMAPI
             // Zero counts as "no code" and becomes -1, so a failure never reports success code 0.
             if (iErrCode == 0)
 			{
-				iErrCode = -1;
+				iErrCode = (int)ECMErrorCode.UnknownError;
 			}
 			// sErrMsg must not be null, because Length is read without a check.
 			if (sErrMsg.Length == 0)

@@ -342,7 +342,7 @@ namespace Agilent.ECMAPI
             }
             if (oRetVal.ToString().ToUpper() != "TRUE" && iErrorCode == 0)
             {
-                iErrorCode = -1; // unknown
+                iErrorCode = (int)ECMErrorCode.UnknownError;
                 sErrorMessage = "MoveFolderDialog failed in ECMAPIRDSHelper.";
             }
             ECMAPILog.LogExit();
@@ -409,7 +409,7 @@ namespace Agilent.ECMAPI
             bool bOK = CLSearchWrapper.ObjectReturnValueToBool(oRetVal);
             if (bOK == false && iErrorCode == 0)
             {
-                iErrorCode = -1; // unknown
+                iErrorCode = (int)ECMErrorCode.UnknownError;
                 sErrorMessage = methodName + " failed in ECMAPIRDSHelper.";
             }
             return bOK;

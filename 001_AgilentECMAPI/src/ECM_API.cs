@@ -300,7 +300,7 @@ namespace Agilent.ECMAPI
 			// it.
 			if (parentIDString == null || parentIDString.Length == 0)
 			{
-				whatToAdd = 0; // location
+				whatToAdd = (int)ECMObjectType.Location; // location
 			}
 			else
 			{
@@ -316,16 +316,16 @@ namespace Agilent.ECMAPI
 				switch (objectType)
 				{
 					case (int)ECMObjectType.Location:
-						whatToAdd = 1; // add cabinet under location
+						whatToAdd = (int)ECMObjectType.Cabinet; // add cabinet under location
 						break;
 					case (int)ECMObjectType.Cabinet:
-						whatToAdd = 2; // add drawer under cabinet
+						whatToAdd = (int)ECMObjectType.Drawer; // add drawer under cabinet
 						break;
 					// Drawers and folders both take a plain AddFolder call, so the drawer case has
 					// no break and falls through to the folder case.
 					case (int)ECMObjectType.Drawer: // fall thru to folder
 					case (int)ECMObjectType.Folder:
-						whatToAdd = 3; // add folder under drawer or folder
+						whatToAdd = (int)ECMObjectType.Folder; // add folder under drawer or folder
 						break;
 					default:
 						ECMResource.GetInfo(ECMErrorCode.UnknownObjectType, ref nErrorCode, ref bstrError);
@@ -342,28 +342,28 @@ namespace Agilent.ECMAPI
 			// path has already thrown or returned.
 			switch (whatToAdd)
 			{
-				case 0:
+				case (int)ECMObjectType.Location:
 					{
 						IECMInterface ecmInterface = GetValidatedECMInterfaceForMethod("AddLocation");
 						bSuccess = ecmInterface.AddLocation(m_magic, m_connection.DomainID, m_connection.UserID,
 							name, ref folderID, ref nErrorCode, ref bstrError);
 						break;
 					}
-				case 1:
+				case (int)ECMObjectType.Cabinet:
 					{
 						IECMInterface ecmInterface = GetValidatedECMInterfaceForMethod("AddCabinet");
 						bSuccess = ecmInterface.AddCabinet(m_magic, m_connection.DomainID, m_connection.UserID,
 							parentIDString, name, ref folderID, ref nErrorCode, ref bstrError);
 						break;
 					}
-				case 2:
+				case (int)ECMObjectType.Drawer:
 					{
 						IECMInterface ecmInterface = GetValidatedECMInterfaceForMethod("AddDrawer");
 						bSuccess = ecmInterface.AddDrawer(m_magic, m_connection.DomainID, m_connection.UserID,
 							parentIDString, name, ref folderID, ref nErrorCode, ref bstrError);
 						break;
 					}
-				case 3:
+				case (int)ECMObjectType.Folder:
 					{
 						IECMInterface ecmInterface = GetValidatedECMInterfaceForMethod("AddFolder");
 						bSuccess = ecmInterface.AddFolder(m_magic, m_connection.DomainID, m_connection.UserID,

@@ -522,7 +522,7 @@ namespace Agilent.ECMAPI
 			} // try
 			catch (Exception theException) 
 			{
-				hr = -8;
+				hr = (int)ECMErrorCode.GeneralException;
 				sErrorDesc = theException.Message;
 				
 				bErrorDetected = true;

@@ -654,13 +654,13 @@ namespace Agilent.ECMAPI
             theECM.internalDetermineObjectTypeFromID(ID.StringValue, ref iType);
 
             // Any type outside 0..3 throws ECMObjectTypeNotValid before a connection is used.
-            if ((iType < 0) || (iType > 3))
+            if ((iType < (int)ECMObjectType.Location) || (iType > (int)ECMObjectType.Folder))
             {
                 ECMResource.GetInfo(ECMErrorCode.ECMObjectTypeNotValid, ref iErrorCode, ref szErrorMsg);
                 ECMException.DoThrow(new ECMException(iErrorCode, szErrorMsg));
             }
 
-            ECMConnection aECMConnection = ((ECM)theECM).ECMConnection;
+            ECMConnection aECMConnection = theECM.ECMConnection;
             // Domain and user come from the ECM connection, not from this folder.
             string szDomainID = aECMConnection.DomainID;
             string szUserID = aECMConnection.UserID;
@@ -670,29 +670,29 @@ namespace Agilent.ECMAPI
             try
             {
                 bool bRetVal = false;
-                FolderInfo oFolderInfo = (FolderInfo)this;
+                FolderInfo oFolderInfo = this;
                 // Type 0 uses the location call, 1 cabinet, 2 drawer and 3 folder. Each fills this
                 // object's fields through the server call.
                 switch (iType)
                 {
-                    case 0:
+                    case (int)ECMObjectType.Location:
                         IECMInterface iLocationECM = theECM.GetValidatedECMInterfaceForMethod("GetLocationDetails");
-                        bRetVal = iLocationECM.GetLocationDetails(m_magic, szDomainID, szUserID, szObjID, (FolderInfo)(oFolderInfo),
+                        bRetVal = iLocationECM.GetLocationDetails(m_magic, szDomainID, szUserID, szObjID, oFolderInfo,
                                                             ref iErrorCode, ref szErrorMsg);
                         break;
-                    case 1:
+                    case (int)ECMObjectType.Cabinet:
                         IECMInterface iCabinetECM = theECM.GetValidatedECMInterfaceForMethod("GetCabinetDetails");
-                        bRetVal = iCabinetECM.GetCabinetDetails(m_magic, szDomainID, szUserID, szObjID, (FolderInfo)(oFolderInfo),
+                        bRetVal = iCabinetECM.GetCabinetDetails(m_magic, szDomainID, szUserID, szObjID, oFolderInfo,
                                                             ref iErrorCode, ref szErrorMsg);
                         break;
-                    case 2:
+                    case (int)ECMObjectType.Drawer:
                         IECMInterface iDrawerECM = theECM.GetValidatedECMInterfaceForMethod("GetDrawerDetails");
-                        bRetVal = iDrawerECM.GetDrawerDetails(m_magic, szDomainID, szUserID, szObjID, (FolderInfo)(oFolderInfo),
+                        bRetVal = iDrawerECM.GetDrawerDetails(m_magic, szDomainID, szUserID, szObjID, oFolderInfo,
                                                             ref iErrorCode, ref szErrorMsg);
                         break;
-                    case 3:
+                    case (int)ECMObjectType.Folder:
                         IECMInterface iFolderECM = theECM.GetValidatedECMInterfaceForMethod("GetFolderDetails");
-                        bRetVal = iFolderECM.GetFolderDetails(m_magic, szDomainID, szUserID, szObjID, (FolderInfo)(oFolderInfo),
+                        bRetVal = iFolderECM.GetFolderDetails(m_magic, szDomainID, szUserID, szObjID, oFolderInfo,
                                                             ref iErrorCode, ref szErrorMsg);
                         break;
                 }
@@ -710,16 +710,16 @@ namespace Agilent.ECMAPI
                     // and a folder is level 3.
                     switch (iType)
                     {
-                        case 0:
+                        case (int)ECMObjectType.Location:
                             this.m_folderLevel = 0;
                             break;
-                        case 1:
+                        case (int)ECMObjectType.Cabinet:
                             this.m_folderLevel = 1;
                             break;
-                        case 2:
+                        case (int)ECMObjectType.Drawer:
                             this.m_folderLevel = 2;
                             break;
-                        case 3:
+                        case (int)ECMObjectType.Folder:
                             this.m_folderLevel = 3;
                             break;
                     }
@@ -727,7 +727,7 @@ namespace Agilent.ECMAPI
             }
             catch (System.Exception e)
             {
-                iErrorCode = -8;	// Internal Error
+                iErrorCode = (int)ECMErrorCode.GeneralException;	// Internal Error
                 szErrorMsg = e.Message;
                 bException = true;
             }

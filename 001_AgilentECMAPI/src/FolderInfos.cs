@@ -353,19 +353,19 @@ namespace Agilent.ECMAPI
 		public void LoadNextChunk()
 		{
 			ECMAPILog.LogEntry();
-			int errORM=0;
-			string strID="";
+			int errorCode=0;
+			string errorMessage="";
 
 			ValidateECM();		// throws
 			// A chunk size of zero or less would ask the server for nothing, so it is rejected
 			// before any other state changes.
 			if(m_chunkSize <= 0)
 			{
-				errORM = 0;
-				strID="";
-				ECMResource.GetInfo(ECMErrorCode.ChunkSizeNotValid, ref errORM, ref strID);
+				errorCode = 0;
+				errorMessage="";
+				ECMResource.GetInfo(ECMErrorCode.ChunkSizeNotValid, ref errorCode, ref errorMessage);
 				ECMAPILog.LogExit();
-				ECMException.DoThrow(new ECMException(errORM, strID));
+				ECMException.DoThrow(new ECMException(errorCode, errorMessage));
 			}
 
 			if(m_nextChunkIndex <= 0)
@@ -595,11 +595,11 @@ namespace Agilent.ECMAPI
 			// holds. Called before every server operation.
 			if(ECMInstance == null)
 			{
-				int errORM=0;
-				string strID="";
+				int errorCode=0;
+				string errorMessage="";
 
-				ECMResource.GetInfo(ECMErrorCode.ECMNotSet, ref errORM, ref strID);
-				ECMException.DoThrow(new ECMException(errORM, strID));
+				ECMResource.GetInfo(ECMErrorCode.ECMNotSet, ref errorCode, ref errorMessage);
+				ECMException.DoThrow(new ECMException(errorCode, errorMessage));
 			}
 			ECMAPILog.LogExit();
 		}
