@@ -267,11 +267,8 @@ namespace Agilent.ECMAPI
 		{
 			ECMAPILog.LogEntry();
 			
-			FileKeySet oFileKeySet;
-			
-			foreach (FileKeySet tempLoopVar_oFileKeySet in this)
+			foreach (FileKeySet oFileKeySet in this)
 			{
-				oFileKeySet = tempLoopVar_oFileKeySet;
 				if (oFileKeySet.Filter.ToLower() == filter.ToLower()) 
 				{
 					return oFileKeySet;
@@ -291,11 +288,8 @@ namespace Agilent.ECMAPI
 		{
 			ECMAPILog.LogEntry();
 			
-			FileKeySet oKeyTypeSet;
-			
-			foreach (FileKeySet tempLoopVar_oKeyTypeSet in this)
+			foreach (FileKeySet oKeyTypeSet in this)
 			{
-				oKeyTypeSet = tempLoopVar_oKeyTypeSet;
 				if (oKeyTypeSet.KeyType.ToLower() == keytype.ToLower()) 
 				{
 					return oKeyTypeSet;
@@ -325,11 +319,8 @@ namespace Agilent.ECMAPI
 			CMiscUtil.AddChildElement(doc, node, "CLASSVERSION", CLASSVERSION.ToString());
 			CMiscUtil.AddChildElement(doc, node, "Loaded", Loaded.ToString());
 			
-			FileKeySet onekeySet;
-			
-			foreach (FileKeySet tempLoopVar_onekeySet in this)
+			foreach (FileKeySet onekeySet in this)
 			{
-				onekeySet = tempLoopVar_onekeySet;
 				onekeySet.SaveToDOM(doc, node);
 			}
 			ECMAPILog.LogExit();

@@ -11,9 +11,8 @@ namespace Agilent.ECMAPI
 	///   by providing implementation for Add, Remove and Item.
 	///   FileStateInfo objects can be iterated through, starting from 0
 	///   till Count (exclusive). Eg. of usage:
-	///   foreach (FileStateInfo tempLoopVar_oInfo in oFileStateInfoList)
+	///   foreach (FileStateInfo oInfo in oFileStateInfoList)
 	///   {
-	///		oInfo = tempLoopVar_oInfo;
 	///   }
 	/// </summary>
 	[System.Runtime.InteropServices.ComVisible(false)]
@@ -198,11 +197,8 @@ namespace Agilent.ECMAPI
 			
 			CMiscUtil.AddChildElement(doc, node, "CLASSVERSION", CLASSVERSION.ToString());
 			
-			FileStateInfo oOneInfo;
-			
-			foreach (FileStateInfo tempLoopVar_oOneInfo in this)
+			foreach (FileStateInfo oOneInfo in this)
 			{
-				oOneInfo = tempLoopVar_oOneInfo;
 				oOneInfo.SaveToDOM(doc, node);
 			}
 			
