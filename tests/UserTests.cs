@@ -224,6 +224,9 @@ namespace Agilent.ECMAPI.Tests
             Assert.Equal(enumFolderAccessInfoType.User, entry.Type);
             Assert.Equal(user.UserName, entry.UserName);
             Assert.Equal(role.Name, entry.RoleName);
+            FolderAccessInfos accessCopy = new FolderAccessInfos();
+            accessCopy.LoadFromXML(access.SaveToXML());
+            Assert.Equal(user.UserName, ((FolderAccessInfo)accessCopy.ixItem(0)).UserName);
             Assert.True(ecm.HasPrivilege(user.ID.StringValue, cabinet.ID, ids));
             Assert.False(ecm.HasPrivilege(user.ID.StringValue, other.ID, ids));
             Assert.True(ecm.HasPrivilege(user.ID.StringValue, cabinet.ID, role.GetPrivileges()));

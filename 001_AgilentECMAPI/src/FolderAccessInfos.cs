@@ -275,6 +275,14 @@ namespace Agilent.ECMAPI
             // and 2 throws.
             if (ulClassVersion > FolderAccessInfos.CLASSVERSION)
                     throw new Exception("Attempted to load unsupported version");
+
+            //	Now read in all our folder access infos
+            foreach (XmlNode childNode in node.SelectNodes("FolderAccessInfo"))
+            {
+                FolderAccessInfo faInfo = new FolderAccessInfo(m_ecm);
+                faInfo.LoadFromDOM(childNode);
+                this.Add(faInfo);
+            }
             ECMAPILog.LogExit();
             return true;
         }
